@@ -1,0 +1,42 @@
+using System;
+using System.Windows;
+using System.Linq.Expressions;
+using System.Data.OleDb;
+using System.Net.Sockets;
+using System.Data.Sql;
+using System.Xml.Serialization;
+using System.Windows.Forms;
+using System.Runtime.Serialization.Json;
+using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
+
+namespace PeldaRix
+{
+    public partial class frmMyMap : System.Windows.Forms.Form
+    {
+        
+        
+
+        private void btnPlot_Click(object sender, EventArgs e)
+        {
+           // Loading a blank page first clears whatever map the panel was showing before the saved
+           // map loads.
+           Globals.ThisAddIn.MyMapTaskPane.MapBrowser.Navigate("about:blank");
+            // A null selection concatenates as an empty string, so the browser is then pointed at
+            // the folder path itself.
+            Globals.ThisAddIn.MyMapTaskPane.MapBrowser.Navigate(Evrovo.Folders.Utility.GetDownloadedMyMapFolder()+"\\DownloadedMyMaps\\" + cmbSavedMaps.SelectedItem);
+            Globals.ThisAddIn.MyMapTaskPane.MapBrowser.Refresh();
+            // The panel is shown last, after its browser has been given the new page.
+            Globals.ThisAddIn.TaskPane.Visible = true;
+        
+        }
+
+        private void frmMyMap_Load(object sender, EventArgs e)
+        {
+
+
+        }
+
+        
+    }
+}
