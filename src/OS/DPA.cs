@@ -1,4 +1,3 @@
-using ExtensionMethods;
 using System.Windows.Forms;
 using Evrovo;
 using System.Drawing.Printing;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using Evrovo;
 using PeldaRix;
+using PeldaRix.Properties;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
@@ -45,7 +46,7 @@ namespace OS
             // The map is redrawn only when the dialog is confirmed with OK.
             if (places.ShowDialog() == DialogResult.OK)
             {
-                Globals.LordeLio.EvrovoRibbon.RefreshMap();
+                Globals.Ribbons.EvrovoRibbon.RefreshMap();
             }
         }
 

@@ -17,7 +17,7 @@ namespace PeldaRix
         { 
             get
             {
-                if (Globals.ThisAddIn.versionType != ThisAddIn.EvrovoVersion.Developer)
+                if (Globals.ThisAddIn.CurrentVersion != ThisAddIn.EvrovoVersion.Developer)
                 {
                     return null;
                 }
@@ -33,7 +33,7 @@ namespace PeldaRix
         {
             get
             {
-                if (Globals.ThisAddIn.versionType != ThisAddIn.EvrovoVersion.Developer)
+                if (Globals.ThisAddIn.CurrentVersion != ThisAddIn.EvrovoVersion.Developer)
                 {
                     return null;
                 }

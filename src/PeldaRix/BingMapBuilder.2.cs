@@ -13,7 +13,7 @@ using System.Runtime.CompilerServices;
 
 namespace PeldaRix
 {
-    public partial class BingMapBuilder : Evrovo.IEvrovoMap
+    public partial class BingMapBuilder : global::Evrovo.IEvrovoMap
     {
         /// <summary>
         /// Create a bing map with the given parameters.

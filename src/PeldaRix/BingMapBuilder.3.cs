@@ -47,7 +47,7 @@ namespace PeldaRix
             StringBuilder sb = new StringBuilder();
             // With tooltips switched off, pinData becomes empty before either branch uses it. The
             // pin is still written, but without tooltip or info text.
-            if (!Globals.ThisAddIn.EvrovoRibbon.PinTooltips.Checked)
+            if (!Globals.Ribbons.EvrovoRibbon.PinTooltips.Checked)
             {
                 pinData = "";
             }

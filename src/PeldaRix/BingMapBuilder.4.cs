@@ -9,13 +9,14 @@ using System.Text;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using Evrovo;
-using Evrovo.Layers;
 using System.Text.RegularExpressions;
 
 namespace PeldaRix
 {
     public partial class BingMapBuilder : IEvrovoMap
     {
+        // the name of the worksheet control that held the map in earlier versions
+        private const string MapName = "EvrovoMap";
          /// <summary>
          /// Builds script text for one data table: per visible row either a heatmap point or a
          /// pushed coordinate pair (plus a pin when an icon is set), then one entry each in the
@@ -48,7 +49,7 @@ namespace PeldaRix
             // The sheet columns of the field ids are absolute, so subtracting the first column of
             // the data range makes them relative to each row; for "$C$2:$F$90", sdata[1] is "C"
             // and cb is 2.
-            int cb = Evrovo.Utility.Utility.GetExcelColumnNumber(sdata[1]) - 1;
+            int cb = global::Evrovo.Utility.Utility.GetExcelColumnNumber(sdata[1]) - 1;
             foreach (Microsoft.Office.Interop.Excel.Range rTWData in rODataRange.Areas)
             {
                 foreach (Microsoft.Office.Interop.Excel.Range CurrentRow in rTWData.Rows)
@@ -67,8 +68,8 @@ namespace PeldaRix
                             // that reaches here has already failed the parse above.
                             if (strLatitude != "" || strLongitude != "")
                             {
-                                    strLatitude = Evrovo.Utility.Utility.ConvertToJS(strLatitude);
-                                    strLongitude = Evrovo.Utility.Utility.ConvertToJS(strLongitude);
+                                    strLatitude = global::Evrovo.Utility.Utility.ConvertToJS(strLatitude);
+                                    strLongitude = global::Evrovo.Utility.Utility.ConvertToJS(strLongitude);
 
                                     if (Globals.ThisAddIn.Heatmap)
                                     {

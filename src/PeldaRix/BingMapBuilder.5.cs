@@ -13,7 +13,7 @@ using System.Xml.Linq;
 
 namespace PeldaRix
 {
-    public partial class BingMapBuilder : Evrovo.IEvrovoMap 
+    public partial class BingMapBuilder : global::Evrovo.IEvrovoMap 
     {
         /// <summary>
         /// Emits script text for the visible rows of mdt, opening a new "var DTn={};" block every

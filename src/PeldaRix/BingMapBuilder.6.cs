@@ -27,7 +27,7 @@ namespace PeldaRix
 			{
 				if (dataTable.enabled)
 				{
-					switch (dataTable.datatype)
+					switch ((EvrovoDataType)dataTable.datatype)
 					{
 						case EvrovoDataType.Pin:
 							pins.Append(getPinsDT(dataTable));

@@ -336,9 +336,9 @@ namespace PeldaRix
             else
             {
                 // Every method other than ZoomToFit is treated as a single step, and only
-                // ZoomInOneStep gives +1; all other values give -1.
+                // ZoomIn gives +1; all other values give -1.
                 this.mapBrowser.Document.InvokeScript("MapZoom",
-                    new object[] { (zoomMethod == ZoomMethod.ZoomInOneStep) ? 1 : -1 });
+                    new object[] { (zoomMethod == ZoomMethod.ZoomIn) ? 1 : -1 });
             }
         }
 

@@ -5,8 +5,6 @@ using System.Drawing.Printing;
 using System.Text;
 using BingMaps;
 using Evrovo;
-using Evrovo.Visualization;
-using Evrovo.ColumnMapper;
 using Evrovo.Utility;
 using Excel = Microsoft.Office.Interop.Excel;
 using Microsoft.Office.Core;
@@ -15,7 +13,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Reflection;
 using Microsoft.Office.Interop.Word;
-using Evrovo.ColorSelectWindow;
 
 
 namespace PeldaRix
@@ -56,7 +53,7 @@ namespace PeldaRix
                 string msg = WorksheetRangeUtility.GetString(11237);
                 // The message template has placeholders for the edition name and the row limit,
                 // which are replaced here.
-                msg = msg.Replace(WorksheetRangeUtility.GetString(10493), Globals.ThisAddIn.GetVersionName());
+                msg = msg.Replace(WorksheetRangeUtility.GetString(10493), Globals.ThisAddIn.prodVersionName());
                 msg = msg.Replace(WorksheetRangeUtility.GetString(7113), (Globals.ThisAddIn.CurrentVersion == ThisAddIn.EvrovoVersion.Lite ? 300 : 100).ToString(WorksheetRangeUtility.GetString(19)));
                 if (MessageBox.Show(msg, WorksheetRangeUtility.GetString(46), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
@@ -90,7 +87,7 @@ namespace PeldaRix
 
         void bingKeyButton_Click(object sender, EventArgs e)
         {
-            BMLoginForm bmLoginForm = new BMLoginForm();
+            BingMapsConfiguration bmLoginForm = new BingMapsConfiguration();
             if (bmLoginForm.ShowDialog() == DialogResult.OK)
             {
                 BMSettings bmSettings = BMSettings.Load();
@@ -209,7 +206,7 @@ namespace PeldaRix
         void mapContextMenu_Opening(object sender, System.ComponentModel.CancelEventArgs e)
         {
             showPinsMenuItem.Checked = Globals.Ribbons.EvrovoRibbon.cmdTogglePins.Checked;
-            labelsMenuItem.Checked = Globals.Ribbons.EvrovoRibbon.cmdToggleLabels.Checked;
+            labelsMenuItem.Checked = Globals.Ribbons.EvrovoRibbon.cmdTogglePinLabels.Checked;
             clusterMenuItem.Checked = Globals.Ribbons.EvrovoRibbon.cmdToggleCluster.Checked;
             heatmapMenuItem.Checked = Globals.Ribbons.EvrovoRibbon.cmdToggleHeatmap.Checked;
             // Labels and clustering only apply to pins, so their items are hidden while pins are
@@ -320,7 +317,7 @@ namespace PeldaRix
 
         void labelsMenuItem_Click(object sender, EventArgs e)
         {
-            Globals.Ribbons.EvrovoRibbon.cmdToggleLabels.Checked = !this.labelsMenuItem.Checked;
+            Globals.Ribbons.EvrovoRibbon.cmdTogglePinLabels.Checked = !this.labelsMenuItem.Checked;
             Globals.Ribbons.EvrovoRibbon.loadmap();
             DisableSelection();
 
@@ -368,7 +365,7 @@ namespace PeldaRix
                 {
                     //Since Lite doesn't add datatables, we need to present an upgrade message if they have too many.
                     string msg = WorksheetRangeUtility.GetString(11237);
-                    msg = msg.Replace(WorksheetRangeUtility.GetString(10493), Globals.ThisAddIn.GetVersionName());
+                    msg = msg.Replace(WorksheetRangeUtility.GetString(10493), Globals.ThisAddIn.prodVersionName());
                     msg = msg.Replace(WorksheetRangeUtility.GetString(7113), (Globals.ThisAddIn.CurrentVersion == ThisAddIn.EvrovoVersion.Lite ? 300 : 100).ToString(WorksheetRangeUtility.GetString(19)));
                     if (MessageBox.Show(msg, WorksheetRangeUtility.GetString(46), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     {
@@ -490,7 +487,7 @@ namespace PeldaRix
 
             //Add pin to current cluster or not depending on the menu setting...
             EvrovoMapItemIdentifier itemidentifier = new EvrovoMapItemIdentifier(WorksheetRangeUtility.GetString(152), firstFreeRow - 1);
-            Globals.ThisAddIn.evrovoMap.DropPin(itemidentifier, dataTable.PinIcon, Globals.Ribbons.EvrovoRibbon.cmdToggleLabels.Checked ? name_label : "", Globals.ThisAddIn.dropPinLocation);
+            Globals.ThisAddIn.evrovoMap.DropPin(itemidentifier, dataTable.PinIcon, Globals.Ribbons.EvrovoRibbon.cmdTogglePinLabels.Checked ? name_label : "", Globals.ThisAddIn.dropPinLocation);
         }
     }
 }

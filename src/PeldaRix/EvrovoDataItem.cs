@@ -42,11 +42,11 @@ namespace PeldaRix
                 {
                     try
                     {
-                        if (!myDataTable.Worksheet().Rows[identifier.RowNumber].Hidden)
+                        if (!myDataTable.SheetRef.Rows[identifier.RowNumber].Hidden)
                         {
                             // Field ids are zero-based, but Excel columns start at 1. For example,
                             // latFieldId 2 reads column C.
-                            dynamic cell = myDataTable.Worksheet().Cells[identifier.RowNumber, myDataTable.latFieldId + 1];
+                            dynamic cell = myDataTable.SheetRef.Cells[identifier.RowNumber, myDataTable.latFieldId + 1];
                             if (cell.Value2 != null)
                             {
                                 latitude = (double)Convert.ToDouble(cell.Value2);
@@ -76,9 +76,9 @@ namespace PeldaRix
                     {
                         // Rows that are hidden never load a longitude, so they stay at 0 and fail
                         // IsValidCoordinates.
-                        if (!myDataTable.Worksheet().Rows[identifier.RowNumber].Hidden)
+                        if (!myDataTable.SheetRef.Rows[identifier.RowNumber].Hidden)
                         {
-                            dynamic cell = myDataTable.Worksheet().Cells[identifier.RowNumber, myDataTable.lngFieldId + 1];
+                            dynamic cell = myDataTable.SheetRef.Cells[identifier.RowNumber, myDataTable.lngFieldId + 1];
                             if (cell.Value2 != null)
                             {
                                 longitude = (double)Convert.ToDouble(cell.Value2);
@@ -122,7 +122,7 @@ namespace PeldaRix
                 {
                     try
                     {
-                        pinLabel = (string) Evrovo.Utility.Utility.FormatCellString(Convert.ToString(myDataTable.Worksheet().Cells[identifier.RowNumber, myDataTable.LabelFieldId + 1].Value2)); //labels need to be strings
+                        pinLabel = (string) global::Evrovo.Utility.Utility.FormatCellString(Convert.ToString(myDataTable.SheetRef.Cells[identifier.RowNumber, myDataTable.LabelFieldId + 1].Value2)); //labels need to be strings
                     } 
                     catch
                     {
@@ -147,7 +147,7 @@ namespace PeldaRix
                 {
                     try
                     {
-                        dynamic cell = myDataTable.Worksheet().Cells[identifier.RowNumber, myDataTable.NumericFieldId + 1];
+                        dynamic cell = myDataTable.SheetRef.Cells[identifier.RowNumber, myDataTable.NumericFieldId + 1];
                         if (cell.Value2 != null)
                         {
                             heatmapValue = (double)Convert.ToDouble(cell.Value2); //label could be saved as string, so convert to number
@@ -175,7 +175,7 @@ namespace PeldaRix
                 {
                     try
                     {
-                        id = (string) Evrovo.Utility.Utility.FormatCellString(Convert.ToString(myDataTable.Worksheet().Cells[identifier.RowNumber, myDataTable.IDFieldId + 1].Value2));
+                        id = (string) global::Evrovo.Utility.Utility.FormatCellString(Convert.ToString(myDataTable.SheetRef.Cells[identifier.RowNumber, myDataTable.IDFieldId + 1].Value2));
                     }
                     catch
                     {
@@ -200,7 +200,7 @@ namespace PeldaRix
                         // The visibility is cached after the first successful read, so hiding or
                         // showing the row later is not picked up. If the read fails, visible stays
                         // null and the row is treated as visible.
-                        visible = (bool?)!myDataTable.Worksheet().Rows[identifier.RowNumber].Hidden;
+                        visible = (bool?)!myDataTable.SheetRef.Rows[identifier.RowNumber].Hidden;
                     }
                     catch
                     {
@@ -249,7 +249,7 @@ namespace PeldaRix
         public string GetElement(int elementNo)
         {
             // elementNo is a one-based Excel column number and is used as given.
-            Range cell = myDataTable.Worksheet().Cells[ItemRowNo, elementNo];
+            Range cell = myDataTable.SheetRef.Cells[ItemRowNo, elementNo];
             string type = (string) cell.NumberFormatLocal;
             // For these four day-first date formats the raw Value2 text is returned, and an empty
             // cell gives "". All other formats go through FormatDateCellString, together with the
@@ -257,12 +257,12 @@ namespace PeldaRix
             if ((type == "dd/mm/yyyy") || (type == "dd/mm/yy;@") || (type == "d/m/yyyy;@") || (type == "d/m/yy;@"))
                 return (string) (cell.Value2 == null ? "" : cell.Value2.ToString());
             else
-                return (string) Evrovo.Utility.Utility.FormatDateCellString(cell.Value2, type);
+                return (string) global::Evrovo.Utility.Utility.FormatDateCellString(cell.Value2, type);
         }
 
         public string GetHyperlink(int elementNo)
         {
-            Range cell = myDataTable.Worksheet().Cells[ItemRowNo, elementNo];
+            Range cell = myDataTable.SheetRef.Cells[ItemRowNo, elementNo];
             if (cell.Hyperlinks.Count > 0)
             {
                 // Excel's Hyperlinks collection is one-based, so this returns the first link.

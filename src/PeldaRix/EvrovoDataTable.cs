@@ -3,7 +3,6 @@ using Excel = Microsoft.Office.Interop.Excel;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.Text.RegularExpressions;
-using Evrovo.Services;
 using Evrovo.Utility;
 
 namespace PeldaRix
@@ -49,7 +48,7 @@ namespace PeldaRix
                 {
                     try
                     {
-                        sheetRef = EvrovoDataTables.ProcessWorkbook.Worksheets[this.sheet];
+                        sheetRef = EvrovoDataTables.ActiveWorkbook.Worksheets[this.sheet];
                     }
                     catch
                     {
@@ -83,9 +82,10 @@ namespace PeldaRix
                         String LngColumn = Utility.GetExcelColumnName(lngFieldId + 1);
                         for (int i = rowStart; i <= rowEnd; i++)
                         {
-                            // Each item is identified by a sheet-qualified range spanning the
-                            // latitude and longitude cells of a single row.
-                            var range = sheet + "!$" + LatColumn + "$" + i + ":$" + LngColumn + "$" + i;
+                            // Each item is identified by its sheet and the latitude and
+                            // longitude cells of a single row, in the form
+                            // EvrovoDataItemIdentifier reads: "sheet,$B$2,$C$2".
+                            var range = sheet + ",$" + LatColumn + "$" + i + ",$" + LngColumn + "$" + i;
                             dataItems.Add(new EvrovoDataItem(new EvrovoDataItemIdentifier(range), this));
                         }
                     }
@@ -293,7 +293,7 @@ namespace PeldaRix
         // Saves the data table in the file itself.
         public void Save()
         {
-            Excel.Worksheet systemWorksheet = CustomProperties.GetSystemWorksheet();
+            Excel.Worksheet systemWorksheet = MapRibbonHelper.SheetOrCreate();
             // First, go through all of the rows in the system list of data tables
             // and identify the one with the same name as this one. If it's not
             // there, add it.
@@ -342,7 +342,7 @@ namespace PeldaRix
 
         public void Delete()
         {
-            var systemWorksheet = CustomProperties.GetSystemWorksheet();
+            var systemWorksheet = MapRibbonHelper.SheetOrCreate();
             int i = 1;
             // Delete walks the same contiguous block of rows as Save and removes at most one row,
             // the first whose column A matches the name.

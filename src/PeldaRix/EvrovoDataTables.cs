@@ -130,7 +130,7 @@ namespace PeldaRix
             // create worksheet if does not exist
             if (worksheet == null)
             {
-                worksheet = Main.GetEvrovoConfigurationSheet();
+                worksheet = MapRibbonHelper.SheetOrCreate();
             }
 
             // clear garbage first
@@ -175,7 +175,7 @@ namespace PeldaRix
         private void Load()
         {
 
-            worksheet = Main.GetEvrovoConfigurationSheet();
+            worksheet = MapRibbonHelper.Sheet();
 
             // read the configuration worksheet for EvrovoDataTables
             if (worksheet != null)
@@ -193,26 +193,27 @@ namespace PeldaRix
                         evrovoDataTable.name = worksheet.Cells[row, 1].Value;
                         evrovoDataTable.enabled = worksheet.Cells[row, 2].Value;
                         evrovoDataTable.sheet = worksheet.Cells[row, 3].Value;
-                        evrovoDataTable.datatype = Utility.ParseDataLoaderType(worksheet.Cells[row, 4].Value);
+                        evrovoDataTable.datatype = Utility.GetIntValue(worksheet.Cells[row, 4].Value);
                         evrovoDataTable.dataRange = worksheet.Cells[row, 5].Value;
                         evrovoDataTable.firstRowHeadings = worksheet.Cells[row, 6].Value;
                         evrovoDataTable.hasLatLngs = worksheet.Cells[row, 7].Value;
-                        evrovoDataTable.latFieldId = Utility.ParseColumnAddress(worksheet.Cells[row, 8].Value);
-                        evrovoDataTable.lngFieldId = Utility.ParseColumnAddress(worksheet.Cells[row, 9].Value);
-                        evrovoDataTable.NumericFieldId = Utility.ParseColumnAddress(worksheet.Cells[row, 10].Value);
-                        evrovoDataTable.LabelFieldId = Utility.ParseColumnAddress(worksheet.Cells[row, 11].Value);
+                        evrovoDataTable.latFieldId = Utility.GetIntValue(worksheet.Cells[row, 8].Value);
+                        evrovoDataTable.lngFieldId = Utility.GetIntValue(worksheet.Cells[row, 9].Value);
+                        evrovoDataTable.NumericFieldId = Utility.GetIntValue(worksheet.Cells[row, 10].Value);
+                        evrovoDataTable.LabelFieldId = Utility.GetIntValue(worksheet.Cells[row, 11].Value);
                         evrovoDataTable.PinIcon = worksheet.Cells[row, 12].Value;
                         // Columns 13 to 21 may be empty in older rows and get defaults here: true
-                        // for the flags, "" for text, 0 or -1 for column ids.
+                        // for the flags, "" for the info-box columns, null for the colours, 0 for
+                        // the line width and -1 for column ids.
                         evrovoDataTable.DisplayInfobox = (worksheet.Cells[row, 13].Value == null) ? true : worksheet.Cells[row, 13].Value;
                         evrovoDataTable.InfoboxColumns = (worksheet.Cells[row, 14].Value == null) ? "" : worksheet.Cells[row, 14].Value;
                         evrovoDataTable.ClickToDataRow = (worksheet.Cells[row, 15].Value == null) ? true : worksheet.Cells[row, 15].Value;
-                        evrovoDataTable.ClickHyperlinkColumn = (worksheet.Cells[row, 16].Value == null) ? 0 : Utility.ParseColumnAddress(worksheet.Cells[row, 16].Value);
+                        evrovoDataTable.ClickHyperlinkColumn = (worksheet.Cells[row, 16].Value == null) ? -1 : Utility.GetIntValue(worksheet.Cells[row, 16].Value);
                         evrovoDataTable.AllowPinDrag = (worksheet.Cells[row, 17].Value == null) ? true : worksheet.Cells[row, 17].Value;
-                        evrovoDataTable.IDFieldId = (worksheet.Cells[row, 18].Value == null) ? -1 : Utility.ParseColumnAddress(worksheet.Cells[row, 18].Value);
-                        evrovoDataTable.LineColor = (worksheet.Cells[row, 19].Value == null) ? "" : worksheet.Cells[row, 19].Value;
-                        evrovoDataTable.LineWidth = (worksheet.Cells[row, 20].Value == null) ? 0 : Utility.ParseColumnAddress(worksheet.Cells[row, 20].Value);
-                        evrovoDataTable.FillColor = (worksheet.Cells[row, 21].Value == null) ? "" : worksheet.Cells[row, 21].Value;
+                        evrovoDataTable.IDFieldId = (worksheet.Cells[row, 18].Value == null) ? -1 : Utility.GetIntValue(worksheet.Cells[row, 18].Value);
+                        evrovoDataTable.LineColor = (worksheet.Cells[row, 19].Value == null) ? null : worksheet.Cells[row, 19].Value;
+                        evrovoDataTable.LineWidth = (worksheet.Cells[row, 20].Value == null) ? 0 : Utility.GetIntValue(worksheet.Cells[row, 20].Value);
+                        evrovoDataTable.FillColor = (worksheet.Cells[row, 21].Value == null) ? null : worksheet.Cells[row, 21].Value;
                         // The checksum is kept in column 100, apart from the settings in columns 1
                         // to 21.
                         evrovoDataTable.Checksum = (worksheet.Cells[row, 100].Value == null) ? "" : worksheet.Cells[row, 100].Value;
@@ -243,7 +244,7 @@ namespace PeldaRix
 
             // XML files are merged only when the workbook has no unsaved changes and the edition
             // is not Viewer.
-            if (ActiveWorkbook != null && ActiveWorkbook.Saved && Main.appVersion != ThisAddIn.EvrovoVersion.Viewer)
+            if (ActiveWorkbook != null && ActiveWorkbook.Saved && Globals.ThisAddIn.CurrentVersion != ThisAddIn.EvrovoVersion.Viewer)
             {
                 // load EvrovoDataTable XML files stored with workbook
                 // work around for issue with cells.value = not returning data on groups of cells

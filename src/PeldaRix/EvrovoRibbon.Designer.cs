@@ -2,6 +2,11 @@ namespace PeldaRix {
 
     partial class EvrovoRibbon : Microsoft.Office.Tools.Ribbon.RibbonBase {
         private System.ComponentModel.IContainer components = null;
+
+        public EvrovoRibbon()
+            : base(Globals.Factory.GetRibbonFactory()) {
+            InitializeComponent();
+        }
         internal Microsoft.Office.Tools.Ribbon.RibbonTab tabEvrovo;
         internal Microsoft.Office.Tools.Ribbon.RibbonGroup grpWarnings;
         internal Microsoft.Office.Tools.Ribbon.RibbonGroup grpAbout;
@@ -14,6 +19,8 @@ namespace PeldaRix {
         public Microsoft.Office.Tools.Ribbon.RibbonButton cmdGeocodeData;
         internal Microsoft.Office.Tools.Ribbon.RibbonButton cmdSave;
         public Microsoft.Office.Tools.Ribbon.RibbonToggleButton cmdToggleCluster;
+        internal Microsoft.Office.Tools.Ribbon.RibbonToggleButton cmdTogglePinLabels;
+        internal Microsoft.Office.Tools.Ribbon.RibbonToggleButton PinTooltips;
         internal Microsoft.Office.Tools.Ribbon.RibbonGroup grpSearch;
         internal Microsoft.Office.Tools.Ribbon.RibbonEditBox myAddress;
         internal Microsoft.Office.Tools.Ribbon.RibbonButton cmdMapAddress;
@@ -112,6 +119,8 @@ namespace PeldaRix {
             cmdTogglePins = Factory.CreateRibbonToggleButton();
             cmdLegend = Factory.CreateRibbonToggleButton();
             cmdToggleCluster = Factory.CreateRibbonToggleButton();
+            cmdTogglePinLabels = Factory.CreateRibbonToggleButton();
+            PinTooltips = Factory.CreateRibbonToggleButton();
             cmdPrint = Factory.CreateRibbonButton();
             cmdSavePdf = Factory.CreateRibbonButton();
             cmdExportImage = Factory.CreateRibbonButton();
@@ -274,6 +283,8 @@ namespace PeldaRix {
             grpPins.Items.Add(cmdTogglePins);
             grpPins.Items.Add(cmdLegend);
             grpPins.Items.Add(cmdToggleCluster);
+            grpPins.Items.Add(cmdTogglePinLabels);
+            grpPins.Items.Add(PinTooltips);
             grpPins.Label = "Pins";
             grpPins.Name = "grpPins";
             // 
@@ -536,6 +547,23 @@ namespace PeldaRix {
             cmdToggleCluster.SuperTip = "Groups pins that are close to each other into a single cluster.";
             cmdToggleCluster.Click += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(ToggleCluster);
             // 
+            // cmdTogglePinLabels
+            // 
+            cmdTogglePinLabels.Label = "Pin labels";
+            cmdTogglePinLabels.Name = "cmdTogglePinLabels";
+            cmdTogglePinLabels.ScreenTip = "Show pin labels";
+            cmdTogglePinLabels.SuperTip = "Shows each pin's label next to it on the map.";
+            cmdTogglePinLabels.Click += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(cmdLegend_Click);
+            // 
+            // PinTooltips
+            // 
+            PinTooltips.Checked = true;
+            PinTooltips.Label = "Pin tooltips";
+            PinTooltips.Name = "PinTooltips";
+            PinTooltips.ScreenTip = "Show pin tooltips";
+            PinTooltips.SuperTip = "Shows a pin's tooltip when the mouse rests on it.";
+            PinTooltips.Click += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(cmdLegend_Click);
+            // 
             // cmdPrint
             // 
             cmdPrint.Enabled = false;
@@ -697,6 +725,12 @@ namespace PeldaRix {
             grpGetPro.PerformLayout();
             grpAbout.ResumeLayout(false);
             grpAbout.PerformLayout();
+        }
+    }
+
+    partial class ThisRibbonCollection {
+        internal EvrovoRibbon EvrovoRibbon {
+            get { return this.GetRibbon<EvrovoRibbon>(); }
         }
     }
 }

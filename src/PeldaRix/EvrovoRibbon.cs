@@ -127,7 +127,7 @@ namespace PeldaRix {
                 if (!CheckLicense()) return;
                 String VersionMessage;
                 VersionMessage = Properties.Resources.UpgradeMessage;
-                VersionMessage = VersionMessage.Replace("{0}",Globals.ThisAddIn.GetVersionName());
+                VersionMessage = VersionMessage.Replace("{0}",Globals.ThisAddIn.prodVersionName());
                 // The {1} placeholder gets the row limit for the edition: 300 for Lite, 100 for
                 // anything else. This matches the limits tested below.
                 VersionMessage = VersionMessage.Replace("{1}", (Globals.ThisAddIn.CurrentVersion == ThisAddIn.EvrovoVersion.Lite ? 300 : 100).ToString());
@@ -137,15 +137,15 @@ namespace PeldaRix {
                 // limits the workbook must carry a stored checksum, and every data table must
                 // carry its own, before the map is drawn.
                 if ((Globals.ThisAddIn.CurrentVersion == ThisAddIn.EvrovoVersion.Lite && tab.TotalRowCount > 300) || (Globals.ThisAddIn.CurrentVersion == ThisAddIn.EvrovoVersion.Viewer && tab.TotalRowCount > 100)) {
-                    if (Utility.Utility.GetDocumentProperty("checksum") == null)
+                    if (Utility.Utility.GetDocumentProperty("EvrovoChecksum") == null)
                     {
                         MessageBox.Show(Properties.Resources.MessageBoxEvrovoAllDataTablesNotFoundInfo, Properties.Resources.MessageBoxEvrovoCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return;
                     }
-                    // The stored checksum and salt are joined and compared with a value computed
+                    // The two stored checksum parts are joined and compared with a value computed
                     // from the workbook. On a mismatch the user is offered the upgrade page, and
                     // the map is not loaded.
-                    if (Utility.Utility.GetDocumentProperty("checksum") + Utility.Utility.GetDocumentProperty("salt") != Utility.Utility.GetEvrovoChecksum()) {
+                    if (Utility.Utility.GetDocumentProperty("EvrovoChecksum") + Utility.Utility.GetDocumentProperty("EvrovoChecksumLong") != Utility.Utility.GetEvrovoChecksum()) {
                         if (MessageBox.Show(VersionMessage, Properties.Resources.MessageBoxEvrovoCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes) {
                             Process.Start("https://www.mapshop.example/Evrovo/buyEvrovoPro.aspx");
                         }
@@ -432,7 +432,7 @@ namespace PeldaRix {
         /// <param name="sender">unused</param>
         /// <param name="e">unused</param>
         private void cmdSettings_Click(object sender, RibbonControlEventArgs e) {
-            frmSettings dialog = new frmSettings();
+            frmProviderSettings dialog = new frmProviderSettings();
             if (dialog.ShowDialog() == DialogResult.OK) {
                 // The map object is rebuilt so that changed settings take effect on the next load.
                 Globals.ThisAddIn.map = new MyMap();
@@ -455,7 +455,7 @@ namespace PeldaRix {
                     // for Viewer). Only when it passes does the general 3000-row geocoding cap
                     // apply.
                     if (Globals.ThisAddIn.CurrentVersion == ThisAddIn.EvrovoVersion.Lite && range.Rows.Count > 300 || Globals.ThisAddIn.CurrentVersion == ThisAddIn.EvrovoVersion.Viewer && range.Rows.Count > 100) {
-                        MessageBox.Show(Properties.Resources.MessageBoxForYourSelectedCountIs + Convert.ToString(range.Rows.Count) + Properties.Resources.MessageBoxOnlyCanBeMapped + Globals.ThisAddIn.GetVersionName() + Properties.Resources.MessageBoxInYourMapEdition + (Globals.ThisAddIn.CurrentVersion == ThisAddIn.EvrovoVersion.Lite ? 300 : 100).ToString() + Properties.Resources.MessageBoxItemsWillBeMapped, Properties.Resources.MessageBoxEvrovoCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        MessageBox.Show(Properties.Resources.MessageBoxForYourSelectedCountIs + Convert.ToString(range.Rows.Count) + Properties.Resources.MessageBoxOnlyCanBeMapped + Globals.ThisAddIn.prodVersionName() + Properties.Resources.MessageBoxInYourMapEdition + (Globals.ThisAddIn.CurrentVersion == ThisAddIn.EvrovoVersion.Lite ? 300 : 100).ToString() + Properties.Resources.MessageBoxItemsWillBeMapped, Properties.Resources.MessageBoxEvrovoCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                     else if (range.Rows.Count > 3000) {
                         MessageBox.Show(Properties.Resources.MessageBoxForYourSelectedCountIs + Convert.ToString(range.Rows.Count) + Properties.Resources.MessageBoxIsTooLarge + 3000.ToString() + Properties.Resources.MessageBoxItemsWillBeMapped, Properties.Resources.MessageBoxEvrovoCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -523,20 +523,20 @@ namespace PeldaRix {
                     fsheet.Cells.Clear();
                 }
                 fsheet.Range["A1", Type.Missing].Value2 = "Evrovo Type";
-                fsheet.Range["G1", Type.Missing].Value2 = "Binding";
-                fsheet.Range["H1", Type.Missing].Value2 = "Size";
-                fsheet.Range["I1", Type.Missing].Value2 = "Color";
-                fsheet.Range["J1", Type.Missing].Value2 = "Value";
-                fsheet.Range["K1", Type.Missing].Value2 = "Cluster";
+                fsheet.Range["C1", Type.Missing].Value2 = "Latitude";
+                fsheet.Range["D1", Type.Missing].Value2 = "Longitude";
+                fsheet.Range["E1", Type.Missing].Value2 = "Elevation";
+                fsheet.Range["F1", Type.Missing].Value2 = "Name";
+                fsheet.Range["G1", Type.Missing].Value2 = "Time";
                 // Data rows start on sheet row 2, below the header. Columns C to G hold latitude,
                 // longitude, elevation, name and time.
-                for (int i = 1; i < loader.recs.Count; i++) {
-                    fsheet.Range["A" + (i + 1).ToString(), Type.Missing].Value2 = loader.recs[i].type;
-                    fsheet.Range["C" + (i + 1).ToString(), Type.Missing].Value2 = loader.recs[i].lat;
-                    fsheet.Range["D" + (i + 1).ToString(), Type.Missing].Value2 = loader.recs[i].lng;
-                    fsheet.Range["E" + (i + 1).ToString(), Type.Missing].Value2 = loader.recs[i].ele;
-                    fsheet.Range["F" + (i + 1).ToString(), Type.Missing].Value2 = loader.recs[i].name;
-                    fsheet.Range["G" + (i + 1).ToString(), Type.Missing].Value2 = loader.recs[i].time;
+                for (int i = 0; i < loader.recs.Count; i++) {
+                    fsheet.Range["A" + (i + 2).ToString(), Type.Missing].Value2 = loader.recs[i].type;
+                    fsheet.Range["C" + (i + 2).ToString(), Type.Missing].Value2 = loader.recs[i].lat;
+                    fsheet.Range["D" + (i + 2).ToString(), Type.Missing].Value2 = loader.recs[i].lng;
+                    fsheet.Range["E" + (i + 2).ToString(), Type.Missing].Value2 = loader.recs[i].ele;
+                    fsheet.Range["F" + (i + 2).ToString(), Type.Missing].Value2 = loader.recs[i].name;
+                    fsheet.Range["G" + (i + 2).ToString(), Type.Missing].Value2 = loader.recs[i].time;
                 }
 
             }

@@ -89,7 +89,7 @@ namespace PeldaRix
                 {
                     // After the error is shown, the current in-memory values are written over the
                     // file, so an unreadable file is replaced by them.
-                    new Evrovo.Utility.UnexpectedError("Error in Evrovo.Settings", ex).ShowDialog();
+                    new global::Evrovo.Utility.UnexpectedError("Error in Evrovo.Settings", ex).ShowDialog();
                     //Hope you can do something like delete the file...
                     Save();
                 }
@@ -106,7 +106,7 @@ namespace PeldaRix
             //always update the version number when saved
             _Default.VersionNumber = Assembly.GetExecutingAssembly().GetName().Version.ToString();
 
-            Evrovo.Utility.Utility.SaveAsXml(_Default, Utility.GetExecutingAssemblyLocation() + "\\EvrovoSettings.xml");
+            global::Evrovo.Utility.Utility.SaveAsXml(_Default, Utility.GetExecutingAssemblyLocation() + "\\EvrovoSettings.xml");
         }
 
     }

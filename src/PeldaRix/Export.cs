@@ -29,15 +29,15 @@ namespace PeldaRix
             // The pause lets the task pane finish repainting before the screen is read, since the
             // capture copies screen pixels rather than rendering the control.
             System.Threading.Thread.Sleep(500);
-            Point p = ThisAddIn.TaskPaneControl1.MapBrowser.Parent.PointToScreen(ThisAddIn.TaskPaneControl1.MapBrowser.Location);
+            Point p = Globals.ThisAddIn.TaskPaneControl1.MapBrowser.Parent.PointToScreen(Globals.ThisAddIn.TaskPaneControl1.MapBrowser.Location);
 
-            Bitmap bitmap = new Bitmap(ThisAddIn.TaskPaneControl1.MapBrowser.Width, ThisAddIn.TaskPaneControl1.MapBrowser.Height);
+            Bitmap bitmap = new Bitmap(Globals.ThisAddIn.TaskPaneControl1.MapBrowser.Width, Globals.ThisAddIn.TaskPaneControl1.MapBrowser.Height);
 
             Graphics g = Graphics.FromImage((System.Drawing.Image)bitmap);
 
             // Whatever window lies on top of the map at this moment is captured too, because
             // pixels come from the screen.
-            g.CopyFromScreen(p.X, p.Y, 0, 0, ThisAddIn.TaskPaneControl1.MapBrowser.Size);
+            g.CopyFromScreen(p.X, p.Y, 0, 0, Globals.ThisAddIn.TaskPaneControl1.MapBrowser.Size);
 
             Image image = (Image)bitmap; 
 

@@ -20,7 +20,8 @@ namespace PeldaRix
 
 			public List<string> GeocodeResultFieldLabels
 			{
-			get { return new List<string>(); }
+			// The keys Geocode puts in its results, in the same order.
+			get { return new List<string> { "Latitude", "Longitude" }; }
 			}
 		private BingMaps.BMSettings settings;
 
@@ -43,6 +44,24 @@ namespace PeldaRix
 
 
 
+
+		/// <summary>
+		/// Returns 1 with the first match's point under "Latitude" and "Longitude", or 0 with no
+		/// results when Bing finds nothing or the request fails.
+		/// </summary>
+		public double Geocode(string searchAddress, out Dictionary<string, string> results)
+		{
+			results = new Dictionary<string, string>();
+			string _result = bingFindLocation(searchAddress, APIKey);
+			if (_result == "")
+			{ return (double)0; }
+
+			// Written as the service gives them; bingFindLocation puts lat first, then lng.
+			string[] latlng = _result.Split(',');
+			results.Add("Latitude", latlng[0]);
+			results.Add("Longitude", latlng[1]);
+			return (double)1;
+		}
 
 		public Boolean IsValidAPIKey()
 		{

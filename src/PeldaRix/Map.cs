@@ -100,12 +100,12 @@ namespace PeldaRix
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return Globals.Ribbons.EvrovoRibbon.cmdAutoRefresh.Checked;
+                return Globals.Ribbons.EvrovoRibbon.cmdToggleAutoMap.Checked;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                Globals.Ribbons.EvrovoRibbon.cmdAutoRefresh.Checked = value;
+                Globals.Ribbons.EvrovoRibbon.cmdToggleAutoMap.Checked = value;
             }
         }
 

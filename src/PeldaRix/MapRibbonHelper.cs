@@ -50,9 +50,9 @@ namespace PeldaRix
         /// </summary>
         static public Worksheet Sheet()
         {
-            if (EvrovoDataTables.Workbook != null)
+            if (EvrovoDataTables.ActiveWorkbook != null)
             {
-                foreach (Worksheet sheet in EvrovoDataTables.Workbook.Worksheets)
+                foreach (Worksheet sheet in EvrovoDataTables.ActiveWorkbook.Worksheets)
                     if (sheet.Name.ToUpper() == "HIDDENSHEETNAME")
                         return sheet;
             }
@@ -69,10 +69,10 @@ namespace PeldaRix
             Worksheet sheet = Sheet();
             if (sheet == null)
             {
-                Worksheet activeSheet = EvrovoDataTables.Workbook.ActiveSheet;
+                Worksheet activeSheet = EvrovoDataTables.ActiveWorkbook.ActiveSheet;
                 // Adds the sheet after the current last sheet. Adding it makes the new sheet
                 // active, so the user's sheet is saved first and activated again below.
-                sheet = EvrovoDataTables.Workbook.Worksheets.Add(Type.Missing, EvrovoDataTables.Workbook.Worksheets[EvrovoDataTables.Workbook.Worksheets.Count], Type.Missing, Type.Missing);
+                sheet = EvrovoDataTables.ActiveWorkbook.Worksheets.Add(Type.Missing, EvrovoDataTables.ActiveWorkbook.Worksheets[EvrovoDataTables.ActiveWorkbook.Worksheets.Count], Type.Missing, Type.Missing);
                 sheet.Name = "HIDDENSHEETNAME";
                 // Very hidden means the user can't unhide the sheet through Excel's own Unhide
                 // command; only code can show it again.
@@ -83,7 +83,7 @@ namespace PeldaRix
                 // using spreadsheet mode, we need to re-check to see if any existing maps for this file
                 // are valid.
                 // Open the folder containing serialized data tables
-                DirectoryInfo di = new DirectoryInfo(Utility.Utility.DataTableFolder);
+                DirectoryInfo di = new DirectoryInfo(XMLConfigLoader.XmlFolderPath());
 
                 // Loop through each file
                 foreach (FileInfo fi in di.GetFiles())
@@ -102,7 +102,7 @@ namespace PeldaRix
                         r.Close();
 
                         // If the table's Excel workbook is *this* Excel workbook, save it!
-                        if (thisT.workbook == EvrovoDataTables.Workbook.Name)
+                        if (thisT.workbook == EvrovoDataTables.ActiveWorkbook.Name)
                             thisT.Save();
                     }
                     // not valid a EvrovoDataTable serialized file

@@ -13,14 +13,11 @@ using Microsoft.Office.Interop.Excel;
 using System.Runtime.InteropServices;
 using Microsoft.Office.Core;
 using System.Reflection;
-using WA_JSON_Lib;
-using License;
 using System.Resources;
 using Evrovo;
 using System.Net.NetworkInformation;
 using System.Globalization;
 using Microsoft.Win32;
-using EvrovoTask;
 using Microsoft.Office.Interop.Excel;
 using System.Data.OleDb;
 using System.Dynamic;
@@ -46,6 +43,27 @@ namespace PeldaRix
             FreeForever = 5,
         }
         internal EvrovoVersion AppVersion;
+        public EvrovoVersion CurrentVersion { get { return AppVersion; } set { AppVersion = value; } }
+
+        /// <summary>
+        /// True in the paid editions, whose exports carry no free-edition banner.
+        /// </summary>
+        public static bool ASPFree
+        {
+            get
+            {
+                EvrovoVersion v = Globals.ThisAddIn.CurrentVersion;
+                return v == EvrovoVersion.Lite || v == EvrovoVersion.Pro || v == EvrovoVersion.Developer;
+            }
+        }
+
+        /// <summary>
+        /// The folder where exported files are written.
+        /// </summary>
+        public static string WorkingDirectory()
+        {
+            return global::Evrovo.Folders.Utility.GetApplicationDataFolder();
+        }
         #region Constants
 
         //max geocodes      
@@ -193,7 +211,7 @@ namespace PeldaRix
             }
         }
 
-        public List<LatLong> Polygon
+        public List<LatitudeLongitude> Polygon
         {
             get
             {
@@ -359,13 +377,13 @@ namespace PeldaRix
             {
                 Heatmap = true;
                 Clustering = false;
-                myRibbon.chkShowHeatmap.Checked = myRibbon.Heatmapsize.Visible = myRibbon.HeatmapIntensity.Visible = true;
-                myRibbon.chkShowPins.Checked = myRibbon.cmdToggleCluster.Checked = myRibbon.cmdToggleCluster.Visible = false;
+                myRibbon.cmdToggleHeatmap.Checked = myRibbon.Heatmapsize.Visible = myRibbon.HeatmapIntensity.Visible = true;
+                myRibbon.cmdTogglePins.Checked = myRibbon.cmdToggleCluster.Checked = myRibbon.cmdToggleCluster.Visible = false;
             }
 
             if (global::Evrovo.Utility.Utility.GetDocumentProperty("EvrovoLabels") != null && global::Evrovo.Utility.Utility.GetDocumentProperty("EvrovoLabels") == "True")
             {//activates visibleLabelLayer
-                myRibbon.chkPinLabels.Checked = true;
+                myRibbon.cmdTogglePinLabels.Checked = true;
             }
 
             // Clustering is only ever switched off from the stored value, so a missing or "True"
@@ -378,7 +396,7 @@ namespace PeldaRix
 
             if (global::Evrovo.Utility.Utility.GetDocumentProperty("EvrovoAutoZoom") != null && global::Evrovo.Utility.Utility.GetDocumentProperty("EvrovoAutoZoom") == "True")
             {//should be unchecked by defaults
-                myRibbon.chkAutoRefreshMap.Checked = true;
+                myRibbon.cmdToggleAutoMap.Checked = true;
             }
 
             if (global::Evrovo.Utility.Utility.GetDocumentProperty("EvrovoTaskPanePosition") != null)
@@ -429,13 +447,13 @@ namespace PeldaRix
             if (global::Evrovo.Utility.Utility.GetDocumentProperty("EvrovoTaskPaneVisible") != null && global::Evrovo.Utility.Utility.GetDocumentProperty("EvrovoTaskPaneVisible") == "True")
             {
                 this.TaskPane.Visible = true;
-                myRibbon.chkShowMap.Checked = true;
+                myRibbon.cmdToggleMap.Checked = true;
                 //panel opens
                 myRibbon.loadmap();
             }
             else
             {
-                myRibbon.chkShowMap.Checked = false;
+                myRibbon.cmdToggleMap.Checked = false;
             }
         }
 
@@ -507,6 +525,51 @@ namespace PeldaRix
             }
         }
 
+        /// <summary>
+        /// Sets the edition from the stored product key, creates the chosen map and geocode
+        /// providers (or their defaults) and wires the Excel events to the handlers above.
+        /// </summary>
+        private void ThisAddIn_Startup(object sender, System.EventArgs e)
+        {
+            WorkbooksList = new WorkbookDataList();
+            CurrentVersion = global::Evrovo.Utility.Utility.GetVersion(EvrovoSettings.Default.ProductKey);
+
+            EvrovoMapProviders mapProviders = EvrovoMapProviders.Load();
+            mapProvider = mapProviders.Find(EvrovoSettings.Default.MapProvider) ?? mapProviders.Default;
+            evrovoMap = mapProvider.GetProvider();
+            EvrovoGeocodeProviders geocodeProviders = EvrovoGeocodeProviders.Load();
+            geocodeProvider = geocodeProviders.Find(EvrovoSettings.Default.GeocodeProvider) ?? geocodeProviders.Default;
+            evrovoGeocoder = geocodeProvider.GetProvider();
+            map = new MyMap();
+
+            this.Application.WorkbookActivate += wb => Application_WorkbookActivate(wb, null);
+            this.Application.WindowDeactivate += ThisAddIn_Application_WindowDeactivate;
+            this.Application.WorkbookOpen += WorkbookOpen;
+            this.Application.WorkbookBeforeSave += ThisAddIn_Application_WorkbookBeforeClose;
+            this.Application.SheetCalculate += sh => SheetCalculate(((Excel.Worksheet)sh).UsedRange);
+        }
+
+        /// <summary>
+        /// Loads the workbook's saved ranges: each data table's range becomes a named range on
+        /// its sheet, so that a change inside it reaches SheetChange.
+        /// </summary>
+        public void loadRanges()
+        {
+            foreach (EvrovoDataTable t in new EvrovoDataTables())
+            {
+                if (t.SheetRef == null)
+                {
+                    continue;
+                }
+                Microsoft.Office.Tools.Excel.Worksheet sheet = Globals.Factory.GetVstoObject(t.SheetRef);
+                if (sheet.Controls.Contains(t.name))
+                {
+                    sheet.Controls.Remove(t.name);
+                }
+                sheet.Controls.AddNamedRange(sheet.Range[t.dataRange, Type.Missing], t.name).Change += SheetChange;
+            }
+        }
+
         private void ThisAddIn_Shutdown(object sender, System.EventArgs e)
         {
         }
@@ -517,7 +580,7 @@ namespace PeldaRix
         /// </summary>
         private void DoRefresh()
         {
-            if (Globals.Ribbons.EvrovoRibbon.chkAutoRefreshMap.Checked)
+            if (Globals.Ribbons.EvrovoRibbon.cmdToggleAutoMap.Checked)
             {
                 var autoZoom = EvrovoSettings.Default.AutoZoomMap;
                 Globals.Ribbons.EvrovoRibbon.loadmap();
@@ -529,7 +592,7 @@ namespace PeldaRix
         /// </summary>
         private void SheetCalculate(Excel.Range TargetRange)
         {
-            if (Globals.Ribbons.EvrovoRibbon.chkAutoRefreshMap.Checked)
+            if (Globals.Ribbons.EvrovoRibbon.cmdToggleAutoMap.Checked)
             {
                 Globals.Ribbons.EvrovoRibbon.loadmap();
             }
@@ -537,7 +600,7 @@ namespace PeldaRix
 
         private void SheetChange(Excel.Range TargetRange)
         {
-            if (Globals.Ribbons.EvrovoRibbon.chkAutoRefreshMap.Checked)
+            if (Globals.Ribbons.EvrovoRibbon.cmdToggleAutoMap.Checked)
             {
                 Globals.Ribbons.EvrovoRibbon.loadmap();
             }
@@ -574,7 +637,7 @@ namespace PeldaRix
 
             if (TaskPaneValue != null)
             {
-                Globals.Ribbons.EvrovoRibbon.chkShowMap.Checked = TaskPaneValue.Visible;
+                Globals.Ribbons.EvrovoRibbon.cmdToggleMap.Checked = TaskPaneValue.Visible;
             }
         }
 
@@ -584,27 +647,27 @@ namespace PeldaRix
         /// </summary>
         public void taskPaneValue_DockPositionChanged(object sender, EventArgs e)
         {
-            Globals.Ribbons.EvrovoRibbon.chkDockLeft.Checked = Globals.Ribbons.EvrovoRibbon.chkDockTop.Checked = Globals.Ribbons.EvrovoRibbon.chkDockRight.Checked = Globals.Ribbons.EvrovoRibbon.chkDockBottom.Checked = Globals.Ribbons.EvrovoRibbon.chkUndock.Checked = false;
+            Globals.Ribbons.EvrovoRibbon.cmdDockLeft.Checked = Globals.Ribbons.EvrovoRibbon.cmdDockTop.Checked = Globals.Ribbons.EvrovoRibbon.cmdDockRight.Checked = Globals.Ribbons.EvrovoRibbon.cmdDockBottom.Checked = Globals.Ribbons.EvrovoRibbon.cmdDockFloat.Checked = false;
 
             if (TaskPaneValue.DockPosition == MsoCTPDockPosition.msoCTPDockPositionLeft)
             {
-                Globals.Ribbons.EvrovoRibbon.chkDockLeft.Checked = true;
+                Globals.Ribbons.EvrovoRibbon.cmdDockLeft.Checked = true;
             }
             else if (TaskPaneValue.DockPosition == MsoCTPDockPosition.msoCTPDockPositionTop)
             {
-                Globals.Ribbons.EvrovoRibbon.chkDockTop.Checked = true;
+                Globals.Ribbons.EvrovoRibbon.cmdDockTop.Checked = true;
             }
             else if (TaskPaneValue.DockPosition == MsoCTPDockPosition.msoCTPDockPositionRight)
             {
-                Globals.Ribbons.EvrovoRibbon.chkDockRight.Checked = true;
+                Globals.Ribbons.EvrovoRibbon.cmdDockRight.Checked = true;
             }
             else if (TaskPaneValue.DockPosition == MsoCTPDockPosition.msoCTPDockPositionBottom)
             {
-                Globals.Ribbons.EvrovoRibbon.chkDockBottom.Checked = true;
+                Globals.Ribbons.EvrovoRibbon.cmdDockBottom.Checked = true;
             }
             else
             {
-                Globals.Ribbons.EvrovoRibbon.chkUndock.Checked = true;
+                Globals.Ribbons.EvrovoRibbon.cmdDockFloat.Checked = true;
             }
         }
 
@@ -614,19 +677,19 @@ namespace PeldaRix
         {
             WorkbookData wbData = WorkbooksList.Find(wb);
 
-            wbData.RibbonFindLocation = Globals.Ribbons.EvrovoRibbon.txtFindLocation.Text;
-            wbData.RibbonShowMap = Globals.Ribbons.EvrovoRibbon.chkShowMap.Checked;
-            wbData.RibbonDockLeft = Globals.Ribbons.EvrovoRibbon.chkDockLeft.Checked;
-            wbData.RibbonDockRight = Globals.Ribbons.EvrovoRibbon.chkDockRight.Checked;
-            wbData.RibbonDockTop = Globals.Ribbons.EvrovoRibbon.chkDockTop.Checked;
-            wbData.RibbonDockBottom = Globals.Ribbons.EvrovoRibbon.chkDockBottom.Checked;
-            wbData.RibbonUndock = Globals.Ribbons.EvrovoRibbon.chkUndock.Checked;
+            wbData.RibbonFindLocation = Globals.Ribbons.EvrovoRibbon.myAddress.Text;
+            wbData.RibbonShowMap = Globals.Ribbons.EvrovoRibbon.cmdToggleMap.Checked;
+            wbData.RibbonDockLeft = Globals.Ribbons.EvrovoRibbon.cmdDockLeft.Checked;
+            wbData.RibbonDockRight = Globals.Ribbons.EvrovoRibbon.cmdDockRight.Checked;
+            wbData.RibbonDockTop = Globals.Ribbons.EvrovoRibbon.cmdDockTop.Checked;
+            wbData.RibbonDockBottom = Globals.Ribbons.EvrovoRibbon.cmdDockBottom.Checked;
+            wbData.RibbonUndock = Globals.Ribbons.EvrovoRibbon.cmdDockFloat.Checked;
             wbData.RibbonHeatmapSize = Globals.Ribbons.EvrovoRibbon.Heatmapsize.SelectedItemIndex;
             wbData.RibbonHeatmapIntensity = Globals.Ribbons.EvrovoRibbon.HeatmapIntensity.SelectedItemIndex;
-            wbData.RibbonShowPins = Globals.Ribbons.EvrovoRibbon.chkShowPins.Checked;
-            wbData.RibbonPinLabels = Globals.Ribbons.EvrovoRibbon.chkPinLabels.Checked;
+            wbData.RibbonShowPins = Globals.Ribbons.EvrovoRibbon.cmdTogglePins.Checked;
+            wbData.RibbonPinLabels = Globals.Ribbons.EvrovoRibbon.cmdTogglePinLabels.Checked;
             wbData.RibbonPinClustering = Globals.Ribbons.EvrovoRibbon.cmdToggleCluster.Checked;
-            wbData.RibbonAutoRefreshMap = Globals.Ribbons.EvrovoRibbon.chkAutoRefreshMap.Checked;
+            wbData.RibbonAutoRefreshMap = Globals.Ribbons.EvrovoRibbon.cmdToggleAutoMap.Checked;
         }
 
         /// <summary>
@@ -636,23 +699,23 @@ namespace PeldaRix
         {//restore the state of the ribbon commands aftr we've paged away
             WorkbookData wbData = WorkbooksList.Find(wb);
 
-            Globals.Ribbons.EvrovoRibbon.txtFindLocation.Text = wbData.RibbonFindLocation;
-            Globals.Ribbons.EvrovoRibbon.chkShowMap.Checked = wbData.RibbonShowMap;
-            Globals.Ribbons.EvrovoRibbon.chkDockLeft.Checked = wbData.RibbonDockLeft;
-            Globals.Ribbons.EvrovoRibbon.chkDockRight.Checked = wbData.RibbonDockRight;
-            Globals.Ribbons.EvrovoRibbon.chkDockTop.Checked = wbData.RibbonDockTop;
-            Globals.Ribbons.EvrovoRibbon.chkDockBottom.Checked = wbData.RibbonDockBottom;
-            Globals.Ribbons.EvrovoRibbon.chkUndock.Checked = wbData.RibbonUndock;
+            Globals.Ribbons.EvrovoRibbon.myAddress.Text = wbData.RibbonFindLocation;
+            Globals.Ribbons.EvrovoRibbon.cmdToggleMap.Checked = wbData.RibbonShowMap;
+            Globals.Ribbons.EvrovoRibbon.cmdDockLeft.Checked = wbData.RibbonDockLeft;
+            Globals.Ribbons.EvrovoRibbon.cmdDockRight.Checked = wbData.RibbonDockRight;
+            Globals.Ribbons.EvrovoRibbon.cmdDockTop.Checked = wbData.RibbonDockTop;
+            Globals.Ribbons.EvrovoRibbon.cmdDockBottom.Checked = wbData.RibbonDockBottom;
+            Globals.Ribbons.EvrovoRibbon.cmdDockFloat.Checked = wbData.RibbonUndock;
             Globals.Ribbons.EvrovoRibbon.Heatmapsize.SelectedItemIndex = wbData.RibbonHeatmapSize;
             Globals.Ribbons.EvrovoRibbon.HeatmapIntensity.SelectedItemIndex = wbData.RibbonHeatmapIntensity;
-            Globals.Ribbons.EvrovoRibbon.chkShowPins.Checked = wbData.RibbonShowPins;
-            Globals.Ribbons.EvrovoRibbon.chkPinLabels.Checked = wbData.RibbonPinLabels;
+            Globals.Ribbons.EvrovoRibbon.cmdTogglePins.Checked = wbData.RibbonShowPins;
+            Globals.Ribbons.EvrovoRibbon.cmdTogglePinLabels.Checked = wbData.RibbonPinLabels;
             Globals.Ribbons.EvrovoRibbon.cmdToggleCluster.Checked = wbData.RibbonPinClustering;
-            Globals.Ribbons.EvrovoRibbon.chkAutoRefreshMap.Checked = wbData.RibbonAutoRefreshMap;
+            Globals.Ribbons.EvrovoRibbon.cmdToggleAutoMap.Checked = wbData.RibbonAutoRefreshMap;
 
             // Heatmap controls are shown exactly when pins are hidden, and the cluster toggle only
             // when pins are shown, so the two modes never appear together.
-            Globals.Ribbons.EvrovoRibbon.chkShowHeatmap.Checked = Globals.Ribbons.EvrovoRibbon.Heatmapsize.Visible = Globals.Ribbons.EvrovoRibbon.HeatmapIntensity.Visible = (!wbData.RibbonShowPins);
+            Globals.Ribbons.EvrovoRibbon.cmdToggleHeatmap.Checked = Globals.Ribbons.EvrovoRibbon.Heatmapsize.Visible = Globals.Ribbons.EvrovoRibbon.HeatmapIntensity.Visible = (!wbData.RibbonShowPins);
             Globals.Ribbons.EvrovoRibbon.cmdToggleCluster.Visible = wbData.RibbonShowPins;
         }
 

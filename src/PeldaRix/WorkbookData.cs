@@ -6,6 +6,7 @@ using Microsoft.Office.Core;
 using PeldaRix;
 using System.Windows.Forms;
 using System.Collections.Generic;
+using Evrovo;
 
 
 namespace PeldaRix
@@ -18,7 +19,7 @@ namespace PeldaRix
         public string CurLatLng;
         public bool Clustering;
         public bool Heatmap;
-        public List<LatLong> Polygon;
+        public List<LatitudeLongitude> Polygon;
         public string RibbonFindLocation;
         public bool RibbonShowMap;
         public bool RibbonDockLeft;
@@ -39,7 +40,7 @@ namespace PeldaRix
             // Clustering starts on while Heatmap and all ribbon flags start false and sizes at
             // zero.
             Clustering = true;
-            Polygon = new List<LatLong>();
+            Polygon = new List<LatitudeLongitude>();
             // Binds to whichever workbook is active at construction, so create this while the
             // target workbook is active; requires Globals.ThisAddIn to be set already.
             Workbook = Globals.ThisAddIn.Application.ActiveWorkbook;

@@ -124,12 +124,12 @@ namespace PeldaRix
                 // set default infobox columns
                 string da = mdt.dataRange;
                 // The address looks like "$B$2:$D$40", so Split('$')[1] is the first cell's column
-                // letters. For "B" this gives 2, and the line below produces "$2$3$4$", the
-                // selection's first three columns by number.
+                // letters. For "B" this gives 2, and the line below produces "2/,3/,4/,", the
+                // selection's first three columns by number as "column/link column" pairs.
                 int lastcolumn = Utility.GetExcelColumnNumber(da.Split('$')[1]);
                 // Post-increment makes each term use the current value before stepping it, so the
                 // three numbers are consecutive and start at lastcolumn itself.
-                mdt.InfoboxColumns = '$' + (lastcolumn++).ToString() + '$' + (lastcolumn++).ToString() + '$' + (lastcolumn++).ToString() + '$';
+                mdt.InfoboxColumns = (lastcolumn++).ToString() + "/," + (lastcolumn++).ToString() + "/," + (lastcolumn++).ToString() + "/,";
                 editDataSet1.Mdt = mdt;
 
                 ToolTip t = new ToolTip();

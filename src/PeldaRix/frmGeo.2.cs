@@ -11,8 +11,8 @@ using iTextSharp.text;
 using iTextSharp.text.pdf;
 using PeldaRix;
 using System.IO.Compression;
+using System.Globalization;
 using Excel = Microsoft.Office.Interop.Excel;
-using LordeLio.Properties;
 
 namespace PeldaRix
 {
@@ -37,7 +37,7 @@ namespace PeldaRix
                 if (add.Country.Trim() != "")
                 {
                     // A two-letter country is taken as a code and upper-cased. Longer names go
-                    // through qCountry.getcode.
+                    // through codo.getcode.
                     if (add.Country.Length == 2)
                     {
                         reqAddress = reqAddress + "," + add.Country.ToUpper();
@@ -49,8 +49,8 @@ namespace PeldaRix
                         // ahead with the other parts.
                         try
                         {
-                            reqAddress = reqAddress + "," + qCountry.getcode(add.Country.ToLower()).ToUpper();
-                            countrycode = qCountry.getcode(add.Country.ToLower()).ToUpper();
+                            reqAddress = reqAddress + "," + codo.getcode(add.Country).ToUpper();
+                            countrycode = codo.getcode(add.Country).ToUpper();
                         }
                         catch { }
                     }
@@ -263,15 +263,68 @@ namespace PeldaRix
             { }
             return add;
         }
+        /// <summary>
+        /// Fetches sURL and reads its JSON reply as a list of candidates (address, location x/y,
+        /// score 0-100, attributes, extent). The best scored of the first count candidates is
+        /// written back. If anything fails before the write-back, add is returned unchanged.
+        /// </summary>
+        private addressData parseLocJ2(string sURL, int count, addressData add)
+        {
+            try
+            {
+                WebClient myRequest = new WebClient();
+
+                // The JSON reader presents each key as an element, so the reply is read with the
+                // same XLinq calls as in Parsexml.
+                XElement toparent = XElement.Load(System.Runtime.Serialization.Json.JsonReaderWriterFactory.CreateJsonReader(myRequest.DownloadData(sURL), System.Xml.XmlDictionaryReaderQuotas.Max));
+                XElement parent = toparent.Element("candidates").Elements().Take(count).OrderByDescending(el => Convert.ToDouble(el.Element("score").Value, CultureInfo.InvariantCulture)).FirstOrDefault();
+
+                String score = parent.Element("score").Value;
+                String lat = parent.Element("location").Element("y").Value, lng = parent.Element("location").Element("x").Value;
+
+                // The score becomes a rating of 3, 2 or 1 at the 80 and 40 marks OSGeocoder uses on
+                // its 0-1 score, 3 being the best as Geocode's good-enough test and Parsexml's keep
+                // test read it.
+                double sc = Convert.ToDouble(score, CultureInfo.InvariantCulture);
+                add.geocodeRating = sc >= 80 ? 3 : sc >= 40 ? 2 : 1;
+                // The accuracy is the diagonal of the candidate's extent in kilometres, so a
+                // street address rates finer than a whole town; without an extent it is unchanged.
+                try
+                {
+                    XElement ext = parent.Element("extent");
+                    add.geocodeAccuracy = DistanceCalculator.distance(Convert.ToDouble(ext.Element("ymin").Value, CultureInfo.InvariantCulture), Convert.ToDouble(ext.Element("xmin").Value, CultureInfo.InvariantCulture), Convert.ToDouble(ext.Element("ymax").Value, CultureInfo.InvariantCulture), Convert.ToDouble(ext.Element("xmax").Value, CultureInfo.InvariantCulture), 'K');
+                }
+                catch { }
+                add.ConfiedenceCell.Value = score;
+                try
+                {
+                    add.MatchTypeCell.Value = parent.Element("attributes").Element("Addr_type").Value;
+                }
+                catch { }
+                try
+                {
+                    add.FormattedAddresscell.Value = parent.Element("address").Value;
+                }
+                catch { }
+                add.CalculationMethodCell.Value = sURL;
+                add.lat = lat;
+                add.lng = lng;
+                add.latcell.Value = add.lat;
+                add.lngcell.Value = add.lng;
+            }
+            catch (Exception ex)
+            { }
+            return add;
+        }
         public void UpdateBar()
         {
             try
             {
-                // This counts one finished row. With progval 3 of NoOfAddress 10, the label shows
-                // "3/10".
-                progval++;
-                this.progressBar1.Value = progval;
-                label2.Text = progval.ToString() + "/" + NoOfAddress.ToString();
+                // This counts one finished row. With _CurrentCount 3 of NoOfAddress 10, the label
+                // shows "3/10".
+                _CurrentCount++;
+                this.progressBar1.Value = _CurrentCount;
+                label3.Text = _CurrentCount.ToString() + "/" + NoOfAddress.ToString();
                 // The form closes after the final message once the bar reaches Maximum.
                 if (this.progressBar1.Value == this.progressBar1.Maximum)
                 {

@@ -12,7 +12,7 @@ namespace PeldaRix
         /// </summary>
         private void btnCancel_Click(object sender, EventArgs e)
         {
-            D87wGWRL2k = true;
+            cancel = true;
             this.Close();
         }
 
@@ -27,11 +27,11 @@ namespace PeldaRix
 
         private void btnConnect_Click(object sender, EventArgs e)
         {
-            if (ThisAddIn.evrovoGeocoder.ShowConfigurationUI() == System.Windows.Forms.DialogResult.OK)
+            if (Globals.ThisAddIn.evrovoGeocoder.ShowConfigurationUI() == System.Windows.Forms.DialogResult.OK)
             {
                 // The geocoder is fetched again from the provider after the configuration is
                 // accepted, so the settings just entered take effect.
-                ThisAddIn.evrovoGeocoder = ThisAddIn.geocodeProvider.GetProvider();
+                Globals.ThisAddIn.evrovoGeocoder = Globals.ThisAddIn.geocodeProvider.GetProvider();
             }
         }
 
@@ -41,9 +41,9 @@ namespace PeldaRix
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (zQrwAwOYT2 != null))
+            if (disposing && (components != null))
             {
-                zQrwAwOYT2.Dispose();
+                components.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -56,40 +56,40 @@ namespace PeldaRix
         /// </summary>
         private void InitializeComponent()
         {
-            this.ywDwv6t1I9 = new System.Windows.Forms.Label();
+            this.label7 = new System.Windows.Forms.Label();
             this.dataGridView1 = new System.Windows.Forms.DataGridView();
-            this.wi9wTEJC9N = new System.Windows.Forms.Label();
-            this.a8Iw7qKCJP = new System.Windows.Forms.Label();
-            this.PyCwOSIDMq = new System.Windows.Forms.Label();
-            this.J3FwNOn0kp = new System.Windows.Forms.Label();
-            this.oT3wLjreSC = new System.Windows.Forms.Label();
+            this.label8 = new System.Windows.Forms.Label();
+            this.label9 = new System.Windows.Forms.Label();
+            this.lblAdminRegion = new System.Windows.Forms.Label();
+            this.label11 = new System.Windows.Forms.Label();
+            this.label12 = new System.Windows.Forms.Label();
             this.cmbLocality = new System.Windows.Forms.ComboBox();
             this.cmbPostcode = new System.Windows.Forms.ComboBox();
             this.cmbAdminRegion = new System.Windows.Forms.ComboBox();
             this.cmbCountry = new System.Windows.Forms.ComboBox();
             this.cmbStreetAdd1 = new System.Windows.Forms.ComboBox();
-            this.yddwJ7b0ML = new System.Windows.Forms.CheckBox();
-            this.sPgwkkXP79 = new System.Windows.Forms.Button();
-            this.IUewC8DBK2 = new System.Windows.Forms.ProgressBar();
-            this.zyGwiivld1 = new System.Windows.Forms.Label();
+            this.chkHeaders = new System.Windows.Forms.CheckBox();
+            this.btnOk = new System.Windows.Forms.Button();
+            this.progressBar1 = new System.Windows.Forms.ProgressBar();
+            this.label3 = new System.Windows.Forms.Label();
             this.cmbStreetAdd2 = new System.Windows.Forms.ComboBox();
             this.cmbStreetAdd3 = new System.Windows.Forms.ComboBox();
-            this.MEewRkWplt = new System.Windows.Forms.CheckBox();
-            this.UAuwXYx1T8 = new System.Windows.Forms.Button();
-            this.agyw5L24nZ = new System.Windows.Forms.Label();
-            this.T0xwS8pfvR = new System.Windows.Forms.Button();
+            this.chkJigsaw = new System.Windows.Forms.CheckBox();
+            this.btnCancel = new System.Windows.Forms.Button();
+            this.lblSameAdmin = new System.Windows.Forms.Label();
+            this.btnConfig = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).BeginInit();
             this.SuspendLayout();
             // 
             // lblSelectHeaders
             // 
-            this.ywDwv6t1I9.AutoSize = true;
-            this.ywDwv6t1I9.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.ywDwv6t1I9.Location = new System.Drawing.Point(9, 19);
-            this.ywDwv6t1I9.Name = "lblSelectHeaders";
-            this.ywDwv6t1I9.Size = new System.Drawing.Size(88, 13);
-            this.ywDwv6t1I9.TabIndex = 24;
-            this.ywDwv6t1I9.Text = "1. Select Columns";
+            this.label7.AutoSize = true;
+            this.label7.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label7.Location = new System.Drawing.Point(9, 19);
+            this.label7.Name = "lblSelectHeaders";
+            this.label7.Size = new System.Drawing.Size(88, 13);
+            this.label7.TabIndex = 24;
+            this.label7.Text = "1. Select Columns";
             // 
             // dataGridView1
             // 
@@ -105,48 +105,48 @@ namespace PeldaRix
             // 
             // lblPostcode
             // 
-            this.wi9wTEJC9N.AutoSize = true;
-            this.wi9wTEJC9N.Location = new System.Drawing.Point(11, 310);
-            this.wi9wTEJC9N.Name = "lblPostcode";
-            this.wi9wTEJC9N.Size = new System.Drawing.Size(43, 13);
-            this.wi9wTEJC9N.TabIndex = 22;
-            this.wi9wTEJC9N.Text = "Country";
+            this.label8.AutoSize = true;
+            this.label8.Location = new System.Drawing.Point(11, 310);
+            this.label8.Name = "lblPostcode";
+            this.label8.Size = new System.Drawing.Size(43, 13);
+            this.label8.TabIndex = 22;
+            this.label8.Text = "Country";
             // 
             // lblStreetAdd1
             // 
-            this.a8Iw7qKCJP.AutoSize = true;
-            this.a8Iw7qKCJP.Location = new System.Drawing.Point(11, 283);
-            this.a8Iw7qKCJP.Name = "lblStreetAdd1";
-            this.a8Iw7qKCJP.Size = new System.Drawing.Size(100, 13);
-            this.a8Iw7qKCJP.TabIndex = 21;
-            this.a8Iw7qKCJP.Text = "Country/Region Col";
+            this.label9.AutoSize = true;
+            this.label9.Location = new System.Drawing.Point(11, 283);
+            this.label9.Name = "lblStreetAdd1";
+            this.label9.Size = new System.Drawing.Size(100, 13);
+            this.label9.TabIndex = 21;
+            this.label9.Text = "Country/Region Col";
             // 
             // lblAdminRegion
             // 
-            this.PyCwOSIDMq.AutoSize = true;
-            this.PyCwOSIDMq.Location = new System.Drawing.Point(11, 256);
-            this.PyCwOSIDMq.Name = "lblAdminRegion";
-            this.PyCwOSIDMq.Size = new System.Drawing.Size(181, 13);
-            this.PyCwOSIDMq.TabIndex = 20;
-            this.PyCwOSIDMq.Text = "State/Prov/County Postcode Col";
+            this.lblAdminRegion.AutoSize = true;
+            this.lblAdminRegion.Location = new System.Drawing.Point(11, 256);
+            this.lblAdminRegion.Name = "lblAdminRegion";
+            this.lblAdminRegion.Size = new System.Drawing.Size(181, 13);
+            this.lblAdminRegion.TabIndex = 20;
+            this.lblAdminRegion.Text = "State/Prov/County Postcode Col";
             // 
             // lblLocality
             // 
-            this.J3FwNOn0kp.AutoSize = true;
-            this.J3FwNOn0kp.Location = new System.Drawing.Point(11, 229);
-            this.J3FwNOn0kp.Name = "lblLocality";
-            this.J3FwNOn0kp.Size = new System.Drawing.Size(101, 13);
-            this.J3FwNOn0kp.TabIndex = 19;
-            this.J3FwNOn0kp.Text = "Suburb/Locality Col";
+            this.label11.AutoSize = true;
+            this.label11.Location = new System.Drawing.Point(11, 229);
+            this.label11.Name = "lblLocality";
+            this.label11.Size = new System.Drawing.Size(101, 13);
+            this.label11.TabIndex = 19;
+            this.label11.Text = "Suburb/Locality Col";
             // 
             // lblCountry
             // 
-            this.oT3wLjreSC.AutoSize = true;
-            this.oT3wLjreSC.Location = new System.Drawing.Point(11, 202);
-            this.oT3wLjreSC.Name = "lblCountry";
-            this.oT3wLjreSC.Size = new System.Drawing.Size(76, 13);
-            this.oT3wLjreSC.TabIndex = 18;
-            this.oT3wLjreSC.Text = "Street Line 1 Col";
+            this.label12.AutoSize = true;
+            this.label12.Location = new System.Drawing.Point(11, 202);
+            this.label12.Name = "lblCountry";
+            this.label12.Size = new System.Drawing.Size(76, 13);
+            this.label12.TabIndex = 18;
+            this.label12.Text = "Street Line 1 Col";
             // 
             // cmbLocality
             // 
@@ -190,44 +190,44 @@ namespace PeldaRix
             // 
             // ckcBatch
             // 
-            this.yddwJ7b0ML.AutoSize = true;
-            this.yddwJ7b0ML.Checked = true;
-            this.yddwJ7b0ML.CheckState = System.Windows.Forms.CheckState.Checked;
-            this.yddwJ7b0ML.Location = new System.Drawing.Point(12, 169);
-            this.yddwJ7b0ML.Name = "ckcBatch";
-            this.yddwJ7b0ML.Size = new System.Drawing.Size(191, 17);
-            this.yddwJ7b0ML.TabIndex = 1;
-            this.yddwJ7b0ML.Text = "2. Select Geocoding Address Type";
-            this.yddwJ7b0ML.UseVisualStyleBackColor = true;
-            this.yddwJ7b0ML.CheckedChanged += new System.EventHandler(this.ckcBatch_CheckedChanged);
+            this.chkHeaders.AutoSize = true;
+            this.chkHeaders.Checked = true;
+            this.chkHeaders.CheckState = System.Windows.Forms.CheckState.Checked;
+            this.chkHeaders.Location = new System.Drawing.Point(12, 169);
+            this.chkHeaders.Name = "ckcBatch";
+            this.chkHeaders.Size = new System.Drawing.Size(191, 17);
+            this.chkHeaders.TabIndex = 1;
+            this.chkHeaders.Text = "2. Select Geocoding Address Type";
+            this.chkHeaders.UseVisualStyleBackColor = true;
+            this.chkHeaders.CheckedChanged += new System.EventHandler(this.ckcBatch_CheckedChanged);
             // 
             // btnOk
             // 
-            this.sPgwkkXP79.Location = new System.Drawing.Point(704, 329);
-            this.sPgwkkXP79.Name = "btnOk";
-            this.sPgwkkXP79.Size = new System.Drawing.Size(74, 23);
-            this.sPgwkkXP79.TabIndex = 10;
-            this.sPgwkkXP79.Text = "Ok";
-            this.sPgwkkXP79.UseVisualStyleBackColor = true;
-            this.sPgwkkXP79.Click += new System.EventHandler(this.btnOk_Click);
+            this.btnOk.Location = new System.Drawing.Point(704, 329);
+            this.btnOk.Name = "btnOk";
+            this.btnOk.Size = new System.Drawing.Size(74, 23);
+            this.btnOk.TabIndex = 10;
+            this.btnOk.Text = "Ok";
+            this.btnOk.UseVisualStyleBackColor = true;
+            this.btnOk.Click += new System.EventHandler(this.btnOk_Click);
             // 
             // ProgressBar1
             // 
-            this.IUewC8DBK2.Location = new System.Drawing.Point(68, 337);
-            this.IUewC8DBK2.Name = "ProgressBar1";
-            this.IUewC8DBK2.Size = new System.Drawing.Size(531, 13);
-            this.IUewC8DBK2.TabIndex = 29;
-            this.IUewC8DBK2.Visible = false;
+            this.progressBar1.Location = new System.Drawing.Point(68, 337);
+            this.progressBar1.Name = "ProgressBar1";
+            this.progressBar1.Size = new System.Drawing.Size(531, 13);
+            this.progressBar1.TabIndex = 29;
+            this.progressBar1.Visible = false;
             // 
             // lblOutOf
             // 
-            this.zyGwiivld1.AutoSize = true;
-            this.zyGwiivld1.Location = new System.Drawing.Point(608, 337);
-            this.zyGwiivld1.Name = "lblOutOf";
-            this.zyGwiivld1.Size = new System.Drawing.Size(16, 13);
-            this.zyGwiivld1.TabIndex = 30;
-            this.zyGwiivld1.Text = "...";
-            this.zyGwiivld1.Visible = false;
+            this.label3.AutoSize = true;
+            this.label3.Location = new System.Drawing.Point(608, 337);
+            this.label3.Name = "lblOutOf";
+            this.label3.Size = new System.Drawing.Size(16, 13);
+            this.label3.TabIndex = 30;
+            this.label3.Text = "...";
+            this.label3.Visible = false;
             // 
             // cmbStreetAdd2
             // 
@@ -247,72 +247,72 @@ namespace PeldaRix
             // 
             // chkUse3LineAddresses
             // 
-            this.MEewRkWplt.AutoSize = true;
-            this.MEewRkWplt.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.MEewRkWplt.Location = new System.Drawing.Point(687, 12);
-            this.MEewRkWplt.Name = "chkUse3LineAddresses";
-            this.MEewRkWplt.Size = new System.Drawing.Size(172, 17);
-            this.MEewRkWplt.TabIndex = 0;
-            this.MEewRkWplt.Text = "Use 3-line address structure";
-            this.MEewRkWplt.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            this.MEewRkWplt.UseVisualStyleBackColor = true;
+            this.chkJigsaw.AutoSize = true;
+            this.chkJigsaw.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.chkJigsaw.Location = new System.Drawing.Point(687, 12);
+            this.chkJigsaw.Name = "chkUse3LineAddresses";
+            this.chkJigsaw.Size = new System.Drawing.Size(172, 17);
+            this.chkJigsaw.TabIndex = 0;
+            this.chkJigsaw.Text = "Use 3-line address structure";
+            this.chkJigsaw.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.chkJigsaw.UseVisualStyleBackColor = true;
             // 
             // btnCancel
             // 
-            this.UAuwXYx1T8.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.UAuwXYx1T8.Location = new System.Drawing.Point(784, 329);
-            this.UAuwXYx1T8.Name = "btnCancel";
-            this.UAuwXYx1T8.Size = new System.Drawing.Size(75, 23);
-            this.UAuwXYx1T8.TabIndex = 11;
-            this.UAuwXYx1T8.Text = "Cancel";
-            this.UAuwXYx1T8.UseVisualStyleBackColor = true;
-            this.UAuwXYx1T8.Click += new System.EventHandler(this.btnCancel_Click);
+            this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.btnCancel.Location = new System.Drawing.Point(784, 329);
+            this.btnCancel.Name = "btnCancel";
+            this.btnCancel.Size = new System.Drawing.Size(75, 23);
+            this.btnCancel.TabIndex = 11;
+            this.btnCancel.Text = "Cancel";
+            this.btnCancel.UseVisualStyleBackColor = true;
+            this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
             // lblTotal
             // 
-            this.agyw5L24nZ.AutoSize = true;
-            this.agyw5L24nZ.Location = new System.Drawing.Point(11, 337);
-            this.agyw5L24nZ.Name = "lblTotal";
-            this.agyw5L24nZ.Size = new System.Drawing.Size(51, 13);
-            this.agyw5L24nZ.TabIndex = 31;
-            this.agyw5L24nZ.Text = "Progress";
-            this.agyw5L24nZ.Visible = false;
+            this.lblSameAdmin.AutoSize = true;
+            this.lblSameAdmin.Location = new System.Drawing.Point(11, 337);
+            this.lblSameAdmin.Name = "lblTotal";
+            this.lblSameAdmin.Size = new System.Drawing.Size(51, 13);
+            this.lblSameAdmin.TabIndex = 31;
+            this.lblSameAdmin.Text = "Progress";
+            this.lblSameAdmin.Visible = false;
             // 
             // btnConnect
             // 
-            this.T0xwS8pfvR.Location = new System.Drawing.Point(782, 283);
-            this.T0xwS8pfvR.Name = "btnConnect";
-            this.T0xwS8pfvR.Size = new System.Drawing.Size(75, 23);
-            this.T0xwS8pfvR.TabIndex = 9;
-            this.T0xwS8pfvR.Text = "Connect";
-            this.T0xwS8pfvR.UseVisualStyleBackColor = true;
-            this.T0xwS8pfvR.Visible = false;
-            this.T0xwS8pfvR.Click += new System.EventHandler(this.btnConnect_Click);
+            this.btnConfig.Location = new System.Drawing.Point(782, 283);
+            this.btnConfig.Name = "btnConnect";
+            this.btnConfig.Size = new System.Drawing.Size(75, 23);
+            this.btnConfig.TabIndex = 9;
+            this.btnConfig.Text = "Connect";
+            this.btnConfig.UseVisualStyleBackColor = true;
+            this.btnConfig.Visible = false;
+            this.btnConfig.Click += new System.EventHandler(this.btnConnect_Click);
             // 
             // frmGeo
             // 
-            this.AcceptButton = this.sPgwkkXP79;
+            this.AcceptButton = this.btnOk;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.CancelButton = this.UAuwXYx1T8;
+            this.CancelButton = this.btnCancel;
             this.ClientSize = new System.Drawing.Size(869, 364);
-            this.Controls.Add(this.T0xwS8pfvR);
-            this.Controls.Add(this.agyw5L24nZ);
-            this.Controls.Add(this.UAuwXYx1T8);
-            this.Controls.Add(this.MEewRkWplt);
+            this.Controls.Add(this.btnConfig);
+            this.Controls.Add(this.lblSameAdmin);
+            this.Controls.Add(this.btnCancel);
+            this.Controls.Add(this.chkJigsaw);
             this.Controls.Add(this.cmbStreetAdd3);
             this.Controls.Add(this.cmbStreetAdd2);
-            this.Controls.Add(this.zyGwiivld1);
-            this.Controls.Add(this.IUewC8DBK2);
-            this.Controls.Add(this.sPgwkkXP79);
-            this.Controls.Add(this.yddwJ7b0ML);
-            this.Controls.Add(this.ywDwv6t1I9);
+            this.Controls.Add(this.label3);
+            this.Controls.Add(this.progressBar1);
+            this.Controls.Add(this.btnOk);
+            this.Controls.Add(this.chkHeaders);
+            this.Controls.Add(this.label7);
             this.Controls.Add(this.dataGridView1);
-            this.Controls.Add(this.wi9wTEJC9N);
-            this.Controls.Add(this.a8Iw7qKCJP);
-            this.Controls.Add(this.PyCwOSIDMq);
-            this.Controls.Add(this.J3FwNOn0kp);
-            this.Controls.Add(this.oT3wLjreSC);
+            this.Controls.Add(this.label8);
+            this.Controls.Add(this.label9);
+            this.Controls.Add(this.lblAdminRegion);
+            this.Controls.Add(this.label11);
+            this.Controls.Add(this.label12);
             this.Controls.Add(this.cmbLocality);
             this.Controls.Add(this.cmbPostcode);
             this.Controls.Add(this.cmbAdminRegion);

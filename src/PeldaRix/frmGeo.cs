@@ -20,11 +20,13 @@ namespace PeldaRix
 
         private isocode codo = new isocode();
         private bool cancel = false;
+        private bool IsRetry = false;
         private string myKey = null;
 
         private System.Windows.Forms.Timer timer1;
         private int _Position;
         private int _CurrentCount;
+        private int NoOfAddress;
         private IContainer components;
         private Label label7;
         public DataGridView dataGridView1;
@@ -39,6 +41,7 @@ namespace PeldaRix
         public ComboBox cmbCountry;
         public ComboBox cmbStreetAdd1;
         private CheckBox chkHeaders;
+        private Button btnOk;
         private Button btnCancel;
         private ProgressBar progressBar1;
         private Label label3;
@@ -62,9 +65,9 @@ namespace PeldaRix
                 // The session key is fetched only when the geocoder is this type, and the cast
                 // assumes the map builder is the Bing type whenever it is; any other map type
                 // throws here and ends up in the catch below.
-                if (ThisAddIn.evrovoGeocoder.GetType() == typeof(mapperZen.geocode.Geocoding))
+                if (Globals.ThisAddIn.evrovoGeocoder.GetType() == typeof(Geocoding))
                 {
-                    myKey = ((mapperZen.provider.Bing.BingMapBuilder)ThisAddIn.evrovoMap).GetMapSessionKey();
+                    myKey = ((BingMapBuilder)Globals.ThisAddIn.evrovoMap).GetMapSessionKey();
                     // A null key means the map session has not started yet, so a timer polls for
                     // it every 500 ms rather than blocking the dialog while it loads.
                     if (myKey == null)
@@ -81,12 +84,12 @@ namespace PeldaRix
                 // the VSTO wrapper; both paths give the same bounds used below.
                 if (Control.ModifierKeys.HasFlag(Keys.Control) && Control.ModifierKeys.HasFlag(Keys.Shift))
                 {
-                    Excel.Worksheet sheet = (Microsoft.Office.Interop.Excel.Worksheet)ThisAddIn.excelApplication.ActiveWorkbook.Worksheets[Geosheet];
+                    Excel.Worksheet sheet = (Microsoft.Office.Interop.Excel.Worksheet)Globals.ThisAddIn.Application.ActiveWorkbook.Worksheets[Geosheet];
                     last = sheet.UsedRange;
                 }
                 else
                 {
-                    Microsoft.Office.Tools.Excel.Worksheet sheet2 = Globals.Factory.GetVstoObject(ThisAddIn.excelApplication.ActiveWorkbook.Worksheets[Geosheet]);
+                    Microsoft.Office.Tools.Excel.Worksheet sheet2 = Globals.Factory.GetVstoObject(Globals.ThisAddIn.Application.ActiveWorkbook.Worksheets[Geosheet]);
                     last = sheet2.UsedRange;
                 }
 
@@ -132,14 +135,14 @@ namespace PeldaRix
 
                 // The jigsaw option only affects the HERE branch of Geocode, so it is hidden for
                 // every other provider.
-                chkJigsaw.Visible = ThisAddIn.geocodeProvider.Name == "HERE locator";
+                chkJigsaw.Visible = Globals.ThisAddIn.geocodeProvider.Name == "HERE locator";
 
                 // configuration button
                 btnConfig.Top = btnCancel.Top;
                 // Placed 120 pixels left of Cancel on the same row. It is shown only when the
                 // geocoder has its own configuration UI.
                 btnConfig.Left = btnCancel.Left - 120;
-                btnConfig.Visible = ThisAddIn.evrovoGeocoder.HasConfigurationUI;
+                btnConfig.Visible = Globals.ThisAddIn.evrovoGeocoder.HasConfigurationUI;
             }
             catch (Exception ex)
             {
@@ -153,9 +156,9 @@ namespace PeldaRix
         {
             // The map type is checked here before the cast, unlike in the load handler, so a
             // different map type only leaves the timer running and never throws.
-            if (ThisAddIn.evrovoMap.GetType() == typeof(mapperZen.provider.Bing.BingMapBuilder))
+            if (Globals.ThisAddIn.evrovoMap.GetType() == typeof(BingMapBuilder))
             {
-                myKey = ((mapperZen.provider.Bing.BingMapBuilder)ThisAddIn.evrovoMap).GetMapSessionKey();
+                myKey = ((BingMapBuilder)Globals.ThisAddIn.evrovoMap).GetMapSessionKey();
                 // Polling stops at the first non-null key; until then myKey stays null and the
                 // HERE branch of Geocode sends a request without a token.
                 if (myKey != null) timer1.Enabled = false;
@@ -241,15 +244,96 @@ namespace PeldaRix
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ckcBatch_CheckedChanged(object sender, EventArgs e)
+        {
+            // A changed header setting is applied to the preview at once. The combos are left as
+            // they are: in both modes they list the first selected row by column, so a picked index
+            // still names the same column.
+            dataGridView1.DataSource = displayTable(GeoSelectedData, chkHeaders.Checked);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void btnOk_Click(object sender, EventArgs e)
+        {
+            // Each data row becomes one request. The results go in the columns just right of the
+            // selection, under headings in the header row when there is one.
+            bool here = Globals.ThisAddIn.geocodeProvider.Name == "HERE locator";
+            List<string> labels = here ? new List<string> { "Latitude", "Longitude", "Diagnostic", "Confidence", "Match Type", "Calculation Method", "Address Line", "Locality", "Neighborhood", "Admin District", "Admin District 2", "Postal Code", "Country", "Formatted Address" } : Globals.ThisAddIn.evrovoGeocoder.GeocodeResultFieldLabels;
+            int outCol = GeoSelectedData.Columns.Count + 1;
+            if (chkHeaders.Checked)
+            {
+                for (int j = 0; j < labels.Count; j++) GeoSelectedData.Cells[1, outCol + j].Value = labels[j];
+            }
+
+            // The sheet is read here on the UI thread; the worker only sends requests and writes
+            // the results.
+            List<object> rows = new List<object>();
+            for (int r = chkHeaders.Checked ? 2 : 1; r <= GeoSelectedData.Rows.Count; r++)
+            {
+                // A combo with nothing picked (index -1) gives an empty part.
+                Func<ComboBox, string> part = cmb => cmb.SelectedIndex < 0 ? "" : Convert.ToString((object)GeoSelectedData.Cells[r, cmb.SelectedIndex + 1].Value2);
+                string street = string.Join(", ", new string[] { part(cmbStreetAdd1), part(cmbStreetAdd2), part(cmbStreetAdd3) }.Where(p => p.Trim() != ""));
+                if (here)
+                {
+                    addressData add = new addressData();
+                    add.StreetAddress = street;
+                    add.Locality = part(cmbLocality);
+                    add.AdminDistrict = part(cmbAdminRegion);
+                    add.Postalcode = part(cmbPostcode);
+                    add.Country = part(cmbCountry);
+                    // The cells follow the order of the headings above.
+                    add.latcell = GeoSelectedData.Cells[r, outCol];
+                    add.lngcell = GeoSelectedData.Cells[r, outCol + 1];
+                    add.diagcell = GeoSelectedData.Cells[r, outCol + 2];
+                    add.ConfiedenceCell = GeoSelectedData.Cells[r, outCol + 3];
+                    add.MatchTypeCell = GeoSelectedData.Cells[r, outCol + 4];
+                    add.CalculationMethodCell = GeoSelectedData.Cells[r, outCol + 5];
+                    add.AddressLinecell = GeoSelectedData.Cells[r, outCol + 6];
+                    add.localitycell = GeoSelectedData.Cells[r, outCol + 7];
+                    add.Neighborhoodcell = GeoSelectedData.Cells[r, outCol + 8];
+                    add.AdminDistrictCell = GeoSelectedData.Cells[r, outCol + 9];
+                    add.AdminDistrict2Cell = GeoSelectedData.Cells[r, outCol + 10];
+                    add.PostalCodecell = GeoSelectedData.Cells[r, outCol + 11];
+                    add.Countrycell = GeoSelectedData.Cells[r, outCol + 12];
+                    add.FormattedAddresscell = GeoSelectedData.Cells[r, outCol + 13];
+                    rows.Add(add);
+                }
+                else
+                {
+                    GeocodeData gd = new GeocodeData();
+                    gd.SearchAddress = string.Join(", ", new string[] { street, part(cmbLocality), part(cmbAdminRegion), part(cmbPostcode), part(cmbCountry) }.Where(p => p.Trim() != ""));
+                    gd.OutputCells = new Dictionary<string, Excel.Range>();
+                    for (int j = 0; j < labels.Count; j++) gd.OutputCells.Add(labels[j], GeoSelectedData.Cells[r, outCol + j]);
+                    rows.Add(gd);
+                }
+            }
+
+            NoOfAddress = rows.Count;
+            _CurrentCount = 0;
+            progressBar1.Maximum = NoOfAddress;
+            label3.Text = "0/" + NoOfAddress.ToString();
+            progressBar1.Visible = label3.Visible = lblSameAdmin.Visible = true;
+            // OK stays off while the rows run, so a second click cannot start them again.
+            btnOk.Enabled = false;
+
+            // One worker geocodes the rows in turn, and Geocode returns at once after cancel. If
+            // the form closes while a row is in flight, that row's Invoke throws and the worker
+            // ends there.
+            Thread worker = new Thread(() => { try { foreach (object row in rows) Geocode(row); } catch { } });
+            worker.IsBackground = true;
+            worker.Start();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Geocode(object objGeocodeData)
         {
             if (cancel) { return; }
 
-            if (ThisAddIn.geocodeProvider.Name != "HERE locator")
+            if (Globals.ThisAddIn.geocodeProvider.Name != "HERE locator")
             {
                 GeocodeData gd = (GeocodeData)objGeocodeData;
                 Dictionary<string, string> geocodeResp;
-                ThisAddIn.evrovoGeocoder.Geocode(gd.SearchAddress, out geocodeResp);
+                Globals.ThisAddIn.evrovoGeocoder.Geocode(gd.SearchAddress, out geocodeResp);
 
                 // Only result keys that have a matching output cell are written; the rest are
                 // dropped.
@@ -325,8 +409,8 @@ namespace PeldaRix
                     if (add.Country.Trim().CompareTo("") != 0)
                     {
                         // A two-letter country is used as given in upper case. Any other length is
-                        // looked up by lower-case name, and a failed lookup leaves country out of
-                        // the request.
+                        // looked up by its name as written (the table keys are capitalised English
+                        // names), and a failed lookup leaves country out of the request.
                         if (add.Country.Length == 2)
                         {
                             urlAddress = urlAddress + "&country=" + add.Country.ToUpper();
@@ -335,7 +419,7 @@ namespace PeldaRix
                         {
                             try
                             {
-                                urlAddress = urlAddress + "&country=" + codo.getcode(add.Country.ToLower()).ToUpper();
+                                urlAddress = urlAddress + "&country=" + codo.getcode(add.Country).ToUpper();
                             }
                             catch { }
                         };
@@ -357,7 +441,7 @@ namespace PeldaRix
                         {
                             try
                             {
-                                urlAddress = urlAddress + "&country=" + codo.getcode(add.Country.ToLower()).ToUpper();
+                                urlAddress = urlAddress + "&country=" + codo.getcode(add.Country).ToUpper();
                             }
                             catch { }
                         };
@@ -366,7 +450,7 @@ namespace PeldaRix
 
                 // The string returned here is inserted between the address parameters and the
                 // fixed query options.
-                string xx = yyyzzz();
+                string xx = getCulture();
 
                 string request = "http://jsonlocator.geocode.data.gov.hk/locator/v1/search?geographicarea=HKG" + urlAddress + xx + "&maxlocations=1&outputSRS=4326&matchcity=false&fuzzymatch=false&matchstreet=false&token=" + bkey;
 
@@ -396,7 +480,7 @@ namespace PeldaRix
                     {
                         try
                         {
-                            urlAddress = urlAddress + "+," + codo.getcode(add.Country.ToLower()).ToUpper();
+                            urlAddress = urlAddress + "+," + codo.getcode(add.Country).ToUpper();
                         }
                         catch { }
                     };
@@ -410,8 +494,8 @@ namespace PeldaRix
                 if (add.Locality.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "+," + add.Locality; } else { urlAddress = urlAddress + "+,"; };
                 if (add.StreetAddress.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "+," + add.StreetAddress; } else { urlAddress = urlAddress + "+,"; };
 
-                // Called only for its effects; its return value is not used here.
-                yyyzzz();
+                // The culture fragment is not added to this request.
+                getCulture();
 
                 string request = "http://geocode.arcgis.com/arcgis/rest/services/World/GeocodeServer/findAddressCandidates?f=json&maxLocations=1&outSR=4326&outFields=Addr_type&searchExtent=" + urlAddress + "&token=" + bkey;
                 add = parseLocJ2(request, 1, add);
@@ -446,7 +530,7 @@ namespace PeldaRix
                         {
                             try
                             {
-                                urlAddress = urlAddress + "&country=" + codo.getcode(add.Country.ToLower()).ToUpper();
+                                urlAddress = urlAddress + "&country=" + codo.getcode(add.Country).ToUpper();
                             }
                             catch { }
                         };
@@ -468,14 +552,14 @@ namespace PeldaRix
                         {
                             try
                             {
-                                urlAddress = urlAddress + "&country=" + codo.getcode(add.Country.ToLower()).ToUpper();
+                                urlAddress = urlAddress + "&country=" + codo.getcode(add.Country).ToUpper();
                             }
                             catch { }
                         };
                     }
                 }
 
-                string xx = yyyzzz();
+                string xx = getCulture();
 
                 string request = "http://jsonlocator.geocode.data.gov.hk/locator/v1/search?geographicarea=HKG" + urlAddress + xx + "&maxlocations=1&outputSRS=4326&matchcity=false&fuzzymatch=false&matchstreet=false&token=" + bkey;
 

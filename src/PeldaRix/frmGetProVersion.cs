@@ -45,7 +45,7 @@ namespace PeldaRix
 				}
 				// Deleting the old licence file first means a failed download leaves no stale
 				// licence behind to be loaded as if it were current.
-				System.IO.File.Delete( Globals.ThisAddIn.ApplicationDataFolder + "\\License.lic" );
+				System.IO.File.Delete( LicenseStorage.GetLicenseFilePath() );
 				// The licence is requested for this machine's id, so a licence saved here is tied
 				// to the machine that fetched it.
 				var sActivationMachineId = EvrovoLicense.ThisMachineId;
@@ -69,7 +69,7 @@ namespace PeldaRix
 				sDownloadString = Downloader.DownloadString( sUrl );
 				EvrovoSettings.Default.License = sDownloadString;
 				EvrovoSettings.Save();
-				System.IO.File.WriteAllText( Globals.ThisAddIn.ApplicationDataFolder + @"\License.lic", sDownloadString );
+				System.IO.File.WriteAllText( LicenseStorage.GetLicenseFilePath(), sDownloadString );
 				// Load must come after both the settings save and the file write, so the check
 				// reads the licence just downloaded.
 				EvrovoLicense.license.Load();
@@ -79,9 +79,9 @@ namespace PeldaRix
 					Utility.Activated( sActivationCode );
 					// Close comes before the refresh, so the dialog is gone while the map redraws.
 					Close();
-					if( Globals.ThisAddIn.EvrovoRibbon.btnRefreshMap.Checked )
+					if( Globals.Ribbons.EvrovoRibbon.cmdToggleMap.Checked )
 					{
-						Globals.ThisAddIn.EvrovoRibbon.RefreshMap();
+						Globals.Ribbons.EvrovoRibbon.RefreshMap();
 					}
 				}
 				else

@@ -1,6 +1,6 @@
 namespace PeldaRix
 {
-    using Evrovo.Utility;
+    using global::Evrovo.Utility;
     using System;
     using System.ComponentModel;
     using System.Drawing;
@@ -91,7 +91,7 @@ namespace PeldaRix
             }
             catch (Exception ex)
             {
-                if (ex.Message == "Undefined column name ")
+                if (ex.Message == "Sorry, the worksheet could not be found.")
                 {
                     if (mdt.enabled)
                     {

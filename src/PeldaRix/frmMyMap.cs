@@ -24,7 +24,7 @@ namespace PeldaRix
            Globals.ThisAddIn.MyMapTaskPane.MapBrowser.Navigate("about:blank");
             // A null selection concatenates as an empty string, so the browser is then pointed at
             // the folder path itself.
-            Globals.ThisAddIn.MyMapTaskPane.MapBrowser.Navigate(Evrovo.Folders.Utility.GetDownloadedMyMapFolder()+"\\DownloadedMyMaps\\" + cmbSavedMaps.SelectedItem);
+            Globals.ThisAddIn.MyMapTaskPane.MapBrowser.Navigate(global::Evrovo.Folders.Utility.GetDownloadedMyMapFolder()+"\\DownloadedMyMaps\\" + cmbSavedMaps.SelectedItem);
             Globals.ThisAddIn.MyMapTaskPane.MapBrowser.Refresh();
             // The panel is shown last, after its browser has been given the new page.
             Globals.ThisAddIn.TaskPane.Visible = true;

@@ -193,7 +193,7 @@ namespace PeldaRix
             {
                 lblLicensed.Text = lblLicensed.Text.Replace(ProtectedStrings.Get(0), ProtectedStrings.Get(28));
                 picLicensed.Image = Properties.Resources.tick;
-                lblVersion.Text = string.Format(ProtectedStrings.Get(48), AssemblyVersion) + ProtectedStrings.Get(74) + Globals.ThisAddIn.GetProductVersion() + ProtectedStrings.Get(82);
+                lblVersion.Text = string.Format(ProtectedStrings.Get(48), AssemblyVersion) + ProtectedStrings.Get(74) + Globals.ThisAddIn.prodVersionName() + ProtectedStrings.Get(82);
                 btnRegister.Visible = false;
             }
         }
@@ -209,7 +209,7 @@ namespace PeldaRix
             updateTrialText();
 
             lblProduct.Text = AssemblyProduct;
-            lblVersion.Text = string.Format(ProtectedStrings.Get(48), AssemblyVersion) + (Globals.ThisAddIn.EvrovoRibbon.cmdPrediction.Visible ? ProtectedStrings.Get(88) : "") + ProtectedStrings.Get(74) + Globals.ThisAddIn.GetProductVersion() + ProtectedStrings.Get(82);
+            lblVersion.Text = string.Format(ProtectedStrings.Get(48), AssemblyVersion) + (Globals.Ribbons.EvrovoRibbon.cmdPrediction.Visible ? ProtectedStrings.Get(88) : "") + ProtectedStrings.Get(74) + Globals.ThisAddIn.prodVersionName() + ProtectedStrings.Get(82);
             lblCopyright.Text = AssemblyCopyright;
             lblCompany.Text = AssemblyCompany;
             if (Globals.ThisAddIn.CurrentVersion == ThisAddIn.EvrovoVersion.Viewer)
@@ -361,7 +361,7 @@ namespace PeldaRix
         {
             try
             {
-                System.IO.File.Delete(LicenseFile.GetPath());
+                System.IO.File.Delete(LicenseStorage.GetLicenseFilePath());
             }
             catch { }
 
@@ -376,8 +376,8 @@ namespace PeldaRix
 
             updateTrialText();
 
-            Globals.ThisAddIn.EvrovoRibbon.groupTrial.Visible = true;
-            Globals.ThisAddIn.EvrovoRibbon.grpRegister.Visible = true;
+            Globals.Ribbons.EvrovoRibbon.grpGetPro.Visible = true;
+            Globals.Ribbons.EvrovoRibbon.grpGetPro.Visible = true;
         }
 
         /// <summary>
@@ -467,9 +467,9 @@ namespace PeldaRix
                 {
                     Globals.ThisAddIn.evrovoMap = mapProvider.GetProvider();
 
-                    if (Globals.ThisAddIn.EvrovoRibbon.cmdShowMap.Checked)
+                    if (Globals.Ribbons.EvrovoRibbon.cmdToggleMap.Checked)
                     {
-                        Globals.ThisAddIn.EvrovoRibbon.RefreshMap();
+                        Globals.Ribbons.EvrovoRibbon.RefreshMap();
                     }
                 }
 

@@ -142,7 +142,7 @@ namespace PeldaRix
                 EvrovoSettings.Save();
                 // The license is saved both to settings and to the license file before Load reads
                 // it back.
-                File.WriteAllText(LicenseFiles.GetLicenseFilePath(), license);
+                File.WriteAllText(LicenseStorage.GetLicenseFilePath(), license);
                 EvrovoLicense.license.Load();
                 // The downloaded license must match the netid that was sent. For an individual
                 // license that netid is "webuser".
@@ -153,8 +153,8 @@ namespace PeldaRix
                     // Closing runs FormClosing, which saves SuppressWelcomeWindow, before the map
                     // refresh below.
                     this.Close();
-                    if (Globals.ThisAddIn.EvrovoRibbon.tbShowMap.Checked)
-                        Globals.ThisAddIn.EvrovoRibbon.RefreshMap();
+                    if (Globals.Ribbons.EvrovoRibbon.cmdToggleMap.Checked)
+                        Globals.Ribbons.EvrovoRibbon.RefreshMap();
                 }
                 else
                 {

@@ -5,7 +5,7 @@ namespace PeldaRix
         private static int nextPolyRow = 1;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static int countPinsInPoly(System.Collections.Generic.List<LatLong> poly)
+        public static int countPinsInPoly(System.Collections.Generic.List<global::Evrovo.LatitudeLongitude> poly)
         {
             int count = 0;
             count = countPinsInTables();
@@ -50,7 +50,7 @@ namespace PeldaRix
             // Splitting an absolute address such as "$C$2:$H$50" on '$' gives "", "C", "2:", …, so
             // element 1 holds the start column letters.
             string[] startCol = myDataTable.RealDataRange.Split('$');
-            int startColIndex = Evrovo.Utility.Utility.GetExcelColumnNumber(startCol[1]) - 1;
+            int startColIndex = global::Evrovo.Utility.Utility.GetExcelColumnNumber(startCol[1]) - 1;
             string rangeString = "";
             int counter = 0;
 
@@ -71,9 +71,9 @@ namespace PeldaRix
                         string lon = System.Convert.ToString(range.Cells[myDataTable.lngFieldId + 1 - startColIndex]);
                         double dlat = System.Convert.ToDouble(lat);
                         double dlon = System.Convert.ToDouble(lon);
-                        LatLong latlon = new LatLong();
-                        latlon.Lat = (double)dlat;
-                        latlon.Lon = (double)dlon;
+                        global::Evrovo.LatitudeLongitude latlon = new global::Evrovo.LatitudeLongitude();
+                        latlon.Latitude = (double)dlat;
+                        latlon.Longitude = (double)dlon;
 
                         // The test uses the polygon held by the add-in.
                         if (InspectPoly.PointInPolygon(latlon, Globals.ThisAddIn.Polygon))
@@ -90,7 +90,7 @@ namespace PeldaRix
                             regex.Replace(range.get_AddressLocal(System.Reflection.Missing.Value, System.Reflection.Missing.Value, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, System.Reflection.Missing.Value, System.Reflection.Missing.Value), myData.nextPolyRow.ToString());
                             // The row is copied to the next free results row, as wide as its area.
                             // The row number only advances on a match, so results stay packed.
-                            Microsoft.Office.Interop.Excel.Range newRange = polyPinsSheet.get_Range("A" + myData.nextPolyRow + ":" + Evrovo.Utility.Utility.GetExcelColumnName(area.Columns.Count) + myData.nextPolyRow, System.Type.Missing);
+                            Microsoft.Office.Interop.Excel.Range newRange = polyPinsSheet.get_Range("A" + myData.nextPolyRow + ":" + global::Evrovo.Utility.Utility.GetExcelColumnName(area.Columns.Count) + myData.nextPolyRow, System.Type.Missing);
                             newRange.Value2 = range.Value2;
 
                             myData.nextPolyRow++;

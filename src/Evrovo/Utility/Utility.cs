@@ -236,15 +236,15 @@ namespace Evrovo.Utility
             Globals.ThisAddIn.CurrentVersion = GetVersion(productKey);
             if (Globals.ThisAddIn.CurrentVersion == ThisAddIn.EvrovoVersion.Pro)
             {
-                Globals.Ribbons.EvrovoRibbon.btnPurchaseUpgrade.Visible = false;
-                Globals.Ribbons.EvrovoRibbon.btnTrialKey.Visible = false;
+                Globals.Ribbons.EvrovoRibbon.btnGetPro.Visible = false;
+                Globals.Ribbons.EvrovoRibbon.btnGetPro.Visible = false;
             }
             else if (Globals.ThisAddIn.CurrentVersion != ThisAddIn.EvrovoVersion.Lite)
             {
                 if (Globals.ThisAddIn.CurrentVersion == ThisAddIn.EvrovoVersion.Developer)
                 {
-                    Globals.Ribbons.EvrovoRibbon.btnPurchaseUpgrade.Visible = false;
-                    Globals.Ribbons.EvrovoRibbon.btnTrialKey.Visible = false;
+                    Globals.Ribbons.EvrovoRibbon.btnGetPro.Visible = false;
+                    Globals.Ribbons.EvrovoRibbon.btnGetPro.Visible = false;
                 }
             }
             string text = "Thank you for registering your copy of the Evrovo Excel AddIn.";
@@ -322,7 +322,7 @@ namespace Evrovo.Utility
                     string[] array2 = new string[6];
                     array2[0] = messageBoxText; 
                     array2[1] = " Your ";
-                    array2[2] = Globals.ThisAddIn.GetVersionName();
+                    array2[2] = Globals.ThisAddIn.prodVersionName();
                     array2[3] = " version is licensed to use ";
                     array2[4] = licensedRowCount.ToString();
                     array2[5] = " rows of data. Click the Purchase Upgrade button in the Registration tab of the Evrovo tool pane and create a new trial key to get up to 50,000 rows of data in the Full Version.  Visit Evrovo for more information.";
@@ -342,11 +342,11 @@ namespace Evrovo.Utility
         public static string GetChecksum(EvrovoDataTable mdt)
         {
             Worksheet xlWorksheet = null;
-            for (int i = 1; i <= checked((int)Globals.ThisAddIn.xlApp.ActiveWorkbook.Worksheets.Count); i++)
+            for (int i = 1; i <= checked((int)Globals.ThisAddIn.Application.ActiveWorkbook.Worksheets.Count); i++)
             {
-                if (string.Compare(Globals.ThisAddIn.xlApp.ActiveWorkbook.Worksheets[i].Name.ToUpper(), mdt.sheet.ToUpper()) == 0)
+                if (string.Compare(Globals.ThisAddIn.Application.ActiveWorkbook.Worksheets[i].Name.ToUpper(), mdt.sheet.ToUpper()) == 0)
                 {
-                    xlWorksheet = Globals.ThisAddIn.xlApp.ActiveWorkbook.Worksheets[i];
+                    xlWorksheet = Globals.ThisAddIn.Application.ActiveWorkbook.Worksheets[i];
                     break;
                 }
             }
@@ -356,7 +356,7 @@ namespace Evrovo.Utility
             }
             
             var stringBuilder = new StringBuilder();
-            var b = Convert.ToInt32(mdt.dataRange.Substring(mdt.dataRange.LastIndexOf(":") + 1));
+            var b = Convert.ToInt32(System.Text.RegularExpressions.Regex.Match(mdt.dataRange.Substring(mdt.dataRange.LastIndexOf(":") + 1), @"\d+").Value);
             for (int j = 1; j <= b; j++)
             {
                 if (xlWorksheet.Cells[j, mdt.latFieldId + 1].Value2 != null) 
@@ -390,6 +390,27 @@ namespace Evrovo.Utility
                 stringBuilder.Append(evrovoDataTable.Checksum);
             }
             return SharedEncrypt(BitConverter.ToString(new SHA512Managed().ComputeHash(Encoding.Unicode.GetBytes(stringBuilder.ToString()))).Replace("-", string.Empty));
+        }
+
+        /// <summary>
+        /// A cell's text for a label or an id: trimmed, and "" for an empty cell.
+        /// </summary>
+        public static string FormatCellString(string value)
+        {
+            return value == null ? "" : value.Trim();
+        }
+
+        /// <summary>
+        /// Value2 holds a date as its serial number, so a cell whose number format is a date
+        /// format is turned back into the date before it is formatted.
+        /// </summary>
+        public static string FormatDateCellString(object value2, string numberFormatLocal)
+        {
+            if (value2 is double && numberFormatLocal != null && numberFormatLocal.ToLower().IndexOfAny(new[] { 'd', 'y' }) >= 0)
+            {
+                return GetHtmlFromExcelNumberFormat(DateTime.FromOADate((double)value2), numberFormatLocal);
+            }
+            return value2 == null ? "" : Convert.ToString(value2);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -520,7 +541,7 @@ namespace Evrovo.Utility
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SetDocumentProperty(string propertyName, string value)
         {
-            DocumentProperties ctp = Globals.ThisAddIn.xlApp.ActiveWorkbook.CustomDocumentProperties;
+            DocumentProperties ctp = Globals.ThisAddIn.Application.ActiveWorkbook.CustomDocumentProperties;
             if (GetDocumentProperty(propertyName) != null)
             {
                 ctp[propertyName].Value = value;
@@ -534,7 +555,7 @@ namespace Evrovo.Utility
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetDocumentProperty(string propertyName)
         {
-            DocumentProperties activeDocumentProperties = Globals.ThisAddIn.xlApp.ActiveWorkbook.CustomDocumentProperties;
+            DocumentProperties activeDocumentProperties = Globals.ThisAddIn.Application.ActiveWorkbook.CustomDocumentProperties;
             foreach (DocumentProperty documentProperty in activeDocumentProperties)
             {
                 if (documentProperty.Name == propertyName)
@@ -599,7 +620,7 @@ namespace Evrovo.Utility
         public static Microsoft.Office.Interop.Excel.Worksheet GetWorksheet(string name)
         {
             name = name.ToUpper();
-            foreach (Microsoft.Office.Interop.Excel.Worksheet worksheet in Globals.ThisAddIn.xlApp.ActiveWorkbook.Worksheets)
+            foreach (Microsoft.Office.Interop.Excel.Worksheet worksheet in Globals.ThisAddIn.Application.ActiveWorkbook.Worksheets)
             {
                 if (worksheet.Name.ToUpper() == name)
                 {

@@ -67,6 +67,15 @@ namespace PeldaRix.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Geocoding uses Bing Maps, which needs a Bing Maps key. Do you want to switch ....
+        /// </summary>
+        internal static string BingMapNeedsKey {
+            get {
+                return ResourceManager.GetString("BingMapNeedsKey", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
         internal static System.Drawing.Bitmap clusterMap {
@@ -193,6 +202,15 @@ namespace PeldaRix.Properties {
             get {
                 object obj = ResourceManager.GetObject("geoMap", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to .
+        /// </summary>
+        internal static string GoogleHeatmapLib {
+            get {
+                return ResourceManager.GetString("GoogleHeatmapLib", resourceCulture);
             }
         }
         
@@ -357,6 +375,114 @@ namespace PeldaRix.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The address could not be found..
+        /// </summary>
+        internal static string MessageBoxAddressNotFound {
+            get {
+                return ResourceManager.GetString("MessageBoxAddressNotFound", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Are you sure you want to save the map? This saves the workbook..
+        /// </summary>
+        internal static string MessageBoxAreYouSureYouWantToSaveTheMap {
+            get {
+                return ResourceManager.GetString("MessageBoxAreYouSureYouWantToSaveTheMap", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Consider clearing your cache, then try again..
+        /// </summary>
+        internal static string MessageBoxConsiderClearingYourCache {
+            get {
+                return ResourceManager.GetString("MessageBoxConsiderClearingYourCache", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Not all data tables of this workbook could be found, so the map cannot be ....
+        /// </summary>
+        internal static string MessageBoxEvrovoAllDataTablesNotFoundInfo {
+            get {
+                return ResourceManager.GetString("MessageBoxEvrovoAllDataTablesNotFoundInfo", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Evrovo.
+        /// </summary>
+        internal static string MessageBoxEvrovoCaption {
+            get {
+                return ResourceManager.GetString("MessageBoxEvrovoCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Your selection has.
+        /// </summary>
+        internal static string MessageBoxForYourSelectedCountIs {
+            get {
+                return ResourceManager.GetString("MessageBoxForYourSelectedCountIs", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to . In your map edition at most.
+        /// </summary>
+        internal static string MessageBoxInYourMapEdition {
+            get {
+                return ResourceManager.GetString("MessageBoxInYourMapEdition", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to rows, which is too large. At most.
+        /// </summary>
+        internal static string MessageBoxIsTooLarge {
+            get {
+                return ResourceManager.GetString("MessageBoxIsTooLarge", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to items will be mapped at a time. Please select fewer rows..
+        /// </summary>
+        internal static string MessageBoxItemsWillBeMapped {
+            get {
+                return ResourceManager.GetString("MessageBoxItemsWillBeMapped", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Loading.
+        /// </summary>
+        internal static string MessageBoxLoadingItemsInfo1 {
+            get {
+                return ResourceManager.GetString("MessageBoxLoadingItemsInfo1", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to items. This may take a few minutes....
+        /// </summary>
+        internal static string MessageBoxLoadingItemsInfo2 {
+            get {
+                return ResourceManager.GetString("MessageBoxLoadingItemsInfo2", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to rows. Only a limited number can be mapped with.
+        /// </summary>
+        internal static string MessageBoxOnlyCanBeMapped {
+            get {
+                return ResourceManager.GetString("MessageBoxOnlyCanBeMapped", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
         internal static System.Drawing.Bitmap newHeadertext {
@@ -383,6 +509,42 @@ namespace PeldaRix.Properties {
             get {
                 object obj = ResourceManager.GetObject("newLogoVar", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to .olPopup { font-family: Arial, sans-serif; font-size: 12px; } #os-banner { ....
+        /// </summary>
+        internal static string OrdinanceSuvey_InfoWindowCSS {
+            get {
+                return ResourceManager.GetString("OrdinanceSuvey_InfoWindowCSS", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to // Ordnance Survey maps need no start-up script before the map layer is created..
+        /// </summary>
+        internal static string OrdinanceSuvey_InitialJS {
+            get {
+                return ResourceManager.GetString("OrdinanceSuvey_InitialJS", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A Places API key is needed to look up places on the map. Enter your key in ....
+        /// </summary>
+        internal static string OrdinanceSuvey_PlacesAPIKeyRequired {
+            get {
+                return ResourceManager.GetString("OrdinanceSuvey_PlacesAPIKeyRequired", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Places API key required.
+        /// </summary>
+        internal static string OrdinanceSuvey_PlacesAPIKeyRequiredTitle {
+            get {
+                return ResourceManager.GetString("OrdinanceSuvey_PlacesAPIKeyRequiredTitle", resourceCulture);
             }
         }
         
@@ -474,6 +636,15 @@ namespace PeldaRix.Properties {
             get {
                 object obj = ResourceManager.GetObject("tick", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Your edition ({0}) can map up to {1} rows, and this workbook has more. Do ....
+        /// </summary>
+        internal static string UpgradeMessage {
+            get {
+                return ResourceManager.GetString("UpgradeMessage", resourceCulture);
             }
         }
     }

@@ -1,0 +1,55 @@
+using System.Linq;
+using Host;
+using Microsoft.Office.Core;
+using Microsoft.Office.Tools;
+using PeldaRix;
+using Xunit;
+
+namespace Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void Host_loads_the_add_in_with_its_ribbon_and_map_pane()
+        {
+            var app = Loaded.App;
+            EvrovoRibbon ribbon = Globals.Ribbons.EvrovoRibbon;
+            Assert.Same(ribbon, ExcelHost.Ribbons.Single());
+            Assert.Equal("EVROVO", ribbon.Tabs.Single().Label.ToUpper());
+            Assert.Contains(ribbon.grpData.Items, i => i == ribbon.cmdAddData);
+
+            CustomTaskPane pane = ExcelHost.PanesOf(app.Workbooks[1]).Single();
+            Assert.IsType<PeldaRix.Evrovo>(pane.Control);
+            Assert.Equal(MsoCTPDockPosition.msoCTPDockPositionRight, pane.DockPosition);
+            Assert.Equal(600, pane.Width);
+            Assert.NotNull(ExcelHost.ComAddIns["Evrovo"].Object);
+        }
+
+        [Fact]
+        public void Dock_buttons_move_the_pane_and_keep_one_dock_toggle_checked()
+        {
+            var app = Loaded.App;
+            EvrovoRibbon ribbon = Globals.Ribbons.EvrovoRibbon;
+            try
+            {
+                ribbon.cmdDockLeft.PerformClick();
+                Assert.Equal(MsoCTPDockPosition.msoCTPDockPositionLeft, Globals.ThisAddIn.TaskPane.DockPosition);
+                Assert.True(ribbon.cmdDockLeft.Checked);
+                Assert.False(ribbon.cmdDockRight.Checked);
+            }
+            finally
+            {
+                ribbon.cmdDockRight.PerformClick();
+            }
+            Assert.Equal(MsoCTPDockPosition.msoCTPDockPositionRight, Globals.ThisAddIn.TaskPane.DockPosition);
+        }
+
+        [Fact]
+        public void Edition_comes_from_the_stored_product_key()
+        {
+            var app = Loaded.App;
+            Assert.Equal(global::Evrovo.Utility.Utility.GetVersion(EvrovoSettings.Default.ProductKey), Globals.ThisAddIn.CurrentVersion);
+            Assert.Equal(ThisAddIn.EvrovoVersion.Viewer, global::Evrovo.Utility.Utility.GetVersion("not a product key"));
+        }
+    }
+}
