@@ -288,8 +288,9 @@ namespace Host
             }
             foreach (KeyValuePair<RibbonTab, TabPage> t in tabs)
             {
-                int x = 2;
-                foreach (GroupBox box in t.Value.Controls[0].Controls)
+                Panel strip = (Panel)t.Value.Controls[0];
+                int x = 2 + strip.AutoScrollPosition.X; // positions in a scrolled panel are relative to what shows
+                foreach (GroupBox box in strip.Controls)
                 {
                     RibbonGroup g = (RibbonGroup)box.Tag;
                     box.Visible = g.Visible;
@@ -307,7 +308,7 @@ namespace Host
                         colW = Math.Max(colW, s.Width);
                         inCol = tall ? 3 : inCol + 1;
                     }
-                    box.Bounds = new Rectangle(x, 2, Math.Max(col + colW + 6, TextRenderer.MeasureText(box.Text, box.Font).Width + 16), GroupTop + ColH + 6);
+                    box.Bounds = new Rectangle(x, 2 + strip.AutoScrollPosition.Y, Math.Max(col + colW + 6, TextRenderer.MeasureText(box.Text, box.Font).Width + 16), GroupTop + ColH + 6);
                     x += box.Width + 3;
                 }
             }
