@@ -3,6 +3,7 @@
 # there is no display). Ends with a line "P passed, F failed"; exits non-zero when a test failed.
 set -e
 cd "$(dirname "$0")"
+dotnet build stubs/WebServices/WebServices.csproj -nologo -v q
 dotnet build tests/Tests.csproj -nologo -v q
 export MONO_IOMAP=all
 # the add-in keeps its licence, maps and data-table files under the application data folder

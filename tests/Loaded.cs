@@ -1,4 +1,8 @@
+using System;
+using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using Host;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -6,7 +10,8 @@ namespace Tests
 {
     /// <summary>
     /// The add-in loaded once per test run into the Excel stand-in, exactly as the host program
-    /// loads it, on a workbook of five places (the add-in's Globals take one add-in per process).
+    /// loads it, on a workbook of five places (the add-in's Globals take one add-in per process),
+    /// with the web-services stand-in started as the process's HTTP proxy, as start.sh does.
     /// </summary>
     public static class Loaded
     {
@@ -20,6 +25,7 @@ namespace Tests
                 {
                     if (ExcelHost.AddIn == null)
                     {
+                        StartWebServices();
                         ExcelHost.Start(WriteCsv("Places.csv",
                             "Name,Latitude,Longitude,Country\n" +
                             "Paris,48.8566,2.3522,France\nBerlin,52.52,13.405,Germany\nMadrid,40.4168,-3.7038,Spain\n" +
@@ -28,6 +34,29 @@ namespace Tests
                     return ExcelHost.App;
                 }
             }
+        }
+
+        /// <summary>The web-services stand-in's output, one line per request it answered.</summary>
+        public static StringWriter WebLog = new StringWriter();
+
+        private static void StartWebServices()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            string exe = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Loaded).Assembly.Location), "../../../../stubs/WebServices/bin/Debug/net48/WebServices.exe"));
+            Process server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port) { UseShellExecute = false, RedirectStandardOutput = true });
+            string first = server.StandardOutput.ReadLine();
+            if (first == null || !first.StartsWith("listening")) throw new InvalidOperationException("web-services stand-in: " + first);
+            new System.Threading.Thread(() =>
+            {
+                string line;
+                while ((line = server.StandardOutput.ReadLine()) != null) lock (WebLog) WebLog.WriteLine(line);
+            }) { IsBackground = true }.Start();
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { server.Kill(); } catch { } };
+            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
+            Environment.SetEnvironmentVariable("https_proxy", "http://127.0.0.1:" + port);
         }
 
         public static string WriteCsv(string name, string text)
