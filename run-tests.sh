@@ -11,11 +11,12 @@ export XDG_CONFIG_HOME="$(mktemp -d)"
 RUNNER="$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 run() { if [ -z "$DISPLAY" ]; then xvfb-run -a -s "-screen 0 1600x1000x24" "$@"; else "$@"; fi; }
 set +e
-run mono "$RUNNER" tests/bin/Debug/net48/Tests.dll -noappdomain -parallel none > /tmp/evrovo-tests.log 2>&1
+LOG=$(mktemp)
+run mono "$RUNNER" tests/bin/Debug/net48/Tests.dll -noappdomain -parallel none > "$LOG" 2>&1
 status=$?
-cat /tmp/evrovo-tests.log
+cat "$LOG"
 set -e
-line=$(grep -E "^=== TEST EXECUTION SUMMARY|Total: [0-9]+" /tmp/evrovo-tests.log | tail -1)
+line=$(grep -E "^=== TEST EXECUTION SUMMARY|Total: [0-9]+" "$LOG" | tail -1)
 total=$(echo "$line" | sed -n 's/.*Total: \([0-9]*\).*/\1/p')
 failed=$(echo "$line" | sed -n 's/.*Failed: \([0-9]*\).*/\1/p')
 errors=$(echo "$line" | sed -n 's/.*Errors: \([0-9]*\).*/\1/p')

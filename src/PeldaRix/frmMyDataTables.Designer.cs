@@ -113,7 +113,7 @@ namespace PeldaRix
         {
             try
             {
-                EvrovoDataTable mdt = this.m_tables.Find((string)m_dataTables.SelectedItem);
+                EvrovoDataTable mdt = this.m_tables.Find((string)m_dataTables.Items[e.Index]);
                 mdt.enabled = e.NewValue == CheckState.Checked;
             }
             catch { }

@@ -19,7 +19,7 @@ namespace Microsoft.Office.Interop.Excel
             path = System.IO.Path.GetFullPath(path);
             string text = File.ReadAllText(path);
             Workbook wb = new Workbook(app, System.IO.Path.GetFileName(path), path);
-            if (text.TrimStart().StartsWith("<workbook"))
+            if (text.TrimStart().StartsWith("<"))
             {
                 XElement root = XElement.Parse(text);
                 foreach (XElement p in root.Elements("property"))

@@ -1,0 +1,262 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using PeldaRix;
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace Tests
+{
+    public class DataTablesTests
+    {
+        private const string Places = "Name,Latitude,Longitude,Country\n" +
+            "Paris,48.8566,2.3522,France\nBerlin,52.52,13.405,Germany\nMadrid,40.4168,-3.7038,Spain\n" +
+            "Rome,41.9028,12.4964,Italy\nVienna,48.2082,16.3738,Austria\n";
+
+        /// <summary>A workbook of the five places, saved in the stand-in's own form (an Excel workbook).</summary>
+        internal static Excel.Workbook OpenPlaces(string name)
+        {
+            Excel.Workbook wb = Loaded.App.Workbooks.Open(Loaded.WriteCsv(name + ".csv", Places));
+            wb.SaveAs(Path.Combine(Path.GetTempPath(), "evrovo-tests", name + ".xlsx"));
+            return wb;
+        }
+
+        internal static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+        }
+
+        /// <summary>
+        /// Shows a dialog modally while act drives it once it is up; a message box that comes up is
+        /// read and closed (then the dialog too, if it stays open). Returns the message box's text.
+        /// </summary>
+        internal static string Drive(Form dialog, Action<Form> act)
+        {
+            string message = null;
+            bool started = false;
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox"));
+                if (box != null)
+                {
+                    FieldInfo text = box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                    message = text != null ? (string)text.GetValue(box) : box.Text;
+                    box.Close();
+                }
+                else if (!started && dialog.Visible)
+                {
+                    started = true;
+                    dialog.BeginInvoke((Action)(() => act(dialog)));
+                }
+                else if (message != null && dialog.Visible)
+                {
+                    dialog.Close();
+                }
+            };
+            timer.Start();
+            dialog.ShowDialog();
+            timer.Stop();
+            return message;
+        }
+
+        internal static EvrovoDataTable AddData(Excel.Workbook wb, string address, string name, int latIndex, int lngIndex, out string message)
+        {
+            Excel.Worksheet ws = wb.Worksheets[1];
+            // what cmdAddData_Click runs after the licence check
+            frmAddData form = new frmAddData();
+            form.SelectedData = ws.Range[address];
+            form.sheet = ws.Name;
+            form.workbook = wb.Name;
+            message = Drive(form, f =>
+            {
+                EditDataSet edit = Field<EditDataSet>(f, "editDataSet1");
+                Field<TextBox>(edit, "txtName").Text = name;
+                Field<ComboBox>(edit, "cmbLatField").SelectedIndex = latIndex;
+                Field<ComboBox>(edit, "cmbLngField").SelectedIndex = lngIndex;
+                Field<Button>(f, "btnOK").PerformClick();
+            });
+            return new EvrovoDataTables().Find(name);
+        }
+
+        [Fact]
+        public void Add_data_saves_the_chosen_columns_of_five_places_as_a_table()
+        {
+            Excel.Workbook wb = OpenPlaces("AddData");
+            try
+            {
+                string message;
+                EvrovoDataTable table = AddData(wb, "A1:D6", "Capitals", 2, 3, out message);
+                Assert.Null(message);
+                Assert.NotNull(table);
+
+                Excel.Worksheet tables = MapRibbonHelper.Sheet();
+                Assert.Equal(Excel.XlSheetVisibility.xlSheetVeryHidden, tables.Visible);
+                Assert.Equal("Capitals", tables.Cells[1, 1].Value);
+                Assert.Equal("$A$1:$D$6", tables.Cells[1, 5].Value);
+                Assert.Equal(1.0, tables.Cells[1, 8].Value);
+                Assert.Equal(2.0, tables.Cells[1, 9].Value);
+                Assert.Equal(5, new EvrovoDataTables().TotalMapItemCount);
+            }
+            finally
+            {
+                wb.Close();
+            }
+        }
+
+        [Fact]
+        public void Add_data_refuses_a_table_without_a_latitude_column()
+        {
+            Excel.Workbook wb = OpenPlaces("NoLatitude");
+            try
+            {
+                string message;
+                EvrovoDataTable table = AddData(wb, "A1:D6", "Nowhere", 0, 3, out message);
+                Assert.Null(table);
+                Assert.Contains("latitude and longitude", message);
+            }
+            finally
+            {
+                wb.Close();
+            }
+        }
+
+        [Fact]
+        public void Tables_are_kept_with_their_checksums_and_come_back_when_the_workbook_is_reopened()
+        {
+            Excel.Workbook wb = OpenPlaces("RoundTrip");
+            string path = wb.FullName;
+            string message;
+            EvrovoDataTable table = AddData(wb, "A1:D6", "Trip", 2, 3, out message);
+            Assert.Null(message);
+            table.LabelFieldId = 0;
+            table.Save();
+            // the Viewer edition writes nothing back when the workbook is saved: begin behind that check
+            ThisAddIn.EvrovoVersion edition = Globals.ThisAddIn.CurrentVersion;
+            Globals.ThisAddIn.CurrentVersion = ThisAddIn.EvrovoVersion.Lite;
+            try
+            {
+                wb.Save();
+            }
+            finally
+            {
+                Globals.ThisAddIn.CurrentVersion = edition;
+            }
+            wb.Close();
+
+            Excel.Workbook again = Loaded.App.Workbooks.Open(path);
+            try
+            {
+                EvrovoDataTable back = new EvrovoDataTables().Find("Trip");
+                Assert.NotNull(back);
+                Assert.Equal("$A$1:$D$6", back.dataRange);
+                Assert.Equal(1, back.latFieldId);
+                Assert.Equal(2, back.lngFieldId);
+                Assert.Equal(0, back.LabelFieldId);
+                Assert.Equal(-1, back.ClickHyperlinkColumn);
+                Assert.Null(back.LineColor);
+                Assert.Equal("Paris", back.DataItems[0].PinLabel);
+                Assert.Equal(global::Evrovo.Utility.Utility.GetEvrovoChecksum(),
+                    (string)again.CustomDocumentProperties["EvrovoChecksum"].Value + again.CustomDocumentProperties["EvrovoChecksumLong"].Value);
+            }
+            finally
+            {
+                again.Close();
+            }
+        }
+
+        [Fact]
+        public void Manage_data_removes_disables_and_renames_tables_and_keeps_the_changes()
+        {
+            Excel.Workbook wb = OpenPlaces("Manage");
+            string path = wb.FullName;
+            string message;
+            AddData(wb, "A1:D3", "North", 2, 3, out message);
+            AddData(wb, "A4:D6", "South", 2, 3, out message);
+
+            // what OpenManageDataWindow runs after the licence check
+            message = Drive(new frmMyDataTables(), f =>
+            {
+                CheckedListBox list = Field<CheckedListBox>(f, "m_dataTables");
+                Field<Button>(f, "m_removeDataTable").PerformClick();
+                Assert.Equal(new object[] { "South" }, list.Items.Cast<object>());
+                list.SetItemChecked(0, false);
+                Field<TextBox>(Field<EditDataSet>(f, "m_editDataSet"), "txtName").Text = "Renamed";
+                Field<Button>(f, "m_ok").PerformClick();
+            });
+            Assert.Null(message);
+            wb.Save();
+            wb.Close();
+
+            Excel.Workbook again = Loaded.App.Workbooks.Open(path);
+            try
+            {
+                EvrovoDataTable table = new EvrovoDataTables().Single();
+                Assert.Equal("Renamed", table.name);
+                Assert.False(table.enabled);
+                Assert.Equal("$A$4:$D$6", table.dataRange);
+            }
+            finally
+            {
+                again.Close();
+            }
+        }
+
+        [Fact]
+        public void Load_gpx_reads_waypoints_route_and_track_points_into_a_new_sheet()
+        {
+            string gpx = Loaded.WriteCsv("Walk.gpx", "<gpx xmlns=\"http://www.topografix.com/GPX/1/1\" version=\"1.1\">" +
+                "<wpt lat=\"51.5\" lon=\"-0.12\"><name>Start</name></wpt><wpt lat=\"51.51\" lon=\"-0.1\"><name>End</name></wpt>" +
+                "<trk><trkseg><trkpt lat=\"51.5\" lon=\"-0.12\"><ele>10</ele></trkpt><trkpt lat=\"51.505\" lon=\"-0.11\"/>" +
+                "<trkpt lat=\"51.51\" lon=\"-0.1\"/></trkseg></trk></gpx>");
+            Excel.Workbook wb = OpenPlaces("Gpx");
+            try
+            {
+                GPXLoader loader = new GPXLoader();
+                loader.loadGPX(gpx);
+                Assert.Equal(new[] { "51.5", "51.51", "51.5", "51.505", "51.51" }, loader.recs.Select(r => r.lat));
+                Microsoft.Office.Tools.Excel.Worksheet sheet = myData.createSheet("Walk");
+                Assert.Equal("Walk", ((Excel.Worksheet)wb.ActiveSheet).Name);
+                Assert.Same(sheet.InnerObject, wb.Worksheets["Walk"]);
+            }
+            finally
+            {
+                wb.Close();
+            }
+        }
+
+        [Fact]
+        public void Reopening_a_workbook_drops_a_table_whose_sheet_is_gone()
+        {
+            Excel.Workbook wb = OpenPlaces("SheetGone");
+            string path = wb.FullName;
+            new EvrovoDataTable { name = "Lost", sheet = "Gone", dataRange = "$A$1:$B$2" }.Save();
+            new EvrovoDataTable { name = "Kept", sheet = "SheetGone", dataRange = "$A$1:$D$6" }.Save();
+            wb.Save();
+            wb.Close();
+
+            Excel.Workbook again = Loaded.App.Workbooks.Open(path);
+            try
+            {
+                Assert.Equal(new[] { "Kept" }, new EvrovoDataTables().Select(t => t.name));
+            }
+            finally
+            {
+                again.Close();
+            }
+        }
+
+        [Fact]
+        public void An_item_id_names_the_sheet_and_the_latitude_and_longitude_cells_of_its_row()
+        {
+            EvrovoDataItemIdentifier id = new EvrovoDataItemIdentifier("My, sheet,$B$12,$C$12");
+            Assert.Equal("My, sheet", id.SheetName);
+            Assert.Equal("$B$12", id.LatitudeFieldRef);
+            Assert.Equal("$C$12", id.LongitudeFieldRef);
+            Assert.Equal(12, id.RowNumber);
+            Assert.Equal("My, sheet,$B$12,$C$12", id.ToString());
+        }
+    }
+}
