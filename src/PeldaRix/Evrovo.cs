@@ -166,7 +166,7 @@ namespace PeldaRix
             Export.captureImage();
 
             //Create new word application
-            Microsoft.Office.Interop.Word.Application wordApp = (Microsoft.Office.Interop.Word.Application)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid(WorksheetRangeUtility.GetString(11341))));
+            Microsoft.Office.Interop.Word.Application wordApp = new Microsoft.Office.Interop.Word.Application();
             // wrap all Nothing for optional parameters
             Microsoft.Office.Interop.Word.Documents wordDocs = wordApp.Documents;
             Microsoft.Office.Interop.Word.Document wordDoc = null;

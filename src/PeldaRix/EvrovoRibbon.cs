@@ -565,9 +565,9 @@ namespace PeldaRix {
         private void cmdCopyWord_Click(object sender, RibbonControlEventArgs e) {
             try {
                 Export.captureImage();
-                // Word is started through its COM class id. The image pasted there comes from the
+                // A new Word application is started. The image pasted there comes from the
                 // clipboard, which captureImage has just filled.
-                Microsoft.Office.Interop.Word.Application app = (Microsoft.Office.Interop.Word.Application)System.Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("000209FF-0000-0000-C000-000000000046")));
+                Microsoft.Office.Interop.Word.Application app = new Microsoft.Office.Interop.Word.Application();
                 Microsoft.Office.Interop.Word.Documents books = app.Documents;
                 Microsoft.Office.Interop.Word.Document book = books.Add();
                 book.Range().PasteSpecial();
@@ -597,7 +597,7 @@ namespace PeldaRix {
         private void cmdCopyOutlook_Click(object sender, RibbonControlEventArgs e) {
             try {
                 Export.captureImage();
-                Microsoft.Office.Interop.Outlook.Application app = (Microsoft.Office.Interop.Outlook.Application)System.Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("0006F03A-0000-0000-C000-000000000046")));
+                Microsoft.Office.Interop.Outlook.Application app = new Microsoft.Office.Interop.Outlook.Application();
                 Microsoft.Office.Interop.Outlook.MailItem msg = app.CreateItem(Microsoft.Office.Interop.Outlook.OlItemType.olMailItem);
 
                 System.Drawing.Image img = Clipboard.GetImage();
@@ -633,10 +633,10 @@ namespace PeldaRix {
         private void cmdCopyPowerPoint_Click(object sender, RibbonControlEventArgs e) {
             try {
                 Export.captureImage();
-                // PowerPoint is started through its COM class id. A single text-layout slide is
+                // A new PowerPoint application is started. A single text-layout slide is
                 // added, its first shape is given the title, and the clipboard image is pasted
                 // onto it.
-                Microsoft.Office.Interop.PowerPoint.Application powerPoint = (Microsoft.Office.Interop.PowerPoint.Application)System.Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("91493441-5A91-11CF-8700-00AA0060263B")));
+                Microsoft.Office.Interop.PowerPoint.Application powerPoint = new Microsoft.Office.Interop.PowerPoint.Application();
                 Microsoft.Office.Interop.PowerPoint.Presentation objPres = powerPoint.Presentations.Add(Microsoft.Office.Core.MsoTriState.msoTrue);
                 Microsoft.Office.Interop.PowerPoint.CustomLayout objLayout = objPres.SlideMaster.CustomLayouts[Microsoft.Office.Interop.PowerPoint.PpSlideLayout.ppLayoutText];
                 Microsoft.Office.Interop.PowerPoint.Slide objSlide = objPres.Slides.AddSlide(1, objLayout);

@@ -156,8 +156,8 @@ namespace PeldaRix
                 image.ScaleToFit(500, 800);
                 document.Add(image);
 
-                // The file is opened before Close has run in finally, so the viewer may find it
-                // incomplete.
+                // The document is closed, which finishes the file, before the file is opened.
+                document.Close();
                 System.Diagnostics.Process.Start(ThisAddIn.WorkingDirectory() + @"\" + filename);
             }
             catch (DocumentException)
