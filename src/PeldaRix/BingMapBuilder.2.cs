@@ -58,6 +58,7 @@ namespace PeldaRix
             // numblock is reset for each map so that state from an earlier page does not carry
             // over into this one.
             numblock = 0;
+            numPins = 0;
             StringBuilder sb = new StringBuilder();
             try
             {
@@ -162,9 +163,9 @@ namespace PeldaRix
                 {
                     sb.Append(", labelOverlay: Microsoft.Maps.LabelOverlay.hidden");
                 }
-                sb.Append(", mapTypeId: Microsoft.Maps.MapTypeId.");
-                // MapTypeId is appended as a member name of Microsoft.Maps.MapTypeId, so it must
-                // name a member of that enumeration.
+                sb.Append(", mapTypeId: ");
+                // MapTypeId already names the member with its enumeration,
+                // Microsoft.Maps.MapTypeId.x.
                 sb.Append(MapTypeId);
                 sb.AppendLine(" });");
                 // The JavaScript center and zoom variables exist only if one of the earlier

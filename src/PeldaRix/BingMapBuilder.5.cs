@@ -19,9 +19,11 @@ namespace PeldaRix
         /// Emits script text for the visible rows of mdt, opening a new "var DTn={};" block every
         /// 10000 rows; returns an empty string when the range has no visible cells.
         /// </summary>
+        // pin ids run on across tables, so that each id names one pin in the map script
+        private int numPins;
+
         private String getPinsDT(EvrovoDataTable mdt)
         {
-            int numPins = 0;
             //build excel dts
             StringBuilder json_dts = new StringBuilder();
 

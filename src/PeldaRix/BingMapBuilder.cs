@@ -213,12 +213,12 @@ namespace PeldaRix
         {
             get
             {
-                // The order of checks matters: every "road..." and "aerial..." variant matches by
-                // prefix first, "canvasDark" must match exactly, and anything else falls through
-                // to the last id.
-                if (this.CurrentMapType.StartsWith("road"))
+                // The order of checks matters: every "road..." and "aerial..." variant (in any
+                // case, as the settings name them "Aerial...") matches by prefix first,
+                // "canvasDark" must match exactly, and anything else falls through to the last id.
+                if (this.CurrentMapType.ToLower().StartsWith("road"))
                     return "Microsoft.Maps.MapTypeId.r";
-                else if (this.CurrentMapType.StartsWith("aerial"))
+                else if (this.CurrentMapType.ToLower().StartsWith("aerial"))
                     return "Microsoft.Maps.MapTypeId.a";
                 else if (this.CurrentMapType == "canvasDark")
                     return "Microsoft.Maps.MapTypeId.d";

@@ -114,7 +114,7 @@ namespace PeldaRix
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return Convert.ToInt32(Globals.Ribbons.EvrovoRibbon.Heatmapsize.SelectedItem);
+                return Convert.ToInt32(Globals.Ribbons.EvrovoRibbon.Heatmapsize.SelectedItem.Label);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
@@ -133,7 +133,7 @@ namespace PeldaRix
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return Convert.ToInt32(Globals.Ribbons.EvrovoRibbon.HeatmapIntensity.SelectedItem);
+                return Convert.ToInt32(Globals.Ribbons.EvrovoRibbon.HeatmapIntensity.SelectedItem.Label);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
@@ -203,9 +203,9 @@ namespace PeldaRix
             [MethodImpl(MethodImplOptions.NoInlining)]
             get 
             {
-                // CurLatLng is kept as "lat,lng,zoom", and the zoom is the text after the last
-                // comma. It must parse as an integer, or Convert throws.
-                int index = Globals.ThisAddIn.CurLatLng.LastIndexOf(",") + 1;
+                // CurLatLng is kept as "lat|lng|zoom", and the zoom is the text after the last
+                // pipe. It must parse as an integer, or Convert throws.
+                int index = Globals.ThisAddIn.CurLatLng.LastIndexOf("|") + 1;
                 return Convert.ToInt32(Globals.ThisAddIn.CurLatLng.Substring(index));
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -213,9 +213,9 @@ namespace PeldaRix
             {
                 // Clamped to 1..20; for example 0 becomes 1 and 25 becomes 20.
                 int zoom = value < 1 ? 1 : (value > 20 ? 20 : value);
-                // Everything up to and including the last comma is kept, and only the trailing
+                // Everything up to and including the last pipe is kept, and only the trailing
                 // zoom is replaced.
-                int index = Globals.ThisAddIn.CurLatLng.LastIndexOf(",") + 1;
+                int index = Globals.ThisAddIn.CurLatLng.LastIndexOf("|") + 1;
                 Globals.ThisAddIn.CurLatLng = Globals.ThisAddIn.CurLatLng.Substring(0, index) + zoom;
             }
         }
@@ -225,7 +225,7 @@ namespace PeldaRix
         {
             // The current zoom is read before the string is replaced, so moving the map keeps the
             // zoom level.
-            Globals.ThisAddIn.CurLatLng = lattidue + "," + longitude + "," + ZoomLevel;
+            Globals.ThisAddIn.CurLatLng = lattidue + "|" + longitude + "|" + ZoomLevel;
         }
 
         /// <summary>
@@ -266,7 +266,7 @@ namespace PeldaRix
 
             float midLng = startLng + Math.Abs(maxLng - startLng)/2;
 
-            Globals.ThisAddIn.CurLatLng = midLat + "," + midLng + "," + ZoomLevel;
+            Globals.ThisAddIn.CurLatLng = midLat + "|" + midLng + "|" + ZoomLevel;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

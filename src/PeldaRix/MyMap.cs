@@ -18,6 +18,9 @@ namespace PeldaRix
         {
             IEvrovoMap evrovoMap = Globals.ThisAddIn.evrovoMap;
             evrovoMap.MapBrowser = Globals.ThisAddIn.TaskPaneControl1.MapBrowser;
+            // a right click on the map opens the pane's menu, whose "drop pin" uses the place clicked
+            evrovoMap.MapRightClicked -= MapRightClicked;
+            evrovoMap.MapRightClicked += MapRightClicked;
 
             string path = Path.Combine(global::Evrovo.Folders.Utility.GetDownloadedMapFolder(), "EvrovoMap.html");
             evrovoMap.CreateMap(new EvrovoDataTables(), GetOptions(), path);
@@ -26,6 +29,12 @@ namespace PeldaRix
             {
                 ReturnResultDelegate(File.Exists(path) ? File.ReadAllText(path) : "");
             }
+        }
+
+        private static void MapRightClicked(object sender, EvrovoMapRightClickEventArgs e)
+        {
+            Globals.ThisAddIn.dropPinLocation = new LatitudeLongitude(e.latitude, e.longitude);
+            Globals.ThisAddIn.TaskPaneControl1.ShowContextMenu(e.x, e.y);
         }
 
         /// <summary>
@@ -39,6 +48,8 @@ namespace PeldaRix
             options.ShowPins = !Globals.ThisAddIn.Heatmap;
             options.PinClusters = Globals.ThisAddIn.Clustering;
             options.ShowPinLabels = ribbon.cmdTogglePinLabels.Checked;
+            // the size level of the drop-down times ten, as the Bing page takes it
+            options.HeatmapRadius = (ribbon.Heatmapsize.SelectedItemIndex + 1) * 10;
 
             string[] centre = (Globals.ThisAddIn.CurLatLng ?? "").Split('|');
             double lat, lng;

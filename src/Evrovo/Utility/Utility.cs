@@ -100,10 +100,10 @@ namespace Evrovo.Utility
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void GetMinMaxLatLngs(EvrovoDataTables dataTables, out double minLat, out double maxLat, out double minLng, out double maxLng)
         {
-            minLat = -90.0;
-            maxLat = 90.0;
-            minLng = -180.0;
-            maxLng = 180.0;
+            minLat = 90.0;
+            maxLat = -90.0;
+            minLng = 180.0;
+            maxLng = -180.0;
             foreach (EvrovoDataTable mdt in dataTables)
             {
                 if (mdt.enabled)

@@ -1,0 +1,216 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Evrovo;
+using PeldaRix;
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace Tests
+{
+    public class MapTests
+    {
+        /// <summary>What loadmap runs after its licence and edition checks: the map loaded into the pane by the given provider.</summary>
+        private static string LoadPage(IEvrovoMap provider)
+        {
+            IEvrovoMap before = Globals.ThisAddIn.evrovoMap;
+            Globals.ThisAddIn.evrovoMap = provider;
+            string page = null;
+            try
+            {
+                Globals.ThisAddIn.map.ReturnResultDelegate = html => page = html;
+                Globals.ThisAddIn.map.LoadMap(new EvrovoDataTables().TotalMapItemCount);
+            }
+            finally
+            {
+                Globals.ThisAddIn.evrovoMap = before;
+            }
+            Assert.Equal(page, File.ReadAllText(Path.Combine(global::Evrovo.Folders.Utility.GetDownloadedMapFolder(), "EvrovoMap.html")));
+            return page;
+        }
+
+        /// <summary>Runs act, closing any window it opens (the licence check's, for one).</summary>
+        private static void ClosingDialogs(Action act)
+        {
+            Form[] before = Application.OpenForms.Cast<Form>().ToArray();
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Except(before).ToArray()) f.Close(); };
+            timer.Start();
+            try { act(); } finally { timer.Stop(); }
+        }
+
+        private static Excel.Workbook TwoTables(string name)
+        {
+            Excel.Workbook wb = DataTablesTests.OpenPlaces(name);
+            string message;
+            EvrovoDataTable north = DataTablesTests.AddData(wb, "A1:D3", "North", 2, 3, out message);
+            north.LabelFieldId = 0;
+            north.Save();
+            DataTablesTests.AddData(wb, "A4:D6", "South", 2, 3, out message);
+            return wb;
+        }
+
+        [Fact]
+        public void Loading_the_map_writes_a_page_of_the_places_for_each_provider()
+        {
+            Excel.Workbook wb = TwoTables("MapPage");
+            bool labels = Globals.Ribbons.EvrovoRibbon.cmdTogglePinLabels.Checked;
+            try
+            {
+                Globals.Ribbons.EvrovoRibbon.cmdTogglePinLabels.Checked = true;
+                foreach (IEvrovoMap provider in new IEvrovoMap[] { new OpenLayers(), new BingMapBuilder() })
+                {
+                    string page = LoadPage(provider);
+                    Assert.Contains("48.8566", page);
+                    Assert.Contains("16.3738", page);
+                }
+                Assert.Contains("Berlin", LoadPage(new OpenLayers()));
+                Globals.Ribbons.EvrovoRibbon.cmdTogglePinLabels.Checked = false;
+                Assert.DoesNotContain("Berlin", LoadPage(new OpenLayers()));
+            }
+            finally
+            {
+                Globals.Ribbons.EvrovoRibbon.cmdTogglePinLabels.Checked = labels;
+                wb.Close();
+            }
+        }
+
+        [Fact]
+        public void Heatmap_and_its_size_change_the_page()
+        {
+            Excel.Workbook wb = TwoTables("Heatmap");
+            EvrovoRibbon ribbon = Globals.Ribbons.EvrovoRibbon;
+            try
+            {
+                ribbon.ShowPins(false);
+                ribbon.Heatmapsize.SelectedItemIndex = 4;
+                Assert.Contains("radius: 50", LoadPage(new BingMapBuilder()));
+                Assert.Equal(50, MyMap.GetOptions().HeatmapRadius);
+                Assert.False(MyMap.GetOptions().ShowPins);
+            }
+            finally
+            {
+                ribbon.ShowPins(true);
+                ribbon.Heatmapsize.SelectedItemIndex = 2;
+                wb.Close();
+            }
+        }
+
+        [Fact]
+        public void The_map_centre_is_kept_as_lat_lng_zoom_or_All_to_fit()
+        {
+            Excel.Workbook wb = DataTablesTests.OpenPlaces("Centre");
+            try
+            {
+                Globals.ThisAddIn.CurLatLng = "48.5|2.25|9";
+                EvrovoMapOptions options = MyMap.GetOptions();
+                Assert.Equal(48.5, options.MapPosition.Latitude);
+                Assert.Equal(2.25, options.MapPosition.Longitude);
+                Assert.Equal(9, options.MapZoom);
+                Assert.Equal(9, new Map().ZoomLevel);
+                Globals.ThisAddIn.CurLatLng = "All";
+                Assert.True(MyMap.GetOptions().MapPosition.IsEmpty);
+            }
+            finally
+            {
+                wb.Close();
+            }
+        }
+
+        [Fact]
+        public void The_bounds_of_the_map_span_only_the_enabled_places()
+        {
+            Excel.Workbook wb = TwoTables("Bounds");
+            try
+            {
+                EvrovoDataTables tables = new EvrovoDataTables();
+                tables.Find("South").enabled = false;
+                double minLat, maxLat, minLng, maxLng;
+                global::Evrovo.Utility.Utility.GetMinMaxLatLngs(tables, out minLat, out maxLat, out minLng, out maxLng);
+                Assert.Equal(new[] { 48.8566, 52.52, 2.3522, 13.405 }, new[] { minLat, maxLat, minLng, maxLng });
+            }
+            finally
+            {
+                wb.Close();
+            }
+        }
+
+        [Fact]
+        public void The_pane_menu_layer_and_map_type_items_change_the_next_page()
+        {
+            Excel.Workbook wb = TwoTables("Layers");
+            IEvrovoMap before = Globals.ThisAddIn.evrovoMap;
+            BingMapBuilder bing = new BingMapBuilder();
+            Globals.ThisAddIn.evrovoMap = bing;
+            try
+            {
+                ContextMenuStrip menu = DataTablesTests.Field<ContextMenuStrip>(Globals.ThisAddIn.TaskPaneControl1, "mapContextMenu");
+                // under Mono the calls into the page throw after each item has done its part; the host logs them
+                ClosingDialogs(() =>
+                {
+                    Host.ExcelHost.Guard("opening the menu", () => menu.Show(0, 0));
+                    Host.ExcelHost.Guard("a layer item", () => menu.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "South").PerformClick());
+                    Host.ExcelHost.Guard("a map type item", () => menu.Items.OfType<ToolStripMenuItem>().SelectMany(i => i.DropDownItems.OfType<ToolStripMenuItem>()).Single(i => i.Text == "Aerial").PerformClick());
+                    menu.Close();
+                });
+                string page = LoadPage(bing);
+                Assert.Contains("mapTypeId: Microsoft.Maps.MapTypeId.a ", page);
+                Assert.Contains("52.52", page);
+                Assert.DoesNotContain("16.3738", page);
+            }
+            finally
+            {
+                Globals.ThisAddIn.evrovoMap = before;
+                wb.Close();
+            }
+        }
+
+        [Fact]
+        public void Dropping_a_pin_where_the_map_was_right_clicked_adds_a_row_to_the_pin_sheet()
+        {
+            Excel.Workbook wb = TwoTables("DropPin");
+            OpenLayers provider = new OpenLayers();
+            try
+            {
+                LoadPage(provider);
+                Globals.ThisAddIn.evrovoMap = provider;
+                ToolStripMenuItem drop = DataTablesTests.Field<ToolStripMenuItem>(Globals.ThisAddIn.TaskPaneControl1, "dropPinMenuItem");
+                // the page calls MapRightClick on a right click; the pane's menu opens there
+                Host.ExcelHost.Guard("a right click", () => provider.MapRightClick(10, 10, 47.5, 19.04));
+                Host.ExcelHost.Guard("dropping a pin", () => drop.PerformClick());
+                Excel.Worksheet pins = wb.Worksheets[WorksheetRangeUtility.GetString(152)];
+                Assert.Equal(47.5, pins.Cells[2, 2].Value);
+                Assert.Equal(19.04, pins.Cells[2, 3].Value);
+            }
+            finally
+            {
+                DataTablesTests.Field<ContextMenuStrip>(Globals.ThisAddIn.TaskPaneControl1, "mapContextMenu").Close();
+                Globals.ThisAddIn.evrovoMap = Host.ExcelHost.AddIn.mapProvider.GetProvider();
+                wb.Close();
+            }
+        }
+
+        [Fact]
+        public void Each_provider_settings_dialog_saves_what_it_shows()
+        {
+            DataTablesTests.Drive(new OpenLayersConfiguration(), f =>
+            {
+                DataTablesTests.Field<ComboBox>(f, "cbMapType").SelectedItem = "Aerial";
+                DataTablesTests.Field<TextBox>(f, "tbKey").Text = "ol-key";
+                DataTablesTests.Field<Button>(f, "btnOK").PerformClick();
+            });
+            Assert.Equal("Aerial", OLSettings.Load().DefaultMapType);
+            Assert.Equal("ol-key", OLSettings.Load().BingMapsKey);
+            new OLSettings().Save();
+
+            DataTablesTests.Drive(new BingMaps.BingMapsConfiguration(), f =>
+            {
+                DataTablesTests.Field<TextBox>(f, "tbKey").Text = "bing-key";
+                DataTablesTests.Field<Button>(f, "btnOK").PerformClick();
+            });
+            Assert.Equal("bing-key", BingMaps.BMSettings.Load().MapKey);
+            new BingMaps.BMSettings().Save();
+        }
+    }
+}
