@@ -259,17 +259,17 @@ namespace PeldaRix {
         /// Save settings for print and export
         /// </summary>
         public void SaveSettings() {
-            Utility.Utility.SetDocumentProperty("ShowMap", Globals.Ribbons.EvrovoRibbon.cmdToggleMap.Checked.ToString());
-            Utility.Utility.SetDocumentProperty("ShowPins", Globals.Ribbons.EvrovoRibbon.cmdToggleHeatmap.Checked.ToString());
-            Utility.Utility.SetDocumentProperty("ShowHeatmap", Globals.Ribbons.EvrovoRibbon.cmdLegend.Checked.ToString());
-            Utility.Utility.SetDocumentProperty("ClusterPins", Globals.Ribbons.EvrovoRibbon.cmdToggleCluster.Checked.ToString());
-            Utility.Utility.SetDocumentProperty("Autorefresh", Globals.Ribbons.EvrovoRibbon.cmdToggleAutoMap.Checked.ToString());
-            Utility.Utility.SetDocumentProperty("Heatmap_size", Globals.Ribbons.EvrovoRibbon.Heatmapsize.SelectedItemIndex.ToString());
-            Utility.Utility.SetDocumentProperty("Heatmap_intensity", Globals.Ribbons.EvrovoRibbon.HeatmapIntensity.SelectedItemIndex.ToString());
-            Utility.Utility.SetDocumentProperty("Map_Center", Globals.ThisAddIn.CurLatLng);
-            Utility.Utility.SetDocumentProperty("DockPosition", (Globals.ThisAddIn.TaskPaneValue.DockPosition).ToString());
-            Utility.Utility.SetDocumentProperty("Width", Globals.ThisAddIn.TaskPaneValue.Width.ToString());
-            Utility.Utility.SetDocumentProperty("Height", Globals.ThisAddIn.TaskPaneValue.Height.ToString());
+            Utility.Utility.SetDocumentProperty("EvrovoTaskPaneVisible", Globals.Ribbons.EvrovoRibbon.cmdToggleMap.Checked.ToString());
+            Utility.Utility.SetDocumentProperty("EvrovoHeatmapMode", Globals.Ribbons.EvrovoRibbon.cmdToggleHeatmap.Checked.ToString());
+            Utility.Utility.SetDocumentProperty("EvrovoLabels", Globals.Ribbons.EvrovoRibbon.cmdTogglePinLabels.Checked.ToString());
+            Utility.Utility.SetDocumentProperty("EvrovoCluster", Globals.Ribbons.EvrovoRibbon.cmdToggleCluster.Checked.ToString());
+            Utility.Utility.SetDocumentProperty("EvrovoAutoZoom", Globals.Ribbons.EvrovoRibbon.cmdToggleAutoMap.Checked.ToString());
+            Utility.Utility.SetDocumentProperty("EvrovoHeatmapSize", Globals.Ribbons.EvrovoRibbon.Heatmapsize.SelectedItemIndex.ToString());
+            Utility.Utility.SetDocumentProperty("EvrovoHeatmapIntensity", Globals.Ribbons.EvrovoRibbon.HeatmapIntensity.SelectedItemIndex.ToString());
+            Utility.Utility.SetDocumentProperty("EvrovoMapCenter", Globals.ThisAddIn.CurLatLng);
+            Utility.Utility.SetDocumentProperty("EvrovoTaskPanePosition", (Globals.ThisAddIn.TaskPaneValue.DockPosition).ToString());
+            Utility.Utility.SetDocumentProperty("EvrovoTaskPaneWidth", Globals.ThisAddIn.TaskPaneValue.Width.ToString());
+            Utility.Utility.SetDocumentProperty("EvrovoTaskPaneHeight", Globals.ThisAddIn.TaskPaneValue.Height.ToString());
         }
 
         /// <summary>
