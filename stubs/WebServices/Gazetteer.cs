@@ -121,6 +121,13 @@ namespace WebServices
             return list;
         }
 
+        /// <summary>The addresses within the given metres of a point, the nearest first.</summary>
+        public List<Place> Within(double lat, double lng, double metres)
+        {
+            return Places.Where(p => p.Kind == "address" && Km(lat, lng, p.Lat, p.Lng) * 1000 <= metres)
+                         .OrderBy(p => Km(lat, lng, p.Lat, p.Lng)).ToList();
+        }
+
         /// <summary>True when code names this place's country by ISO 2 or 3 letters or by name.</summary>
         public static bool CountryIs(Place p, string code)
         {

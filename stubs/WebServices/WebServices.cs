@@ -547,6 +547,8 @@ namespace WebServices
         // OSInsights.cs reads an HTML page (from the first "<div " to "</body>"); errors as
         // application/json {fault:{faultstring}} or application/xml <AddressAPI><error>.
         // OSMapConfiguration.cs tests the insight key with {InsightUrl}postcode?postcode=..&key=..
+        // OSNewPlaces.cs asks {PlacesUrl}radius?point=lat,lng&radius=metres&key=.. for the addresses
+        // around a point, read as <AddressAPI><results><DPA>.
 
         static Reply Insight(Request r)
         {
@@ -568,6 +570,17 @@ namespace WebServices
                     results.Add(new XElement("DPA", new XElement("UPRN", p.Id), new XElement("ADDRESS", p.Display),
                                              new XElement("LAT", N(p.Lat)), new XElement("LNG", N(p.Lng))));
                 return new Reply(200, "application/xml; charset=utf-8", Xml(new XElement("AddressAPI", results)), "insight postcode \"" + r.Get("postcode") + "\": " + Names(found));
+            }
+
+            if (what.Equals("radius", StringComparison.OrdinalIgnoreCase))
+            {
+                var point = (r.Get("point") ?? "").Split(',');
+                var found = gazetteer.Within(double.Parse(point[0], Inv), double.Parse(point[1], Inv), double.Parse(r.Get("radius") ?? "", Inv));
+                var results = new XElement("results");
+                foreach (var p in found)
+                    results.Add(new XElement("DPA", new XElement("UPRN", p.Id), new XElement("ADDRESS", p.Display),
+                                             new XElement("LAT", N(p.Lat)), new XElement("LNG", N(p.Lng))));
+                return new Reply(200, "application/xml; charset=utf-8", Xml(new XElement("AddressAPI", results)), "places within " + r.Get("radius") + " m of " + r.Get("point") + ": " + Names(found));
             }
 
             var place = gazetteer.Places.FirstOrDefault(p => p.Id == what);
