@@ -48,7 +48,7 @@ namespace PeldaRix
         public int LongitudeColumn { get { return EvrovoMDT.lngFieldId; } set { EvrovoMDT.lngFieldId = value; } }
         public int NumericColumn { get { return EvrovoMDT.NumericFieldId; } set { EvrovoMDT.NumericFieldId = value; } }
         public int LabelColumn { get { return EvrovoMDT.LabelFieldId; } set { EvrovoMDT.LabelFieldId = value; } }
-        public int PinIcon { get { return Pins.GetPinNo(EvrovoMDT.PinIcon); } set { EvrovoMDT.PinIcon = Pins.GetPinName(value); } }
+        public int PinIcon { get { return Pins.GetPinNo((EvrovoMDT.PinIcon ?? "").Replace(".png", "")); } set { EvrovoMDT.PinIcon = Pins.GetPinName(value) == null ? null : Pins.GetPinName(value) + ".png"; } }
         /// <summary>
         /// Only 0, 1 and 2 are accepted. Other values are ignored without an error.
         /// </summary>
@@ -139,9 +139,10 @@ namespace PeldaRix
                     // without parsing coordinates. Only newRow is checked, so this applies until
                     // something has been written.
                     var skip_line = newRow == 0 && EvrovoMDT.firstRowHeadings == true;
-                    // Column ids are zero-based within the data range, while Cells is one-based,
-                    // hence the +1. A row is skipped when either cell does not parse as a float.
-                    if (skip_line || (float.TryParse("" + row.Cells[EvrovoMDT.latFieldId + 1].Value, out lat) && float.TryParse("" + row.Cells[EvrovoMDT.lngFieldId + 1].Value, out lng)))
+                    // Column ids are zero-based sheet columns, while Cells is one-based from the
+                    // row's first column, hence id + 2 - row.Column. A row is skipped when either
+                    // cell does not parse as a float.
+                    if (skip_line || (float.TryParse("" + row.Cells[EvrovoMDT.latFieldId + 2 - row.Column].Value, out lat) && float.TryParse("" + row.Cells[EvrovoMDT.lngFieldId + 2 - row.Column].Value, out lng)))
                     {
                         // Both bounds are inclusive. The heading row passes through with lat and
                         // lng still at 0.
@@ -170,7 +171,7 @@ namespace PeldaRix
             // The result keeps the start cell and the column letters of the source range and sets
             // the end row to the count written. For example, "A1:F500" with 12 rows written gives
             // "A1:F12", which assumes the source end reference ends in a row number.
-            return EvrovoMDT.dataRange.Substring(0, pos + 1) + newRow;
+            return EvrovoMDT.dataRange.Substring(0, pos + 1) + EvrovoMDT.dataRange.Substring(pos + 1).TrimEnd("0123456789".ToCharArray()) + newRow;
         }
     }
 }

@@ -50,9 +50,8 @@ namespace PeldaRix
         public DataSet Find(string name)
         {
             EvrovoDataTables dataTables = new EvrovoDataTables();
-            // The lookup result is wrapped without a null check, so an unknown name is passed
-            // straight into the DataSet constructor.
-            return new DataSet(dataTables.Find(name));
+            // An unknown name gives null.
+            return dataTables.Find(name) == null ? null : new DataSet(dataTables.Find(name));
         }
 
         public void Delete(string name)

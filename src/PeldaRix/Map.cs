@@ -204,9 +204,11 @@ namespace PeldaRix
             get 
             {
                 // CurLatLng is kept as "lat|lng|zoom", and the zoom is the text after the last
-                // pipe. It must parse as an integer, or Convert throws.
+                // pipe. With no zoom ("All" or empty: fit to the items) it is 1, the lowest the
+                // setter allows.
                 int index = Globals.ThisAddIn.CurLatLng.LastIndexOf("|") + 1;
-                return Convert.ToInt32(Globals.ThisAddIn.CurLatLng.Substring(index));
+                int zoom;
+                return int.TryParse(Globals.ThisAddIn.CurLatLng.Substring(index), out zoom) ? zoom : 1;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
@@ -342,9 +344,10 @@ namespace PeldaRix
                                     latValue = 0;
                                     lngValue = 0;
 
-                                    // Columns are offset by one because Cells is 1-based. Rows
-                                    // whose lat or lng is missing or not a number are skipped.
-                                    if (float.TryParse("" + row.Cells[dataset.latFieldId + 1].Value, out latValue) && float.TryParse("" + row.Cells[dataset.lngFieldId + 1].Value, out lngValue))
+                                    // Field ids are zero-based sheet columns and Cells is 1-based
+                                    // from the row's first column. Rows whose lat or lng is
+                                    // missing or not a number are skipped.
+                                    if (float.TryParse("" + row.Cells[dataset.latFieldId + 2 - row.Column].Value, out latValue) && float.TryParse("" + row.Cells[dataset.lngFieldId + 2 - row.Column].Value, out lngValue))
                                     {
                                         if (latValue < startLat) startLat = latValue;
 
