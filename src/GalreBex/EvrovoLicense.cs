@@ -55,7 +55,7 @@ namespace GalreBex
         
         public bool IsLicensedForKey(string productKey)
         {
-            if (this.productKey != productKey)
+            if (productKey == null || this.productKey != productKey)
             {
                 return false;
             }

@@ -82,6 +82,8 @@ namespace PeldaRix
             {
                 if (missingtxtbox != "")
                     missingtxtbox += "\r\n- Email address (to receive your license key)";
+                else
+                    missingtxtbox += "Email address (to receive your license key)";
                 missingtxtbox += "\r\n";
             }
             if (missingtxtbox != "")

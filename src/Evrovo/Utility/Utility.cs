@@ -267,7 +267,9 @@ namespace Evrovo.Utility
         {
             try
             {
-                var tcpClient = new TcpClient("www.maps-vendor.example", 80);
+                // The server is reached the way the web requests go: through the proxy, if one is set.
+                Uri server = System.Net.WebRequest.DefaultWebProxy.GetProxy(new Uri("http://www.maps-vendor.example/"));
+                var tcpClient = new TcpClient(server.Host, server.Port);
                 tcpClient.Close();
                 return true;
             }
