@@ -39,12 +39,11 @@ public static bool IsPreviousEvrovoKey(string key)
 					return "";
 				return MapKey;
 			}
-			// Setter ignores the value, so deserialization or callers cannot overwrite the map key
-			// through it.
+			// The geocode key is the map key, so setting it sets the map key.
 			[MethodImpl(MethodImplOptions.NoInlining)]
 	set
 			{
-				// don't set, we don't get this back from Bing
+				MapKey = value;
 			}
 		}
 		[XmlIgnore()]

@@ -65,7 +65,7 @@ namespace OS
         {
             geocodeColumnHeadings = new List<string>
             {
-                "Address", "City", "TextResult", "Confidence", "Country", "County"
+                "Latitude", "Longitude", "TextResult", "Confidence", "Country", "County"
             };
             // Settings are loaded once here. Later changes to the config file are not picked up by
             // this instance.
@@ -149,10 +149,9 @@ namespace OS
                 if ((geoCandidate = xmlDoc.GetElementsByTagName("DisplayY")).Count>0)
                 {
                     XmlNodeList lonCandidate = xmlDoc.GetElementsByTagName("DisplayX");
-                    // The labels don't match the values: Address receives the latitude (DisplayY)
-                    // and City the longitude (DisplayX). Only the first candidate is used.
-                    results.Add("Address", geoCandidate[0].InnerText);
-                    results.Add("City", lonCandidate[0].InnerText);
+                    // Latitude is DisplayY and Longitude DisplayX. Only the first candidate is used.
+                    results.Add("Latitude", geoCandidate[0].InnerText);
+                    results.Add("Longitude", lonCandidate[0].InnerText);
                 }
                 else
                 {

@@ -314,9 +314,9 @@ namespace PeldaRix
 
         public string GetMapSessionKey()
         {
-            object o = (this.mapBrowser.Document.InvokeScript("Photon.Settings.getSessionKey"));
-            // The script call can return null or DBNull when no key is set; both are reported to
-            // the caller as null.
+            object o = (this.mapBrowser == null || this.mapBrowser.Document == null) ? null : (this.mapBrowser.Document.InvokeScript("Photon.Settings.getSessionKey"));
+            // A page not loaded yet has no key, and the script call can return null or DBNull when
+            // no key is set; all are reported to the caller as null.
             if ((o == null) || (o.GetType() == typeof(System.DBNull)))
                 return null;
             else

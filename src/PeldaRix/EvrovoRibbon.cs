@@ -446,7 +446,14 @@ namespace PeldaRix {
         /// <param name="sender">unused</param>
         /// <param name="e">unused</param>
         private void cmdGeocodeData_Click(object sender, RibbonControlEventArgs e) {
-            if (CheckLicense() && Globals.ThisAddIn.Application.Workbooks.Count > 0) {
+            if (CheckLicense()) GeocodeSelection();
+        }
+
+        /// <summary>
+        /// Geocodes the selected rows once the licence has been checked
+        /// </summary>
+        internal void GeocodeSelection() {
+            if (Globals.ThisAddIn.Application.Workbooks.Count > 0) {
                 try {
                     Worksheet sheet = Globals.Factory.GetVstoObject(Globals.ThisAddIn.Application.ActiveWorkbook.ActiveSheet);
                     Range range = Globals.ThisAddIn.Application.Selection;
@@ -468,7 +475,7 @@ namespace PeldaRix {
                             if (MessageBox.Show(Properties.Resources.BingMapNeedsKey, Properties.Resources.MessageBoxEvrovoCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes) {
                                 EvrovoMapProviders evrovoMapProviders;
                                 evrovoMapProviders = EvrovoMapProviders.Load();
-                                Globals.ThisAddIn.mapProvider = evrovoMapProviders.Find("Bing Maps");
+                                Globals.ThisAddIn.mapProvider = evrovoMapProviders.Find("Bing");
                                 Globals.ThisAddIn.evrovoMap = Globals.ThisAddIn.mapProvider.GetProvider();
                                 Globals.ThisAddIn.map = new MyMap();
                                 loadmap();

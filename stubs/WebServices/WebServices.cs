@@ -5,6 +5,7 @@
 //   open.mapquestapi.com,
 //   www.mapquestapi.com         /geocoding/v1/address (MapQuest XML, or Nominatim-style with format=xml)
 //   geocode.arcgis.com          findAddressCandidates (f=xml, json, html)
+//   js.arcgis.com               {MapUrl}wms GetCapabilities (the OS map key test)
 //   jsonlocator.geocode.data.gov.hk  /locator/v1/search
 //   places.arcgis.com, www.ordnancesurvey.co.uk  the OS insight and places pages
 // It is run as the HTTP proxy of the add-in's process (http_proxy / https_proxy), listening on
@@ -204,6 +205,7 @@ namespace WebServices
                 case "open.mapquestapi.com":
                 case "www.mapquestapi.com": return MapQuest(r);
                 case "geocode.arcgis.com": return ArcGis(r);
+                case "js.arcgis.com": return Wms(r);
                 case "jsonlocator.geocode.data.gov.hk": return HongKong(r);
                 case "places.arcgis.com":
                 case "www.ordnancesurvey.co.uk": return Insight(r);
@@ -521,6 +523,26 @@ namespace WebServices
                   .Append(",\"xmax\":").Append(N(p.Lng + p.Span)).Append(",\"ymax\":").Append(N(p.Lat + p.Span)).Append("}}");
             }
             return sb.Append("]}").ToString();
+        }
+
+        // ---------------------------------------------------------------- OS map WMS (key test)
+        // OSMapConfiguration.cs tests the map key with {MapUrl}wms?service=wms&request=GetCapabilities&api=..;
+        // it reads nothing from the body, only whether the request fails (401: a bad key).
+
+        static Reply Wms(Request r)
+        {
+            if (!r.Path.EndsWith("/wms", StringComparison.OrdinalIgnoreCase) || !"GetCapabilities".Equals(r.Get("request"), StringComparison.OrdinalIgnoreCase))
+                return NotFound(r, "WMS");
+            if (Refused(r, "api") || r.Get("api") == null)
+                return new Reply(401, "text/plain", "Invalid API key.", "WMS refusal (api key empty or refused)");
+            XNamespace wms = "http://www.opengis.net/wms";
+            var layers = new XElement(wms + "Layer", new XElement(wms + "Title", "Stand-in map"));
+            foreach (var type in new[] { "Road", "Arial", "Pedestrian", "Dark" })
+                layers.Add(new XElement(wms + "Layer", new XElement(wms + "Name", type), new XElement(wms + "Title", type)));
+            var caps = new XElement(wms + "WMS_Capabilities", new XAttribute("version", r.Get("version") ?? "1.3.0"),
+                new XElement(wms + "Service", new XElement(wms + "Name", "WMS"), new XElement(wms + "Title", "Local stand-in map service")),
+                new XElement(wms + "Capability", layers));
+            return new Reply(200, "text/xml; charset=utf-8", Xml(caps), "WMS GetCapabilities");
         }
 
         // ---------------------------------------------------------------- Hong Kong locator
