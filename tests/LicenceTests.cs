@@ -159,7 +159,7 @@ namespace Tests
                     Field<Button>(f, "btnOK").PerformClick();
                 });
                 Assert.Equal(2, providers);
-                Assert.Equal(2, geocoders);
+                Assert.Equal(global::Evrovo.EvrovoGeocodeProviders.Load().Count, geocoders);
                 Assert.NotEqual(mapName, chosen);
                 Assert.Equal(chosen, addIn.mapProvider.Name);
                 Assert.NotSame(map, addIn.map);
