@@ -77,7 +77,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Heatmap_and_its_size_change_the_page()
+        public void Heatmap_its_size_and_clustering_change_what_the_map_gets()
         {
             Excel.Workbook wb = TwoTables("Heatmap");
             EvrovoRibbon ribbon = Globals.Ribbons.EvrovoRibbon;
@@ -88,9 +88,12 @@ namespace Tests
                 Assert.Contains("radius: 50", LoadPage(new BingMapBuilder()));
                 Assert.Equal(50, MyMap.GetOptions().HeatmapRadius);
                 Assert.False(MyMap.GetOptions().ShowPins);
+                ClosingDialogs(() => ribbon.cmdToggleCluster.PerformClick());
+                Assert.False(MyMap.GetOptions().PinClusters);
             }
             finally
             {
+                ribbon.cmdToggleCluster.Checked = Globals.ThisAddIn.Clustering = true;
                 ribbon.ShowPins(true);
                 ribbon.Heatmapsize.SelectedItemIndex = 2;
                 wb.Close();

@@ -36,7 +36,6 @@ namespace PeldaRix
                 curSheet.Controls.Remove(MapName);
             } catch { }
 
-            int i = 0;
             int k = 0;
 
             numblock += 1;
@@ -88,7 +87,7 @@ namespace PeldaRix
                                             else
                                                 strlabel = "";
 
-                                            rstr.Append(addPin(strLatitude, strLongitude, i.ToString(), mdt.PinIcon, strlabel, mdt.sheet+","+rLat.Address[Missing.Value, Missing.Value, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, Missing.Value, Missing.Value] + "," + rLon.Address[Missing.Value, Missing.Value, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, Missing.Value, Missing.Value], true,mdt));
+                                            rstr.Append(addPin(strLatitude, strLongitude, numPins.ToString(), mdt.PinIcon, strlabel, mdt.sheet+","+rLat.Address[Missing.Value, Missing.Value, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, Missing.Value, Missing.Value] + "," + rLon.Address[Missing.Value, Missing.Value, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, Missing.Value, Missing.Value], true,mdt));
                                         }
                                         rstr.AppendLine("  dataArray" + name + ".push([" + strLatitude + "," + strLongitude + "]);");
                                     }
@@ -101,9 +100,9 @@ namespace PeldaRix
                        CurrentRow.Cells[mdt.latFieldId + 1 - cb, Missing.Value].Interior.Color = System.Drawing.Color.Red;
                        CurrentRow.Cells[mdt.lngFieldId + 1 - cb, Missing.Value].Interior.Color = System.Drawing.Color.Red;
                     }
-                    // i counts every visible row, failed ones included, so pin ids follow row
-                    // position rather than the number of pins written.
-                    i++;
+                    // numPins counts every visible row, failed ones included, so pin ids follow row
+                    // position rather than the number of pins written, and run on across tables.
+                    numPins++;
                     k++;
                     // Every 10000 rows a "<newblock>" marker is written and numblock advances,
                     // splitting the output into chunks of at most 10000 rows.
