@@ -214,12 +214,12 @@ namespace Tests
             Excel.Workbook wb = OpenPlaces("Gpx");
             try
             {
-                GPXLoader loader = new GPXLoader();
-                loader.loadGPX(gpx);
-                Assert.Equal(new[] { "51.5", "51.51", "51.5", "51.505", "51.51" }, loader.recs.Select(r => r.lat));
-                Microsoft.Office.Tools.Excel.Worksheet sheet = myData.createSheet("Walk");
-                Assert.Equal("Walk", ((Excel.Worksheet)wb.ActiveSheet).Name);
-                Assert.Same(sheet.InnerObject, wb.Worksheets["Walk"]);
+                // what the ribbon's Load GPX runs after the licence check and the file dialog
+                Globals.Ribbons.EvrovoRibbon.LoadGpxFile(gpx);
+                Excel.Worksheet sheet = wb.Worksheets["Walk"];
+                Assert.Equal(new object[] { "Evrovo Type", null, "Latitude", "Longitude" }, Enumerable.Range(1, 4).Select(c => (object)sheet.Cells[1, c].Value));
+                Assert.Equal(new object[] { "51.5", "51.51", "51.5", "51.505", "51.51", null }, Enumerable.Range(2, 6).Select(r => (object)sheet.Cells[r, 3].Value));
+                Assert.Equal("Start", sheet.Cells[2, 6].Value);
             }
             finally
             {

@@ -515,18 +515,25 @@ namespace PeldaRix {
             dlg.ValidateNames = false;
             dlg.ShowDialog();
             if (dlg.FileName == "") return;
+            LoadGpxFile(dlg.FileName);
+        }
 
+        /// <summary>
+        /// Writes the points of a GPX file onto a sheet named after it, once the licence has been
+        /// checked and the file chosen
+        /// </summary>
+        internal void LoadGpxFile(string fileName) {
             try {
                 // A workbook is created when none is open, so that createSheet has somewhere to
                 // add the sheet.
                 if (Globals.ThisAddIn.Application.Workbooks.Count == 0) Globals.ThisAddIn.Application.Workbooks.Add();
                 Microsoft.Office.Tools.Excel.Worksheet fsheet = null;
                 GPXLoader loader = new GPXLoader();
-                loader.loadGPX(dlg.FileName);
+                loader.loadGPX(fileName);
                 if (loader.recs.Count > 0) {
                     // The sheet is named after the file without its extension and cleared before
                     // it is written.
-                    fsheet = myData.createSheet(Path.GetFileNameWithoutExtension(dlg.FileName));
+                    fsheet = myData.createSheet(Path.GetFileNameWithoutExtension(fileName));
                     fsheet.Cells.Clear();
                 }
                 fsheet.Range["A1", Type.Missing].Value2 = "Evrovo Type";
