@@ -38,11 +38,6 @@ namespace Tests
             return seen.Select(f => f.GetType().Name).ToList();
         }
 
-        private static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
         private static void Answer(Form box, string button)
         {
             box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == button).PerformClick();
@@ -150,13 +145,13 @@ namespace Tests
                 List<string> seen = Drive(() => ribbon.cmdSettings.PerformClick(), f =>
                 {
                     if (!(f is frmProviderSettings)) { f.Close(); return; }
-                    ComboBox maps = Field<ComboBox>(f, "cboMapProvider"), pins = Field<ComboBox>(f, "cboInfoboxPin");
+                    ComboBox maps = DataTablesTests.Field<ComboBox>(f, "cboMapProvider"), pins = DataTablesTests.Field<ComboBox>(f, "cboInfoboxPin");
                     providers = maps.Items.Count;
-                    geocoders = Field<ComboBox>(f, "cboGeocodeProvider").Items.Count;
+                    geocoders = DataTablesTests.Field<ComboBox>(f, "cboGeocodeProvider").Items.Count;
                     maps.SelectedIndex = 1 - maps.SelectedIndex;
                     chosen = ((Evrovo.EvrovoMapProvider)maps.SelectedItem).Name;
                     pins.SelectedIndex = 2;
-                    Field<Button>(f, "btnOK").PerformClick();
+                    DataTablesTests.Field<Button>(f, "btnOK").PerformClick();
                 });
                 Assert.Equal(2, providers);
                 Assert.Equal(global::Evrovo.EvrovoGeocodeProviders.Load().Count, geocoders);

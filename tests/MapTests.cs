@@ -30,16 +30,6 @@ namespace Tests
             return page;
         }
 
-        /// <summary>Runs act, closing any window it opens (the licence check's, for one).</summary>
-        private static void ClosingDialogs(Action act)
-        {
-            Form[] before = Application.OpenForms.Cast<Form>().ToArray();
-            Timer timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Except(before).ToArray()) f.Close(); };
-            timer.Start();
-            try { act(); } finally { timer.Stop(); }
-        }
-
         private static Excel.Workbook TwoTables(string name)
         {
             Excel.Workbook wb = DataTablesTests.OpenPlaces(name);
@@ -88,7 +78,7 @@ namespace Tests
                 Assert.Contains("radius: 50", LoadPage(new BingMapBuilder()));
                 Assert.Equal(50, MyMap.GetOptions().HeatmapRadius);
                 Assert.False(MyMap.GetOptions().ShowPins);
-                ClosingDialogs(() => ribbon.cmdToggleCluster.PerformClick());
+                WorkbookStateTests.Opened(() => ribbon.cmdToggleCluster.PerformClick());
                 Assert.False(MyMap.GetOptions().PinClusters);
             }
             finally
@@ -150,7 +140,7 @@ namespace Tests
             {
                 ContextMenuStrip menu = DataTablesTests.Field<ContextMenuStrip>(Globals.ThisAddIn.TaskPaneControl1, "mapContextMenu");
                 // under Mono the calls into the page throw after each item has done its part; the host logs them
-                ClosingDialogs(() =>
+                WorkbookStateTests.Opened(() =>
                 {
                     Host.ExcelHost.Guard("opening the menu", () => menu.Show(0, 0));
                     Host.ExcelHost.Guard("a layer item", () => menu.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "South").PerformClick());

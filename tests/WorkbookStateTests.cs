@@ -12,7 +12,7 @@ namespace Tests
     public class WorkbookStateTests
     {
         /// <summary>Runs act, closing the windows it opens, and returns their types (the licence check's window means a map load was asked for).</summary>
-        private static List<Type> Opened(Action act)
+        internal static List<Type> Opened(Action act)
         {
             Form[] before = Application.OpenForms.Cast<Form>().ToArray();
             List<Type> opened = new List<Type>();

@@ -48,7 +48,7 @@ namespace PeldaRix
         public int LongitudeColumn { get { return EvrovoMDT.lngFieldId; } set { EvrovoMDT.lngFieldId = value; } }
         public int NumericColumn { get { return EvrovoMDT.NumericFieldId; } set { EvrovoMDT.NumericFieldId = value; } }
         public int LabelColumn { get { return EvrovoMDT.LabelFieldId; } set { EvrovoMDT.LabelFieldId = value; } }
-        public int PinIcon { get { return Pins.GetPinNo((EvrovoMDT.PinIcon ?? "").Replace(".png", "")); } set { EvrovoMDT.PinIcon = Pins.GetPinName(value) == null ? null : Pins.GetPinName(value) + ".png"; } }
+        public int PinIcon { get { return Pins.GetPinNo((EvrovoMDT.PinIcon ?? "").Replace(".png", "")); } set { string pin = Pins.GetPinName(value); EvrovoMDT.PinIcon = pin == null ? null : pin + ".png"; } }
         /// <summary>
         /// Only 0, 1 and 2 are accepted. Other values are ignored without an error.
         /// </summary>

@@ -50,8 +50,9 @@ namespace PeldaRix
         public DataSet Find(string name)
         {
             EvrovoDataTables dataTables = new EvrovoDataTables();
+            EvrovoDataTable table = dataTables.Find(name);
             // An unknown name gives null.
-            return dataTables.Find(name) == null ? null : new DataSet(dataTables.Find(name));
+            return table == null ? null : new DataSet(table);
         }
 
         public void Delete(string name)

@@ -237,13 +237,11 @@ namespace Evrovo.Utility
             if (Globals.ThisAddIn.CurrentVersion == ThisAddIn.EvrovoVersion.Pro)
             {
                 Globals.Ribbons.EvrovoRibbon.btnGetPro.Visible = false;
-                Globals.Ribbons.EvrovoRibbon.btnGetPro.Visible = false;
             }
             else if (Globals.ThisAddIn.CurrentVersion != ThisAddIn.EvrovoVersion.Lite)
             {
                 if (Globals.ThisAddIn.CurrentVersion == ThisAddIn.EvrovoVersion.Developer)
                 {
-                    Globals.Ribbons.EvrovoRibbon.btnGetPro.Visible = false;
                     Globals.Ribbons.EvrovoRibbon.btnGetPro.Visible = false;
                 }
             }
