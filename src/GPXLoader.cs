@@ -45,7 +45,6 @@ public class GPXLoader
                                          wpt.Element(gpx + "time").Value : null
                         };
 
-        // Waypoint time is read by the query but never stored, so time stays null for waypoints.
         foreach (var trkpt in waypoints)
         {
             gpxRec em = new gpxRec();
@@ -59,6 +58,9 @@ public class GPXLoader
 
             //name is null if it did not exist in the input XML
             em.name = trkpt.Name;     
+
+            //time is null if it did not exist in the input XML
+            em.time = trkpt.Time;
 
             recs.Add(em);
 

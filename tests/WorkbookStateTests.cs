@@ -11,6 +11,12 @@ namespace Tests
 {
     public class WorkbookStateTests
     {
+        /// <summary>Each test here starts from the ribbon, which is there once the add-in is loaded.</summary>
+        public WorkbookStateTests()
+        {
+            var app = Loaded.App;
+        }
+
         /// <summary>Runs act, closing the windows it opens, and returns their types (the licence check's window means a map load was asked for).</summary>
         internal static List<Type> Opened(Action act)
         {
@@ -158,6 +164,25 @@ namespace Tests
             finally
             {
                 pane.DockPosition = MsoCTPDockPosition.msoCTPDockPositionRight;
+                wb.Close();
+            }
+        }
+
+        [Fact]
+        public void The_last_used_row_and_column_of_a_sheet_are_found_and_an_empty_sheet_has_none()
+        {
+            Excel.Workbook wb = DataTablesTests.OpenPlaces("LastUsed");
+            try
+            {
+                Excel.Worksheet empty = (Excel.Worksheet)wb.Worksheets.Add();
+                empty.Name = "Empty";
+                Assert.Equal(6, global::Evrovo.Utility.Utility.GetLastRowUsed("LastUsed"));
+                Assert.Equal(4, global::Evrovo.Utility.Utility.GetLastColumnUsed("LastUsed"));
+                Assert.Equal(0, global::Evrovo.Utility.Utility.GetLastRowUsed("Empty"));
+                Assert.Equal(0, global::Evrovo.Utility.Utility.GetLastColumnUsed("Empty"));
+            }
+            finally
+            {
                 wb.Close();
             }
         }

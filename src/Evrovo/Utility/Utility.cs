@@ -81,9 +81,10 @@ namespace Evrovo.Utility
         public static void SaveAsXml(object obj, string filename)
         {
             var serializer = new XmlSerializer(obj.GetType());
-            var overwriteWriter = new StreamWriter(filename);
-            serializer.Serialize(overwriteWriter, obj);
-            overwriteWriter.Close();
+            using (var overwriteWriter = new StreamWriter(filename))
+            {
+                serializer.Serialize(overwriteWriter, obj);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -576,7 +577,7 @@ namespace Evrovo.Utility
                 Microsoft.Office.Interop.Excel.XlSearchDirection.xlPrevious,
                 false, Type.Missing, Type.Missing);
 
-            return xlRange.Column;
+            return xlRange == null ? 0 : xlRange.Column;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -601,7 +602,7 @@ namespace Evrovo.Utility
                 Microsoft.Office.Interop.Excel.XlSearchDirection.xlPrevious,
                 false, Type.Missing, Type.Missing);
 
-            return xlRange.Row;
+            return xlRange == null ? 0 : xlRange.Row;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
