@@ -187,7 +187,7 @@ namespace Tests
                 geo.geocodeMethod2(gws, "gws-key");
                 Assert.Equal("51.5034", gws.latcell.Value2);
                 Assert.Equal("-0.12763", gws.lngcell.Value2);
-                Assert.Contains(",GB&culture=", (string)gws.CalculationMethodCell.Value2);
+                Assert.Contains("%2CGB&culture=", (string)gws.CalculationMethodCell.Value2);
 
                 addressData hk = Row(book.ActiveSheet, 3, "1 Expo Drive", "Hong Kong", "", "Hong Kong");
                 geo.geocodeMethod1(hk, "locator-key");
@@ -198,6 +198,72 @@ namespace Tests
             finally
             {
                 geo.Dispose();
+                book.Close(false);
+            }
+        }
+
+        [Fact]
+        public void The_locator_parsers_send_an_address_part_with_a_hash_and_take_a_better_later_match()
+        {
+            var app = Loaded.App;
+            Excel.Workbook book = app.Workbooks.Open(Loaded.WriteCsv("LocatorParts.csv", "Street,City\n"));
+            frmGeo geo = new frmGeo();
+            try
+            {
+                addressData gws = Row(book.ActiveSheet, 2, "#10 Downing Street", "London", "SW1A 2AA", "United Kingdom");
+                geo.geocodeMethod2(gws, "gws-key");
+                Assert.Equal("51.5034", gws.latcell.Value2);
+
+                addressData hk = Row(book.ActiveSheet, 3, "#1 Expo Drive", "Hong Kong", "", "Hong Kong");
+                geo.geocodeMethod1(hk, "locator-key");
+                Assert.Equal("22.283", hk.latcell.Value2);
+
+                // The city alone gives a Medium match; the whole address then gives a High one.
+                addressData later = Row(book.ActiveSheet, 4, "10 Downing Street", "London", "", "United Kingdom");
+                geo.geocodeMethod5(later, "gws-key");
+                Assert.Equal("51.5074", later.latcell.Value2);
+                geo.geocodeMethod2(later, "gws-key");
+                Assert.Equal("51.5034", later.latcell.Value2);
+                Assert.Equal("High", later.ConfiedenceCell.Value2);
+            }
+            finally
+            {
+                geo.Dispose();
+                book.Close(false);
+            }
+        }
+
+        [Fact]
+        public void Geocode_data_form_lists_the_columns_with_any_map_and_keeps_the_used_rows_and_columns_below_blank_ones()
+        {
+            var app = Loaded.App;
+            IEvrovoMap map = Globals.ThisAddIn.evrovoMap;
+            IEvrovoGeocoder geocoder = Globals.ThisAddIn.evrovoGeocoder;
+            // Rows 1-2 and column A are blank; the selection A1:E6 reaches past the data at B3:D5.
+            Excel.Workbook book = app.Workbooks.Open(Loaded.WriteCsv("BlankTop.csv", "\n\n,Street,City,Country\n,10 Downing Street,London,United Kingdom\n,Eiffel Tower,Paris,France\n"));
+            Excel.Worksheet sheet = book.ActiveSheet;
+            frmGeo geo = new frmGeo { GeoSelectedData = sheet.Range["A1:E6"], Geosheet = sheet.Name, Geoworkbook = book.Name };
+            try
+            {
+                Globals.ThisAddIn.evrovoMap = new OpenLayers();
+                Globals.ThisAddIn.evrovoGeocoder = new Geocoding();
+                int listed = -1, rows = -1;
+                var seen = Dialogs(() => geo.ShowDialog(), f =>
+                {
+                    if (f != geo) return Close(f);
+                    listed = geo.cmbStreetAdd1.Items.Count;
+                    rows = ((System.Data.DataTable)geo.dataGridView1.DataSource).Rows.Count;
+                    return Close(f);
+                });
+                Assert.Equal(new[] { "frmGeo" }, seen);
+                Assert.Equal(4, listed);
+                Assert.Equal(4, rows);
+            }
+            finally
+            {
+                geo.Dispose();
+                Globals.ThisAddIn.evrovoMap = map;
+                Globals.ThisAddIn.evrovoGeocoder = geocoder;
                 book.Close(false);
             }
         }

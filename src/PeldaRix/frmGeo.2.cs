@@ -57,7 +57,7 @@ namespace PeldaRix
                 }
 
                 String culture = getCulture();
-                String sUrl = "http://geocoder.example/02/gws.svc/Locate?Address=" + reqAddress + culture + "&key=" + bkey;
+                String sUrl = "http://geocoder.example/02/gws.svc/Locate?Address=" + Uri.EscapeDataString(reqAddress) + culture + "&key=" + bkey;
                 add = Parsexml(sUrl, 2, add);
             }
             catch (Exception ex)
@@ -82,7 +82,7 @@ namespace PeldaRix
                 // Trim removes only whitespace, so the leading comma stays.
                 reqAddress = reqAddress.Trim();
                 String culture = getCulture();
-                String sUrl = "http://geocoder.example/02/gws.svc/LocateCompoundAddress?Address=" + reqAddress + "&addressLineSeparator=comma" + culture + "&key=" + bkey;
+                String sUrl = "http://geocoder.example/02/gws.svc/LocateCompoundAddress?Address=" + Uri.EscapeDataString(reqAddress) + "&addressLineSeparator=comma" + culture + "&key=" + bkey;
                 add = Parsexml(sUrl, 3, add);
             }
             catch (Exception ex)
@@ -109,7 +109,7 @@ namespace PeldaRix
                 { reqAddress = reqAddress + "," + add.Country; }
                 reqAddress = reqAddress.Trim();
                 String culture = getCulture();
-                String sUrl = "http://geocoder.example/02/gws.svc/LocateCompoundAddress?Address=" + reqAddress + "&addressLineSeparator=comma" + culture + "&key=" + bkey;
+                String sUrl = "http://geocoder.example/02/gws.svc/LocateCompoundAddress?Address=" + Uri.EscapeDataString(reqAddress) + "&addressLineSeparator=comma" + culture + "&key=" + bkey;
                 add = Parsexml(sUrl, 4, add);
             }
             catch (Exception ex)
@@ -126,7 +126,7 @@ namespace PeldaRix
                 { reqAddress = reqAddress + "," + add.Locality; }
                 reqAddress = reqAddress.Trim();
                 String culture = getCulture();
-                String sUrl = "http://geocoder.example/02/gws.svc/LocateCompoundAddress?Address=" + reqAddress + "&addressLineSeparator=comma" + culture + "&key=" + bkey;
+                String sUrl = "http://geocoder.example/02/gws.svc/LocateCompoundAddress?Address=" + Uri.EscapeDataString(reqAddress) + "&addressLineSeparator=comma" + culture + "&key=" + bkey;
                 add = Parsexml(sUrl, 5, add);
             }
             catch (Exception ex)
@@ -159,8 +159,8 @@ namespace PeldaRix
                 string accLvl = "";
 
                 String diag = parent.Element(pre + "QueryResultDiagnostic").Value;
-                double lat = Convert.ToDouble(parent.Element(pre + "Latitude").Value), lng = Convert.ToDouble(parent.Element(pre + "Longitude").Value);
-                double lata = Convert.ToDouble(parent.Element(pre + "Geocodelatitude").Value), lnga = Convert.ToDouble(parent.Element(pre + "Geocodelontitude").Value);
+                double lat = Convert.ToDouble(parent.Element(pre + "Latitude").Value, CultureInfo.InvariantCulture), lng = Convert.ToDouble(parent.Element(pre + "Longitude").Value, CultureInfo.InvariantCulture);
+                double lata = Convert.ToDouble(parent.Element(pre + "Geocodelatitude").Value, CultureInfo.InvariantCulture), lnga = Convert.ToDouble(parent.Element(pre + "Geocodelontitude").Value, CultureInfo.InvariantCulture);
 
                 // The distance is in kilometres ('K') between the Latitude/Longitude pair and the
                 // Geocodelatitude/Geocodelontitude pair. A smaller value is treated as the better
@@ -172,21 +172,21 @@ namespace PeldaRix
                 if (IsRetry)
                     return add;
 
-                // Confidence maps to 1 for High, 2 for Medium and 3 for Low. Any other text stays
-                // 0.
+                // Confidence maps to 3 for High, 2 for Medium and 1 for Low, 3 being the best as
+                // Geocode's good-enough test and parseLocJ2 read it. Any other text stays 0.
                 int geoconf = 0;
 
                 switch (confiedenceLvl)
                 {
-                    case ("High"): { geoconf = 1; break; }
+                    case ("High"): { geoconf = 3; break; }
                     case ("Medium"): { geoconf = 2; break; }
-                    case ("Low"): { geoconf = 3; break; }
+                    case ("Low"): { geoconf = 1; break; }
 
                     default: break;
                 }
                 // The new match is written only if the stored rating is not greater than geoconf
-                // and the stored accuracy is not below dist. For example, a stored rating of 2
-                // against a new High (1) keeps the stored result.
+                // and the stored accuracy is not below dist. For example, a stored Medium (2)
+                // against a new High (3) takes the new result.
                 if ((add.geocodeRating > geoconf))
                     return add;
                 else
@@ -248,7 +248,11 @@ namespace PeldaRix
 
                 // CalculationMethodCell is written three times in this method. The last write,
                 // sURL, is the value that remains.
-                add.CalculationMethodCell.Value = parent.Element(pre + "PostalAddressLines").Element(pre + "Country").Value;
+                try
+                {
+                    add.CalculationMethodCell.Value = parent.Element(pre + "PostalAddressLines").Element(pre + "Country").Value;
+                }
+                catch { }
                 // Coordinates come from the Location element, not from the top-level
                 // Latitude/Longitude used for dist. If Location is missing, lat and lng are not
                 // set.

@@ -62,10 +62,9 @@ namespace PeldaRix
         {
             try
             {
-                // The session key is fetched only when the geocoder is this type, and the cast
-                // assumes the map builder is the Bing type whenever it is; any other map type
-                // throws here and ends up in the catch below.
-                if (Globals.ThisAddIn.evrovoGeocoder.GetType() == typeof(Geocoding))
+                // The session key is fetched only when the geocoder is this type and the map
+                // builder is the Bing type; with any other map there is no key and myKey stays null.
+                if (Globals.ThisAddIn.evrovoGeocoder.GetType() == typeof(Geocoding) && Globals.ThisAddIn.evrovoMap.GetType() == typeof(BingMapBuilder))
                 {
                     myKey = ((BingMapBuilder)Globals.ThisAddIn.evrovoMap).GetMapSessionKey();
                     // A null key means the map session has not started yet, so a timer polls for
@@ -94,16 +93,16 @@ namespace PeldaRix
                 }
 
                 // correct for changes in size of selected worksheet (both reduced)
-                if (GeoSelectedData.Rows.Count > last.Rows.Count)
+                if (GeoSelectedData.Row + GeoSelectedData.Rows.Count > last.Row + last.Rows.Count)
                 {
-                    // Resize keeps the top-left cell and cuts the selection to the used area. A
-                    // whole-column selection of 1,048,576 rows on a sheet using 200 rows becomes
-                    // 200 rows, so the preview does not walk empty cells.
-                    GeoSelectedData = GeoSelectedData.Resize[last.Rows.Count];
+                    // Resize keeps the top-left cell and cuts the selection at the used area's last
+                    // row. A whole-column selection of 1,048,576 rows on a sheet using rows 5 to 204
+                    // becomes rows 1 to 204, so the preview does not walk empty cells.
+                    GeoSelectedData = GeoSelectedData.Resize[last.Row + last.Rows.Count - GeoSelectedData.Row];
                 }
-                if (GeoSelectedData.Columns.Count > last.Columns.Count)
+                if (GeoSelectedData.Column + GeoSelectedData.Columns.Count > last.Column + last.Columns.Count)
                 {
-                    GeoSelectedData = GeoSelectedData.Resize[GeoSelectedData.Rows.Count, last.Columns.Count];
+                    GeoSelectedData = GeoSelectedData.Resize[GeoSelectedData.Rows.Count, last.Column + last.Columns.Count - GeoSelectedData.Column];
                 }
 
                 // if one row only disable header set
@@ -154,7 +153,7 @@ namespace PeldaRix
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void timer1_Tick(object sender, EventArgs e)
         {
-            // The map type is checked here before the cast, unlike in the load handler, so a
+            // The map type is checked here before the cast, as in the load handler, so a
             // different map type only leaves the timer running and never throws.
             if (Globals.ThisAddIn.evrovoMap.GetType() == typeof(BingMapBuilder))
             {
@@ -402,10 +401,10 @@ namespace PeldaRix
                 // state here; method 1 does the same.
                 if (add.Postalcode.Trim().CompareTo("") != 0 && add.Country.Trim().CompareTo("") != 0)
                 {
-                    if (add.StreetAddress.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&street=" + add.StreetAddress; };
-                    if (add.Locality.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&city=" + add.Locality; };
-                    if (add.AdminDistrict.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&state=" + add.AdminDistrict; };
-                    if (add.Postalcode.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&postalCode=" + add.Postalcode; };
+                    if (add.StreetAddress.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&street=" + Uri.EscapeDataString(add.StreetAddress); };
+                    if (add.Locality.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&city=" + Uri.EscapeDataString(add.Locality); };
+                    if (add.AdminDistrict.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&state=" + Uri.EscapeDataString(add.AdminDistrict); };
+                    if (add.Postalcode.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&postalCode=" + Uri.EscapeDataString(add.Postalcode); };
                     if (add.Country.Trim().CompareTo("") != 0)
                     {
                         // A two-letter country is used as given in upper case. Any other length is
@@ -413,7 +412,7 @@ namespace PeldaRix
                         // names), and a failed lookup leaves country out of the request.
                         if (add.Country.Length == 2)
                         {
-                            urlAddress = urlAddress + "&country=" + add.Country.ToUpper();
+                            urlAddress = urlAddress + "&country=" + Uri.EscapeDataString(add.Country.ToUpper());
                         }
                         else
                         {
@@ -427,15 +426,15 @@ namespace PeldaRix
                 }
                 else
                 {
-                    if (add.StreetAddress.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&street=" + add.StreetAddress; };
-                    if (add.Locality.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&city=" + add.Locality; };
-                    if (add.AdminDistrict.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&state=" + add.AdminDistrict; };
-                    if (add.Postalcode.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&postalCode=" + add.Postalcode; };
+                    if (add.StreetAddress.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&street=" + Uri.EscapeDataString(add.StreetAddress); };
+                    if (add.Locality.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&city=" + Uri.EscapeDataString(add.Locality); };
+                    if (add.AdminDistrict.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&state=" + Uri.EscapeDataString(add.AdminDistrict); };
+                    if (add.Postalcode.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&postalCode=" + Uri.EscapeDataString(add.Postalcode); };
                     if (add.Country.Trim().CompareTo("") != 0)
                     {
                         if (add.Country.Length == 2)
                         {
-                            urlAddress = urlAddress + "&country=" + add.Country.ToUpper();
+                            urlAddress = urlAddress + "&country=" + Uri.EscapeDataString(add.Country.ToUpper());
                         }
                         else
                         {
@@ -474,7 +473,7 @@ namespace PeldaRix
                 {
                     if (add.Country.Length == 2)
                     {
-                        urlAddress = urlAddress + "+," + add.Country.ToUpper();
+                        urlAddress = urlAddress + "+," + Uri.EscapeDataString(add.Country.ToUpper());
                     }
                     else
                     {
@@ -490,9 +489,9 @@ namespace PeldaRix
                     urlAddress = urlAddress + "+,";
                 };
 
-                if (add.Postalcode.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "+," + add.Postalcode; } else { urlAddress = urlAddress + "+,"; };
-                if (add.Locality.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "+," + add.Locality; } else { urlAddress = urlAddress + "+,"; };
-                if (add.StreetAddress.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "+," + add.StreetAddress; } else { urlAddress = urlAddress + "+,"; };
+                if (add.Postalcode.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "+," + Uri.EscapeDataString(add.Postalcode); } else { urlAddress = urlAddress + "+,"; };
+                if (add.Locality.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "+," + Uri.EscapeDataString(add.Locality); } else { urlAddress = urlAddress + "+,"; };
+                if (add.StreetAddress.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "+," + Uri.EscapeDataString(add.StreetAddress); } else { urlAddress = urlAddress + "+,"; };
 
                 // The culture fragment is not added to this request.
                 getCulture();
@@ -518,13 +517,13 @@ namespace PeldaRix
                 // non-blank part is sent.
                 if (add.Postalcode.Trim().CompareTo("") != 0 && add.Country.Trim().CompareTo("") != 0)
                 {
-                    if (add.StreetAddress.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&street=" + add.StreetAddress; };
-                    if (add.Postalcode.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&postalCode=" + add.Postalcode; };
+                    if (add.StreetAddress.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&street=" + Uri.EscapeDataString(add.StreetAddress); };
+                    if (add.Postalcode.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&postalCode=" + Uri.EscapeDataString(add.Postalcode); };
                     if (add.Country.Trim().CompareTo("") != 0)
                     {
                         if (add.Country.Length == 2)
                         {
-                            urlAddress = urlAddress + "&country=" + add.Country.ToUpper();
+                            urlAddress = urlAddress + "&country=" + Uri.EscapeDataString(add.Country.ToUpper());
                         }
                         else
                         {
@@ -538,15 +537,15 @@ namespace PeldaRix
                 }
                 else
                 {
-                    if (add.StreetAddress.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&street=" + add.StreetAddress; };
-                    if (add.Locality.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&city=" + add.Locality; };
-                    if (add.AdminDistrict.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&state=" + add.AdminDistrict; };
-                    if (add.Postalcode.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&postalCode=" + add.Postalcode; };
+                    if (add.StreetAddress.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&street=" + Uri.EscapeDataString(add.StreetAddress); };
+                    if (add.Locality.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&city=" + Uri.EscapeDataString(add.Locality); };
+                    if (add.AdminDistrict.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&state=" + Uri.EscapeDataString(add.AdminDistrict); };
+                    if (add.Postalcode.Trim().CompareTo("") != 0) { urlAddress = urlAddress + "&postalCode=" + Uri.EscapeDataString(add.Postalcode); };
                     if (add.Country.Trim().CompareTo("") != 0)
                     {
                         if (add.Country.Length == 2)
                         {
-                            urlAddress = urlAddress + "&country=" + add.Country.ToUpper();
+                            urlAddress = urlAddress + "&country=" + Uri.EscapeDataString(add.Country.ToUpper());
                         }
                         else
                         {
