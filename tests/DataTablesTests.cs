@@ -249,6 +249,96 @@ namespace Tests
         }
 
         [Fact]
+        public void Infobox_columns_come_back_in_their_own_boxes()
+        {
+            string[] columns = Enumerable.Range(0, 12).Select(i => i == 0 ? "" : "Column" + i).ToArray();
+            InfoboxColumns pick = new InfoboxColumns { SelectedColumns = "" };
+            pick.AvailableColumns.AddRange(columns);
+            // URL column 10 with no title, no description row, an image column
+            Drive(pick, f =>
+            {
+                Field<ComboBox>(f, "cbUrlColumn").SelectedIndex = 10;
+                Field<ComboBox>(f, "cbImgColumn").SelectedIndex = 3;
+                Field<Button>(f, "ok").PerformClick();
+            });
+            InfoboxColumns again = new InfoboxColumns { SelectedColumns = pick.SelectedColumns };
+            again.AvailableColumns.AddRange(columns);
+            int[] shown = null;
+            Drive(again, f =>
+            {
+                shown = new[] { "cbUrlColumn", "cbTitleColumn", "cbDesColumn", "cbImgColumn" }.Select(n => Field<ComboBox>(f, n).SelectedIndex).ToArray();
+                f.Close();
+            });
+            Assert.Equal(new[] { 10, 0, 0, 3 }, shown);
+        }
+
+        [Fact]
+        public void Add_data_previews_the_selected_columns_and_keeps_the_last_rows_of_whole_columns()
+        {
+            Excel.Workbook wb = OpenPlaces("Preview");
+            try
+            {
+                // two blank rows above a heading and 27 places
+                Excel.Worksheet ws = wb.Worksheets.Add();
+                ws.Name = "Long";
+                ws.Cells[3, 1] = "Name"; ws.Cells[3, 2] = "Latitude"; ws.Cells[3, 3] = "Longitude"; ws.Cells[3, 4] = "Country";
+                for (int r = 4; r <= 30; r++)
+                {
+                    ws.Cells[r, 1] = "Town" + r; ws.Cells[r, 2] = 40.0 + r / 10.0; ws.Cells[r, 3] = r / 10.0; ws.Cells[r, 4] = "Land";
+                }
+                int previewed = 0;
+                string range = null;
+                foreach (string address in new[] { "A3:B30", "A:D" })
+                {
+                    frmAddData form = new frmAddData { SelectedData = ws.Range[address], sheet = ws.Name, workbook = wb.Name };
+                    Drive(form, f =>
+                    {
+                        if (address == "A3:B30") previewed = ((System.Data.DataTable)form.dataGridView1.DataSource).Columns.Count;
+                        else range = Field<EditDataSet>(f, "editDataSet1").Mdt.dataRange;
+                        f.Close();
+                    });
+                }
+                Assert.Equal(2, previewed);
+                Assert.Equal("$A$1:$D$30", range);
+            }
+            finally
+            {
+                wb.Close();
+            }
+        }
+
+        [Fact]
+        public void Counting_pins_in_a_polygon_finds_the_places_inside_and_copies_their_rows()
+        {
+            Excel.Workbook wb = OpenPlaces("PolyPins");
+            Excel.Worksheet places = wb.Worksheets[1];
+            try
+            {
+                string message;
+                AddData(wb, "A1:D6", "Capitals", 2, 3, out message);
+                // a second table whose rows are all hidden by a filter
+                Excel.Worksheet other = wb.Worksheets.Add();
+                other.Name = "Filtered";
+                other.Cells[1, 1] = "Oslo"; other.Cells[1, 2] = 59.91; other.Cells[1, 3] = 10.75;
+                other.Range["A1:C1"].EntireRow.Hidden = true;
+                new EvrovoDataTable { name = "Filtered", sheet = "Filtered", dataRange = "$A$1:$C$1", latFieldId = 1, lngFieldId = 2 }.Save();
+
+                // Paris, Berlin and Vienna lie inside, Madrid and Rome outside
+                Globals.ThisAddIn.Polygon = new System.Collections.Generic.List<global::Evrovo.LatitudeLongitude> {
+                    new global::Evrovo.LatitudeLongitude(45, 0), new global::Evrovo.LatitudeLongitude(45, 20),
+                    new global::Evrovo.LatitudeLongitude(55, 20), new global::Evrovo.LatitudeLongitude(55, 0) };
+                Assert.Equal(3, myData.countPinsInPoly(Globals.ThisAddIn.Polygon));
+                Excel.Worksheet pins = wb.Worksheets["DFPolyPins"];
+                Assert.Equal(new object[] { "Paris", "Berlin", "Vienna" }, Enumerable.Range(1, 3).Select(r => (object)pins.Cells[r, 1].Value));
+                Assert.Equal(System.Drawing.ColorTranslator.ToOle(System.Drawing.Color.Red), (object)places.Cells[2, 2].Font.Color);
+            }
+            finally
+            {
+                wb.Close();
+            }
+        }
+
+        [Fact]
         public void An_item_id_names_the_sheet_and_the_latitude_and_longitude_cells_of_its_row()
         {
             EvrovoDataItemIdentifier id = new EvrovoDataItemIdentifier("My, sheet,$B$12,$C$12");

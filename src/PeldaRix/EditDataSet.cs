@@ -118,7 +118,7 @@ namespace PeldaRix
                     string infoStr = "";
                     // InfoboxColumns holds "a/b," pairs and ends with a comma, so the last split
                     // element is empty and the loop stops before it. Either side of a pair may be
-                    // empty and is kept empty.
+                    // empty and is kept empty, and so is an empty entry that holds a pair's place.
                     string[] columns = mdt_.InfoboxColumns.Split(',');
                     for (int i = 0; i < columns.Length - 1; i++)
                     {
@@ -128,7 +128,7 @@ namespace PeldaRix
                             // Example: "5/7," with offset 2 becomes "3/5,".
                             infoStr += Convert.ToInt32(c[0]) - offset;
                         }
-                        infoStr += "/";
+                        if (c.GetUpperBound(0) > 0) infoStr += "/";
                         if (c.GetUpperBound(0) > 0 && c[1] != "")
                         {
                             infoStr += Convert.ToInt32(c[1]) - offset;
@@ -332,8 +332,8 @@ namespace PeldaRix
         /// </summary>
         public bool IsValid()
         {
-            // The message is rebuilt on every call. Any exception keeps the text gathered so far,
-            // and the form counts as valid only when that text is empty.
+            // The message is rebuilt on every call. Any exception with a table loaded adds its
+            // message to the text, and the form counts as valid only when that text is empty.
             valtext_ = "";
             try
             {
@@ -365,7 +365,7 @@ namespace PeldaRix
                     }
                 }
             }
-            catch { }
+            catch (Exception ex) { if (mdt_ != null) valtext_ += ex.Message; }
             if (valtext_ == "") return true;
             else return false;
         }
@@ -384,8 +384,8 @@ namespace PeldaRix
                 int offset = Utility.GetExcelColumnNumber(dataRange.Split(del)[1]) - 1;
                 if (offset > 0)
                 {
-                    mdt_.latFieldId += offset;
-                    mdt_.lngFieldId += offset;
+                    if (mdt_.latFieldId > -1) mdt_.latFieldId += offset;
+                    if (mdt_.lngFieldId > -1) mdt_.lngFieldId += offset;
                     if (mdt_.IDFieldId > -1) mdt_.IDFieldId += offset;
                     if (mdt_.LabelFieldId > -1) mdt_.LabelFieldId += offset;
                     if (mdt_.NumericFieldId > -1) mdt_.NumericFieldId += offset;
@@ -400,7 +400,7 @@ namespace PeldaRix
                             // Example: "3/5," with offset 2 becomes "5/7,".
                             infoStr += Convert.ToInt32(c[0]) + offset;
                         }
-                        infoStr += "/";
+                        if (c.GetUpperBound(0) > 0) infoStr += "/";
                         if (c.GetUpperBound(0) > 0 && c[1] != "")
                         {
                             infoStr += Convert.ToInt32(c[1]) + offset;
@@ -792,8 +792,8 @@ namespace PeldaRix
             {
                 // The item text is RGB hex with "00" put in front, then parsed as an ARGB integer.
                 int color = int.Parse("00" + cmbPolColor.Items[e.Index], System.Globalization.NumberStyles.HexNumber);
-                Brush brush = new SolidBrush(Color.FromArgb(color));
-                e.Graphics.FillRectangle(brush, new Rectangle(e.Bounds.X + 1, e.Bounds.Y + 1, e.Bounds.Width - 2, e.Bounds.Height - 2));
+                using (Brush brush = new SolidBrush(Color.FromArgb(color)))
+                    e.Graphics.FillRectangle(brush, new Rectangle(e.Bounds.X + 1, e.Bounds.Y + 1, e.Bounds.Width - 2, e.Bounds.Height - 2));
             }
         }
 
@@ -818,8 +818,8 @@ namespace PeldaRix
                 // redraws this combo.
                 string f = tbTransparency.Value.ToString("X2");
                 int color = int.Parse(f + cmbFillColor.Items[e.Index], System.Globalization.NumberStyles.HexNumber);
-                Brush brush = new SolidBrush(Color.FromArgb(color));
-                e.Graphics.FillRectangle(brush, new Rectangle(e.Bounds.X + 1, e.Bounds.Y + 1, e.Bounds.Width - 2, e.Bounds.Height - 2));
+                using (Brush brush = new SolidBrush(Color.FromArgb(color)))
+                    e.Graphics.FillRectangle(brush, new Rectangle(e.Bounds.X + 1, e.Bounds.Y + 1, e.Bounds.Width - 2, e.Bounds.Height - 2));
             }
         }
 

@@ -254,9 +254,9 @@ namespace PeldaRix
                     try
                     {
                         XmlSerializer tableReader = new XmlSerializer(typeof(EvrovoDataTable));
-                        StreamReader fileReader = new StreamReader(file.FullName);
-                        EvrovoDataTable obj = (EvrovoDataTable)tableReader.Deserialize(fileReader);
-                        fileReader.Close();
+                        EvrovoDataTable obj;
+                        using (StreamReader fileReader = new StreamReader(file.FullName))
+                            obj = (EvrovoDataTable)tableReader.Deserialize(fileReader);
                         // Only files whose workbook name matches the active workbook are taken.
                         // Each one is written to the configuration sheet before it is added.
                         if (obj.workbook == ActiveWorkbook.Name)

@@ -144,8 +144,8 @@ namespace PeldaRix
             try
             {
                 // Builds the pair "url/title," and turns an all-unset "0/0" into a bare "/", e.g.
-                // indexes 0 and 0 give "/,".
-                this.SelectedColumns = (this.cbUrlColumn.SelectedIndex + "/" + this.cbTitleColumn.SelectedIndex + ",").Replace("0/0", "/");
+                // indexes 0 and 0 give "/,", while 10 and 0 stay "10/0,".
+                this.SelectedColumns = (this.cbUrlColumn.SelectedIndex == 0 && this.cbTitleColumn.SelectedIndex == 0 ? "/" : this.cbUrlColumn.SelectedIndex + "/" + this.cbTitleColumn.SelectedIndex) + ",";
                 // Runs 1 to 4, matching cbColumn1 to cbColumn4; a fifth pair needs a box with
                 // those names.
                 for (int i = 1; i < 5; i++)
@@ -154,11 +154,11 @@ namespace PeldaRix
                     ComboBox colName = (ComboBox)this.Controls.Find("cbColumn" + i + "Name", false)[0];
                     this.SelectedColumns += colIndex.SelectedIndex + "/" + colName.SelectedIndex + ",";
                 }
-                // Drops unset "0/0" pairs; e.g. "2/3,5/1,0/0,0/0,0/0," becomes "2/3,5/1,,", and
-                // the next step turns ",," into ",".
-                this.SelectedColumns = this.SelectedColumns.Replace(",0/0", "");
-                this.SelectedColumns = this.SelectedColumns.Replace(",,", ",");
-                // Collapses any doubled slash left by the first replace.
+                // Empties unset "0/0" pairs so later pairs keep their positions, then drops the
+                // trailing empty ones; e.g. "2/3,0/0,5/1,0/0,0/0," becomes "2/3,,5/1,".
+                this.SelectedColumns = this.SelectedColumns.Replace(",0/0", ",");
+                this.SelectedColumns = this.SelectedColumns.TrimEnd(',') + ",";
+                // Collapses any doubled slash.
                 this.SelectedColumns = this.SelectedColumns.Replace("//", "/");
 
                 base.DialogResult = DialogResult.OK;

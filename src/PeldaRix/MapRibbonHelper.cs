@@ -95,11 +95,11 @@ namespace PeldaRix
                         // Deserialize the file
                         XmlSerializer x = new XmlSerializer(typeof(EvrovoDataTable));
 
-                        TextReader r = new StreamReader(fi.FullName);
-                        EvrovoDataTable thisT = (EvrovoDataTable)x.Deserialize(r);
+                        EvrovoDataTable thisT;
                         // The reader is closed before Save runs, so Save can rewrite the same
-                        // file. If Deserialize throws, the reader is never closed.
-                        r.Close();
+                        // file, and also when Deserialize throws.
+                        using (TextReader r = new StreamReader(fi.FullName))
+                            thisT = (EvrovoDataTable)x.Deserialize(r);
 
                         // If the table's Excel workbook is *this* Excel workbook, save it!
                         if (thisT.workbook == EvrovoDataTables.ActiveWorkbook.Name)

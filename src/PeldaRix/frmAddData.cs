@@ -82,18 +82,18 @@ namespace PeldaRix
                 Microsoft.Office.Tools.Excel.Worksheet s = Globals.Factory.GetVstoObject(Globals.ThisAddIn.Application.ActiveWorkbook.Worksheets[sheet]);
                 Range r = s.UsedRange;
 
-                if (SelectedData.Rows.Count > r.Rows.Count)
+                if (SelectedData.Row + SelectedData.Rows.Count > r.Row + r.Rows.Count)
                 {
-                    // Only the count is clipped to the used range's height; the top-left corner of
+                    // The selection is cut at the used range's last row; the top-left corner of
                     // the selection stays where it is. For example, a whole-column selection
-                    // against 40 used rows becomes 40 rows.
-                    SelectedData = SelectedData.Resize[r.Rows.Count];
+                    // against used rows 3 to 42 becomes rows 1 to 42.
+                    SelectedData = SelectedData.Resize[r.Row + r.Rows.Count - SelectedData.Row];
                 }
 
-                if (SelectedData.Columns.Count > r.Columns.Count)
+                if (SelectedData.Column + SelectedData.Columns.Count > r.Column + r.Columns.Count)
                 {
                     // Trims the width the same way, keeping the already clipped row count.
-                    SelectedData = SelectedData.Resize[SelectedData.Rows.Count, r.Columns.Count];
+                    SelectedData = SelectedData.Resize[SelectedData.Rows.Count, r.Column + r.Columns.Count - SelectedData.Column];
                 }
 
                 Range sd = SelectedData;
@@ -101,7 +101,7 @@ namespace PeldaRix
                 {
                     // The preview shows at most 20 rows, while SelectedData keeps the full extent
                     // for the saved dataRange.
-                    sd = SelectedData.Resize[20, r.Columns.Count];
+                    sd = SelectedData.Resize[20, SelectedData.Columns.Count];
                 }
                 else if (SelectedData.Rows.Count == 1)
                 {
@@ -136,7 +136,7 @@ namespace PeldaRix
                 t.SetToolTip(chkFirstRowHeadings, "Check this if the first row in your selection contains column headings.");
                 this.ActiveControl = editDataSet1;
             }
-            catch { }
+            catch (Exception ex) { MessageBox.Show(ex.Message, "Problem", MessageBoxButtons.OK, MessageBoxIcon.Warning); }
                 // Runs whether or not the setup above succeeded.
                 editDataSet1.AllowExtendRange = false;
         }
@@ -262,8 +262,13 @@ namespace PeldaRix
                 mdt.Save();
                 this.DialogResult = DialogResult.OK;
             }
-            catch { }
-            // Reached after a successful save and also after any exception in the block above.
+            catch (Exception ex)
+            {
+                // A failure is shown and the dialog stays open, as for a validation problem.
+                MessageBox.Show(ex.Message, "Problem", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            // Reached after a successful save.
             // xlExcel12 is the binary xlsb format.
             switch (Globals.ThisAddIn.Application.ActiveWorkbook.FileFormat)
             {

@@ -38,7 +38,7 @@ namespace PeldaRix
 
         private void frmMyDataTables_Load(object sender, EventArgs e)
         {
-            try { LoadDataTables(); } catch { }
+            try { LoadDataTables(); } catch (Exception ex) { new UnexpectedError(ex).ShowDialog(); }
         }
 
         private void LoadDataTables()
@@ -50,7 +50,7 @@ namespace PeldaRix
                 catch { }
             if (m_dataTables.Items.Count > 0) m_dataTables.SelectedIndex = 0;
 
-            ToolTip toolTip = new ToolTip();
+            ToolTip toolTip = new ToolTip(this.components);
             toolTip.SetToolTip(this.m_dataTables, "Enable which data tables will appear when importing a spreadsheet.");
         }
 

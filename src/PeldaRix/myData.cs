@@ -43,8 +43,16 @@ namespace PeldaRix
 
             Microsoft.Office.Tools.Excel.Worksheet dataSheet = Globals.Factory.GetVstoObject(Globals.ThisAddIn.Application.ActiveWorkbook.Worksheets[myDataTable.sheet]);
             // Only visible cells are taken, so rows hidden by a filter are never tested. Excel
-            // raises an error here when no cell is visible.
-            Microsoft.Office.Interop.Excel.Range rows = dataSheet.Range[myDataTable.dataRange, System.Reflection.Missing.Value].SpecialCells(Microsoft.Office.Interop.Excel.XlCellType.xlCellTypeVisible);
+            // raises an error here when no cell is visible, and such a table counts nothing.
+            Microsoft.Office.Interop.Excel.Range rows;
+            try
+            {
+                rows = dataSheet.Range[myDataTable.dataRange, System.Reflection.Missing.Value].SpecialCells(Microsoft.Office.Interop.Excel.XlCellType.xlCellTypeVisible);
+            }
+            catch
+            {
+                return 0;
+            }
 
             System.Collections.Generic.List<string> selectedRows = new System.Collections.Generic.List<string>();
             // Splitting an absolute address such as "$C$2:$H$50" on '$' gives "", "C", "2:", …, so
@@ -67,8 +75,8 @@ namespace PeldaRix
                         // zero-based sheet column. For a range starting at column C, startColIndex
                         // is 2, and latFieldId 4 (column E) gives 4+1-2 = 3, the third cell of the
                         // row, which is E.
-                        string lat = System.Convert.ToString(range.Cells[myDataTable.latFieldId + 1 - startColIndex]);
-                        string lon = System.Convert.ToString(range.Cells[myDataTable.lngFieldId + 1 - startColIndex]);
+                        string lat = System.Convert.ToString(range.Cells[myDataTable.latFieldId + 1 - startColIndex].Value2);
+                        string lon = System.Convert.ToString(range.Cells[myDataTable.lngFieldId + 1 - startColIndex].Value2);
                         double dlat = System.Convert.ToDouble(lat);
                         double dlon = System.Convert.ToDouble(lon);
                         global::Evrovo.LatitudeLongitude latlon = new global::Evrovo.LatitudeLongitude();
@@ -82,8 +90,8 @@ namespace PeldaRix
                             rangeString += range.get_AddressLocal(System.Reflection.Missing.Value, System.Reflection.Missing.Value, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, System.Reflection.Missing.Value, System.Reflection.Missing.Value) + ", ";
                             selectedRows.Add(range.get_AddressLocal(System.Reflection.Missing.Value, System.Reflection.Missing.Value, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, System.Reflection.Missing.Value, System.Reflection.Missing.Value));
 
-                            range.Cells[myDataTable.latFieldId + 1 - startColIndex].Font.Color = System.Drawing.Color.Red;
-                            range.Cells[myDataTable.lngFieldId + 1 - startColIndex].Font.Color = System.Drawing.Color.Red;
+                            range.Cells[myDataTable.latFieldId + 1 - startColIndex].Font.Color = System.Drawing.ColorTranslator.ToOle(System.Drawing.Color.Red);
+                            range.Cells[myDataTable.lngFieldId + 1 - startColIndex].Font.Color = System.Drawing.ColorTranslator.ToOle(System.Drawing.Color.Red);
 
                             System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex("[^0-9,]");
 
