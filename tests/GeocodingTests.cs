@@ -153,12 +153,43 @@ namespace Tests
             });
         }
 
+        [Fact]
+        public void Find_reads_the_same_coordinates_under_a_comma_decimal_culture()
+        {
+            var app = Loaded.App;
+            CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            KeepingSettings(() =>
+            {
+                new MapQuest.Settings { APIKey = "mapquest-key" }.Save();
+                new OS.OSSettings { PlacesAPIKey = "places-key" }.Save();
+                try
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                    foreach (string name in new[] { "MapQuest", "OS" })
+                    {
+                        LatitudeLongitude point;
+                        List<LatitudeLongitude> box;
+                        int zoom;
+                        Assert.True(EvrovoGeocodeProviders.Load().Find(name).GetProvider().Find("Empire State Building", out point, out box, out zoom) > 0);
+                        Assert.Equal(40.74844, point.Latitude, 5);
+                        Assert.Equal(-73.98566, point.Longitude, 5);
+                    }
+                }
+                finally
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                }
+            });
+        }
+
         public static IEnumerable<object[]> SettingsDialogs()
         {
             yield return new object[] { "BingGeocodeConfiguration", (Func<DialogResult>)(() => new Geocoding().ShowConfigurationUI()), "tbKey", "btnOK", (Func<string>)(() => BingMaps.BMSettings.Load().GeocodeKey) };
             yield return new object[] { "MapQuestGeocodeConfiguration", (Func<DialogResult>)(() => new MapQuest.Geocoder().ShowConfigurationUI()), "textBoxAPIKey", "saveAndCloseButton", (Func<string>)(() => MapQuest.Settings.Load().APIKey) };
             yield return new object[] { "OSGeocodeConfiguration", (Func<DialogResult>)(() => new OS.OSGeocoder().ShowConfigurationUI()), "textBoxKey", "buttonOK", (Func<string>)(() => OS.OSSettings.Load().PlacesAPIKey) };
             yield return new object[] { "OSMapConfiguration", (Func<DialogResult>)(() => new OS.OrdnanceSurvey().ShowConfigurationUI()), "textBoxMapKey", "buttonUpdate", (Func<string>)(() => OS.OSSettings.Load().MapKey) };
+            // a stored map type that is not among the dialog's types
+            yield return new object[] { "BingMapsConfiguration", (Func<DialogResult>)(() => { new BingMaps.BMSettings { DefaultMapType = "Road" }.Save(); return new BingMapBuilder().ShowConfigurationUI(); }), "tbKey", "btnOK", (Func<string>)(() => BingMaps.BMSettings.Load().MapKey) };
         }
 
         [Theory]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using OS;
@@ -53,6 +54,42 @@ namespace Tests
                 saved.Save();
                 wb.Close();
             }
+        }
+
+        [Fact]
+        public void OS_insights_report_a_server_error_whose_body_has_another_shape()
+        {
+            var app = Loaded.App;
+            OSSettings saved = OSSettings.Load();
+            OSSettings settings = OSSettings.Load();
+            settings.PlacesAPIKey = "places-key";
+            // a places service whose refusal is an XML body of its own shape
+            settings.PlacesUrl = "http://geocoder.example/02/gws.svc/Locate?Address=";
+            settings.Save();
+            var seen = new List<string>();
+            DateTime start = DateTime.Now;
+            Form[] before = Application.OpenForms.Cast<Form>().ToArray();
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Except(before).ToArray())
+                {
+                    if (!f.Visible || f.DialogResult != DialogResult.None) continue;
+                    if (!(f is OSInsights)) seen.Add(f.GetType().Name + ": " + f.Controls.Find("lblMessage", true).Select(c => c.Text).FirstOrDefault());
+                    if (!(f is OSInsights) || seen.Count > 0 || DateTime.Now - start > TimeSpan.FromSeconds(10)) f.Close();
+                }
+            };
+            timer.Start();
+            try
+            {
+                new OrdnanceSurvey().OSInsightClick("100002");
+            }
+            finally
+            {
+                timer.Stop();
+                saved.Save();
+            }
+            Assert.StartsWith("UnexpectedError: OS Insights returned an unexpected error: ", seen.Single());
         }
     }
 }

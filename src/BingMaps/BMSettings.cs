@@ -53,7 +53,7 @@ public static bool IsPreviousEvrovoKey(string key)
 	get
 			{
 				// Throws if DefaultMapType is null, which can happen when loaded XML sets it so.
-				if (!DefaultMapType.Contains("_label"))
+				if (!DefaultMapType.Contains("Labels"))
 					return false;
 				return true;
 			}

@@ -38,7 +38,9 @@ namespace BingMaps {
 
 					// Any failed request throws, so reaching the save means the key was accepted;
 					// an empty key skips the check.
-					new WebClient().DownloadString("http://dev.virtualearth.net/REST/v1/Imagery/Map/AerialWithLabels/0,0/1?key=" + tbKey.Text);
+					using (WebClient client = new WebClient()) {
+						client.DownloadString("http://dev.virtualearth.net/REST/v1/Imagery/Map/AerialWithLabels/0,0/1?key=" + tbKey.Text);
+					}
 				}
 				catch (Exception exc) {
 					Cursor       = Cursors.Default;
@@ -69,8 +71,10 @@ namespace BingMaps {
 				settings.GeocodeKey = settings.MapKey;
 			}
 
-			// SelectedItem must be non-null here, or ToString throws and nothing is saved.
-			settings.DefaultMapType = cbImagery.SelectedItem.ToString();
+			// With no map type selected the stored default is kept.
+			if (cbImagery.SelectedItem != null) {
+				settings.DefaultMapType = cbImagery.SelectedItem.ToString();
+			}
 
 			settings.ShowDashboard  = cbDashboard.Checked;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net;
 using System.Xml;
 using Evrovo;
@@ -57,8 +58,11 @@ namespace MapQuest
             string restString = "http://open.mapquestapi.com/geocoding/v1/address?address=" + Uri.EscapeDataString(searchAddress) + "&key=" + settings.APIKey;
             try
             {
-                WebClient wc = new WebClient();
-                string responseFromServer = wc.DownloadString(restString);
+                string responseFromServer;
+                using (WebClient wc = new WebClient())
+                {
+                    responseFromServer = wc.DownloadString(restString);
+                }
                 XmlDocument xmlDoc = new XmlDocument();                
                 xmlDoc.LoadXml(responseFromServer);
                 XmlNodeList nodeList;
@@ -162,9 +166,9 @@ namespace MapQuest
             XmlNodeList nodeList;                        
             if ((nodeList = xmlDoc.GetElementsByTagName("lat")).Count > 0)
             {
-                latLong.Latitude = Convert.ToDouble(nodeList[0].InnerText);
+                latLong.Latitude = Convert.ToDouble(nodeList[0].InnerText, CultureInfo.InvariantCulture);
                 nodeList = xmlDoc.GetElementsByTagName("lng");
-                latLong.Longitude = Convert.ToDouble(nodeList[0].InnerText);
+                latLong.Longitude = Convert.ToDouble(nodeList[0].InnerText, CultureInfo.InvariantCulture);
                 if ((nodeList = xmlDoc.GetElementsByTagName("substituted1")).Count > 0)
                 {
                     string optionalSearch = nodeList[0].InnerText;

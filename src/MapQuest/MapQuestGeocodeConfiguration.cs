@@ -58,9 +58,11 @@ namespace MapQuest
             {
                 Cursor = Cursors.WaitCursor;
                 saveAndCloseButton.Enabled = false;
-                System.Net.WebClient webClient = new System.Net.WebClient();
-                // Only whether the request throws matters here; the response body is not read.
-                string test = webClient.DownloadString("http://www.mapquestapi.com/geocoding/v1/address?key=" + textBoxAPIKey.Text);
+                using (System.Net.WebClient webClient = new System.Net.WebClient())
+                {
+                    // Only whether the request throws matters here; the response body is not read.
+                    string test = webClient.DownloadString("http://www.mapquestapi.com/geocoding/v1/address?key=" + textBoxAPIKey.Text);
+                }
             }
             catch (Exception ex)
             {

@@ -90,8 +90,11 @@ namespace Nominatim
             string requestUrl = @"http://open.mapquestapi.com/geocoding/v1/address?location=" + Uri.EscapeDataString(searchAddress) + "&format=xml";
             try
             {
-                WebClient webClient = new WebClient();
-                var xmlResponse = webClient.DownloadString(requestUrl);
+                string xmlResponse;
+                using (WebClient webClient = new WebClient())
+                {
+                    xmlResponse = webClient.DownloadString(requestUrl);
+                }
 
                 XmlDocument xmlDocument = new XmlDocument();
                 xmlDocument.LoadXml(xmlResponse);
@@ -148,8 +151,11 @@ namespace Nominatim
 
             // Unlike Geocode, nothing is caught here: network, XML and parse failures reach the
             // caller as exceptions.
-            var webClient = new WebClient();
-            var xmlResponse = webClient.DownloadString(requestUrl);
+            string xmlResponse;
+            using (var webClient = new WebClient())
+            {
+                xmlResponse = webClient.DownloadString(requestUrl);
+            }
 
             XmlDocument xmlDocument = new XmlDocument();
             xmlDocument.LoadXml(xmlResponse);

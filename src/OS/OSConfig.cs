@@ -40,10 +40,12 @@ namespace OS
         public void Refresh()
         {
             // download the updated config from our server
-            WebClient wc = new WebClient();
-            // Overwrites the local config file, then reloads it from disk, so the values below
-            // come from the downloaded copy.
-            wc.DownloadFile("https://config.mapprovider.example/addin/config/OS.config", Utility.GetExecutingAssemblyLocation() + @"\config\OS.config");
+            using (WebClient wc = new WebClient())
+            {
+                // Overwrites the local config file, then reloads it from disk, so the values below
+                // come from the downloaded copy.
+                wc.DownloadFile("https://config.mapprovider.example/addin/config/OS.config", Utility.GetExecutingAssemblyLocation() + @"\config\OS.config");
+            }
             OSConfig temp = OSConfig.Load();
 
             // now also save these config items into the OS settings file

@@ -56,8 +56,10 @@ namespace OS
                 // An unchanged key skips the test request, so OK still saves while offline.
                 if (textBoxKey.Text != Settings.PlacesAPIKey)
                 {
-                    WebClient client = new WebClient();
-                    client.DownloadString(Settings.PlacesUrl + "/maps/api/place/autocomplete/json?input=test&key=" + textBoxKey.Text);
+                    using (WebClient client = new WebClient())
+                    {
+                        client.DownloadString(Settings.PlacesUrl + "/maps/api/place/autocomplete/json?input=test&key=" + textBoxKey.Text);
+                    }
                 }
             }
             catch (Exception ex)

@@ -176,22 +176,25 @@ namespace OS
                     request = userSettings.PlacesUrl + "uprns/" + uprn + "?key=" + userSettings.PlacesAPIKey;
                 }
 
-                WebClient wc = new WebClient();
-                string body = wc.DownloadString(request);
-                // Keeps the response from its first div to its closing body tag and adds a doctype
-                // and html opening. If either marker is missing, IndexOf or LastIndexOf returns -1
-                // and Substring throws, which the general catch reports.
+                string body;
+                using (WebClient wc = new WebClient())
+                {
+                    body = wc.DownloadString(request);
+                }
+                // Keeps the response from its first div to its closing body tag and wraps it in a
+                // doctype and html element. If either marker is missing, IndexOf or LastIndexOf
+                // returns -1 and Substring throws, which the general catch reports.
                 int openingTag = body.IndexOf("<div ");
                 body = body.Substring(openingTag);
                 int endingTag = body.LastIndexOf("</body>");
-                body = body.Substring(0, endingTag + 10);
-                body = "<!DOCTYPE html><html>" + body;
+                body = body.Substring(0, endingTag + "</body>".Length);
+                body = "<!DOCTYPE html><html>" + body + "</html>";
 
-                // Every tab writes to this same file; each browser is pointed at it right after
-                // the write.
-                File.WriteAllText(Utility.GetExecutingAssemblyLocation() + "OSInsight.htm", body);
+                // Each tab writes to its own file, so a tab still loading keeps its page; its
+                // browser is pointed at it right after the write.
+                File.WriteAllText(Utility.GetExecutingAssemblyLocation() + "OSInsight" + tabIndex + ".htm", body);
 
-                browsers[tabIndex].Navigate("file:///" + Utility.GetExecutingAssemblyLocation() + "OSInsight.htm");
+                browsers[tabIndex].Navigate("file:///" + Utility.GetExecutingAssemblyLocation() + "OSInsight" + tabIndex + ".htm");
 
                 Cursor = Cursors.Default;
             }
@@ -222,33 +225,41 @@ namespace OS
                     string responseContent = ex.Response != null ? new StreamReader(ex.Response.GetResponseStream()).ReadToEnd() : "";
                     string contentType = ex.Response != null && ex.Response.ContentType != null ? ex.Response.ContentType : "";
                     // The error text is pulled from the response body according to its content
-                    // type; for any other type the message is left empty.
-                    if (contentType.StartsWith("application/xml"))
+                    // type; for any other type, or a body of another shape, the message is left
+                    // empty.
+                    try
                     {
-                        // Should be format of easyrequest. (Location Hub APIs)
-                        if (responseContent.Contains("faultstring"))
+                        if (contentType.StartsWith("application/xml"))
                         {
-                            XmlSerializer xmlSerializer = new XmlSerializer(typeof(ErrorResponse));
-                            var items = (ErrorResponse)xmlSerializer.Deserialize(new StringReader(responseContent));
-                            errorMessage = items?.error?.message ?? "";
+                            // Should be format of easyrequest. (Location Hub APIs)
+                            if (responseContent.Contains("faultstring"))
+                            {
+                                XmlSerializer xmlSerializer = new XmlSerializer(typeof(ErrorResponse));
+                                var items = (ErrorResponse)xmlSerializer.Deserialize(new StringReader(responseContent));
+                                errorMessage = items?.error?.message ?? "";
+                            }
+                            else
+                            {
+                                XmlSerializer xmlSerializer = new XmlSerializer(typeof(AddressAPI));
+                                var items = (AddressAPI)xmlSerializer.Deserialize(new StringReader(responseContent));
+                                errorMessage = items?.error?.message ?? "";
+                            }
                         }
-                        else
+                        else if (contentType.StartsWith("application/json"))
                         {
-                            XmlSerializer xmlSerializer = new XmlSerializer(typeof(AddressAPI));
-                            var items = (AddressAPI)xmlSerializer.Deserialize(new StringReader(responseContent));
-                            errorMessage = items?.error?.message ?? "";
+                            var items = Utility.LoadFromJson<AddressAPI>(responseContent);
+                            errorMessage = items?.fault?.faultstring ?? "";
                         }
                     }
-                    else if (contentType.StartsWith("application/json"))
+                    catch (Exception)
                     {
-                        var items = Utility.LoadFromJson<AddressAPI>(responseContent);
-                        errorMessage = items?.fault?.faultstring ?? "";
                     }
                     new UnexpectedError("OS Insights returned an unexpected error: " + errorMessage, ex).ShowDialog();
                 }
             }
             catch (Exception ex)
             {
+                Cursor = Cursors.Default;
                 new UnexpectedError("Unexpected error occurred: ", ex).ShowDialog();
             }
         }

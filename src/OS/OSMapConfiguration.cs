@@ -84,16 +84,20 @@ namespace OS
                 // tested first, so a bad map key stops the insight test.
                 if (textBoxMapKey.Text != Settings.MapKey)
                 {
-                    WebClient client = new WebClient();
-                    client.DownloadString(Settings.MapUrl + "wms?service=wms&version=1.3.0&request=GetCapabilities&api=" + textBoxMapKey.Text + "&IgnoreReportErrors=1");
+                    using (WebClient client = new WebClient())
+                    {
+                        client.DownloadString(Settings.MapUrl + "wms?service=wms&version=1.3.0&request=GetCapabilities&api=" + textBoxMapKey.Text + "&IgnoreReportErrors=1");
+                    }
                 }
 
                 // An empty insight key skips the test, so the key can be cleared.
                 if (textBoxInsightKey.Text != "" && textBoxInsightKey.Text != Settings.InsightAPIKey)
                 {
                     TestNum = 2;
-                    WebClient client = new WebClient();
-                    client.DownloadString(Settings.InsightUrl + "postcode?postcode=SP10 4DH&key=" + textBoxInsightKey.Text);
+                    using (WebClient client = new WebClient())
+                    {
+                        client.DownloadString(Settings.InsightUrl + "postcode?postcode=SP10 4DH&key=" + textBoxInsightKey.Text);
+                    }
                 }
             }
             catch (Exception ex)

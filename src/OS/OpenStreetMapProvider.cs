@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Windows.Forms;
@@ -167,7 +168,7 @@ namespace OS
 
                 if ((scoreCandidate = xmlDoc.GetElementsByTagName("Score")).Count > 0)
                 {
-                    accuracy = Convert.ToDouble(scoreCandidate[0].InnerText);
+                    accuracy = Convert.ToDouble(scoreCandidate[0].InnerText, CultureInfo.InvariantCulture);
                     // At 0.8 or above the result is High, at 0.4 or above Moderate, otherwise Low.
                     // A score of 0.5 gives Moderate.
                     results.Add("Confidence", accuracy>=0.8 ? "High" : accuracy>= 0.4 ? "Moderate" : "Low");
@@ -229,8 +230,8 @@ namespace OS
             if ((latCandidate = xmlDoc.GetElementsByTagName("DisplayY")).Count > 0)
             {
                 lonCandidate = xmlDoc.GetElementsByTagName("DisplayX");
-                latLong.Latitude = Convert.ToDouble(latCandidate[0].InnerText);
-                latLong.Longitude = Convert.ToDouble(lonCandidate[0].InnerText);
+                latLong.Latitude = Convert.ToDouble(latCandidate[0].InnerText, CultureInfo.InvariantCulture);
+                latLong.Longitude = Convert.ToDouble(lonCandidate[0].InnerText, CultureInfo.InvariantCulture);
             }
             else
             {
@@ -239,7 +240,7 @@ namespace OS
 
             if ((scoreCandidate = xmlDoc.GetElementsByTagName("Score")).Count > 0)
             {
-                return Convert.ToDouble(scoreCandidate[0].InnerText);
+                return Convert.ToDouble(scoreCandidate[0].InnerText, CultureInfo.InvariantCulture);
             }
             // A location with no score returns 0, which can't be told apart from a real zero
             // score.

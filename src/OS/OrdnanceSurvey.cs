@@ -207,7 +207,7 @@ namespace OS
 
         public override void DisableCustomDraw()
         {
-            MapBrowser.Document.InvokeScript("mapLayer.destroy();");
+            MapBrowser.Document.InvokeScript("eval", new object[] { "mapLayer.destroy();" });
         }
 
         #endregion
