@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -175,11 +177,102 @@ namespace Tests
                 Excel.Worksheet pins = wb.Worksheets[WorksheetRangeUtility.GetString(152)];
                 Assert.Equal(47.5, pins.Cells[2, 2].Value);
                 Assert.Equal(19.04, pins.Cells[2, 3].Value);
+                // the new sheet's first column gets its width, not a value in every cell
+                Assert.Null(pins.Cells[3, 1].Value);
+                Assert.Equal(14.0, pins.Columns[1].ColumnWidth);
             }
             finally
             {
                 DataTablesTests.Field<ContextMenuStrip>(Globals.ThisAddIn.TaskPaneControl1, "mapContextMenu").Close();
                 Globals.ThisAddIn.evrovoMap = Host.ExcelHost.AddIn.mapProvider.GetProvider();
+                wb.Close();
+            }
+        }
+
+        [Fact]
+        public void The_bing_page_escapes_labels_numbers_its_blocks_reads_fill_alpha_first_and_skips_a_hidden_polygon()
+        {
+            Excel.Workbook wb = TwoTables("BingScript");
+            try
+            {
+                Excel.Worksheet sheet = wb.Worksheets[1];
+                sheet.Cells[2, 1].Value = "Paris \"l'été\"";
+                sheet.Cells[5, 1].Value = "Rome \"Roma\"";
+                EvrovoDataTables tables = new EvrovoDataTables();
+                EvrovoDataTable north = tables.Find("North");
+                north.datatype = 2;
+                north.FillColor = "FF336699";
+                north.Save();
+                EvrovoDataTable south = tables.Find("South");
+                south.LabelFieldId = 0;
+                south.Save();
+                string page = LoadPage(new BingMapBuilder());
+                Assert.Contains("Paris \\u0022l\\u0027été\\u0022", page);
+                Assert.Contains("Rome \\u0022Roma\\u0022", page);
+                Assert.DoesNotContain("\"Roma\"", page);
+                Assert.Contains("dataArrayHeader[b1] = North;", page);
+                Assert.Contains("fillColorArray.push('rgba(51,102,153,1)')", page);
+
+                // with every row of the polygon hidden by a filter, the other table is still drawn
+                sheet.Rows[2].Hidden = true;
+                sheet.Rows[3].Hidden = true;
+                page = LoadPage(new BingMapBuilder());
+                Assert.DoesNotContain("North", page);
+                Assert.Contains("16.3738", page);
+                Assert.EndsWith("</html>" + Environment.NewLine, page);
+            }
+            finally
+            {
+                wb.Close();
+            }
+        }
+
+        [Fact]
+        public void Under_a_comma_decimal_culture_the_pages_and_a_selection_from_the_page_keep_dot_decimals()
+        {
+            Excel.Workbook wb = TwoTables("CommaCulture");
+            EvrovoRibbon ribbon = Globals.Ribbons.EvrovoRibbon;
+            CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                EvrovoDataTables tables = new EvrovoDataTables();
+                EvrovoDataTable north = tables.Find("North");
+                north.NumericFieldId = 1;
+                north.Save();
+                EvrovoDataTable south = tables.Find("South");
+                south.datatype = 2;
+                south.FillColor = "80FF0000";
+                south.Save();
+                System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                Assert.Contains((128 / 255d).ToString(CultureInfo.InvariantCulture), LoadPage(new OpenLayers()));
+                ribbon.ShowPins(false);
+                Assert.Contains((48.8566 / 52.52).ToString(CultureInfo.InvariantCulture), LoadPage(new OpenLayers()));
+                Assert.Contains("\"Intensity\":48.8566}", LoadPage(new BingMapBuilder()));
+
+                // the page reports a selection as longitude, latitude pairs with dot decimals
+                OpenLayers provider = new OpenLayers();
+                List<LatitudeLongitude> points = null;
+                provider.MapSelectionChanged += (s, e) => points = e.Coordinates;
+                provider.MapSelectionChange("2.35,48.85,13.4,52.52,", 500);
+                Assert.Equal(new[] { 48.85, 2.35, 52.52, 13.4 }, points.SelectMany(p => new[] { p.Latitude, p.Longitude }));
+                provider.MapSelectionChange("", 500);
+                Assert.Empty(points);
+
+                // with nothing to show, the Ordnance Survey map opens at its own fractional place
+                Excel.Workbook empty = DataTablesTests.OpenPlaces("CommaEmpty");
+                try
+                {
+                    Assert.Contains("-1.470625", LoadPage(new OS.OrdnanceSurvey()));
+                }
+                finally
+                {
+                    empty.Close();
+                }
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                ribbon.ShowPins(true);
                 wb.Close();
             }
         }

@@ -347,11 +347,12 @@ namespace PeldaRix
             }
             catch (Exception)
             {
-
+                // a failure part way through reaches the caller, which reports it, and no
+                // truncated page is shown or saved
+                throw;
             }
 
-            // The page is shown, and optionally saved, even if building it threw part way through,
-            // in which case the HTML is only what was appended before the exception.
+            // The page is shown, and optionally saved, only once it has been built in full.
             mapBrowser.DocumentText = sb.ToString();
             //If a save file location was supplied, save the .html file to that location.
             if (saveFilePath != null)

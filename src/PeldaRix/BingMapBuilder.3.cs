@@ -51,6 +51,8 @@ namespace PeldaRix
             {
                 pinData = "";
             }
+            // pinData is cell text placed inside the script's strings, so it is escaped for them.
+            pinData = OpenLayers.EscapeJSString(pinData);
             string cluster;
             // With clustering on, a single call carries every setting, including small, and the
             // per-pin property lines below are skipped. The variable cluster is only assigned in

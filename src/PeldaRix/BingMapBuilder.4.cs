@@ -29,8 +29,14 @@ namespace PeldaRix
             Microsoft.Office.Tools.Excel.Worksheet curSheet = Globals.Factory.GetVstoObject(Globals.ThisAddIn.Application.ActiveWorkbook.Worksheets[mdt.sheet]);
 
             // Only visible cells are read, so rows hidden by a filter never reach the map; Areas
-            // then holds one block per contiguous visible run.
-            Microsoft.Office.Interop.Excel.Range rODataRange = curSheet.Range[mdt.RealDataRange, Missing.Value].SpecialCells(Microsoft.Office.Interop.Excel.XlCellType.xlCellTypeVisible, Missing.Value);
+            // then holds one block per contiguous visible run. SpecialCells throws when nothing is
+            // visible, and such a table yields "" as in getPinsDT.
+            Microsoft.Office.Interop.Excel.Range rODataRange;
+            try {
+                rODataRange = curSheet.Range[mdt.RealDataRange, Missing.Value].SpecialCells(Microsoft.Office.Interop.Excel.XlCellType.xlCellTypeVisible, Missing.Value);
+            } catch {
+                return "";
+            }
 
             try {
                 curSheet.Controls.Remove(MapName);
@@ -42,7 +48,7 @@ namespace PeldaRix
             string name;
             name = Regex.Replace(mdt.name, @"[^\w\.@-]", string.Empty);
             rstr.AppendLine("var b" + numblock + " = " + "dataArrayHeader.length;");
-            rstr.AppendLine("dataArrayHeader[b] = " + name + ";");
+            rstr.AppendLine("dataArrayHeader[b" + numblock + "] = " + name + ";");
 
             string[] sdata= mdt.RealDataRange.Split('$');
             // The sheet columns of the field ids are absolute, so subtracting the first column of
@@ -83,7 +89,7 @@ namespace PeldaRix
                                         {
                                             string strlabel;
                                             if (mdt.LabelFieldId >= 0)
-                                                strlabel = Convert.ToString((CurrentRow.Cells[mdt.LabelFieldId + 1 - cb, Missing.Value]).Value);
+                                                strlabel = global::Evrovo.Utility.Utility.GetSafeJSString(Convert.ToString((CurrentRow.Cells[mdt.LabelFieldId + 1 - cb, Missing.Value]).Value));
                                             else
                                                 strlabel = "";
 
@@ -130,17 +136,18 @@ namespace PeldaRix
                     {
                         if (mdt.FillColor != null)
                         {
-                            // FillColor is read as four hex pairs in order; "FF336699" gives
-                            // "255,51,102,153". Fewer than eight characters makes Substring throw.
+                            // FillColor is read as four hex pairs, alpha first as for the line
+                            // colour; "FF336699" gives "51,102,153,1". Fewer than eight characters
+                            // makes Substring throw.
                             double b = System.Int32.Parse(mdt.FillColor.Substring(0, 2),
-                                  System.Globalization.NumberStyles.HexNumber);
-                            string colorrgb = b
-                                            + "," + int.Parse(mdt.FillColor.Substring(2, 2),
+                                  System.Globalization.NumberStyles.HexNumber) / 255d;
+                            string colorrgb = int.Parse(mdt.FillColor.Substring(2, 2),
                                            System.Globalization.NumberStyles.HexNumber)
                                             + "," + int.Parse(mdt.FillColor.Substring(4, 2),
                                            System.Globalization.NumberStyles.HexNumber)
                                             + "," + int.Parse(mdt.FillColor.Substring(6, 2),
-                                           System.Globalization.NumberStyles.HexNumber);
+                                           System.Globalization.NumberStyles.HexNumber)
+                                            + "," + b.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
                             rstr.Append("      fillColorArray.push('rgba(" + colorrgb + ")');");
                         }

@@ -99,7 +99,7 @@ namespace PeldaRix
                                         // Intensity is clamped at zero; blanks, text and negative
                                         // values all become 0.
                                         if (numericValue > 0)
-                                            json_dts.AppendLine("{\"Latitude\":" + latStringValue + ",\"Longitude\":" + lngStringValue + ",\"Intensity\":" + numericValue + "};");
+                                            json_dts.AppendLine("{\"Latitude\":" + latStringValue + ",\"Longitude\":" + lngStringValue + ",\"Intensity\":" + numericValue.ToString(System.Globalization.CultureInfo.InvariantCulture) + "};");
                                         else
                                             json_dts.AppendLine("{\"Latitude\":" + latStringValue + ",\"Longitude\":" + lngStringValue + ",\"Intensity\":" + 0 + "};");
                                     }

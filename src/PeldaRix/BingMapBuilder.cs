@@ -300,7 +300,8 @@ namespace PeldaRix
 
         public DialogResult ShowConfigurationUI()
         {
-            return new BingMaps.BingMapsConfiguration().ShowDialog();
+            using (BingMaps.BingMapsConfiguration configuration = new BingMaps.BingMapsConfiguration())
+                return configuration.ShowDialog();
         }
 
         /// <summary>

@@ -97,6 +97,7 @@ namespace PeldaRix
                     bingKeyButton.Visible = false;
                 }
             }
+            bmLoginForm.Dispose();
         }
         
         /// <summary>
@@ -426,7 +427,7 @@ namespace PeldaRix
             {
                 worksheet = Globals.ThisAddIn.Application.ActiveWorkbook.Worksheets.Add(Type.Missing, Type.Missing, Type.Missing, Type.Missing);
                 worksheet.Name = WorksheetRangeUtility.GetString(152);
-                ((Excel.Range)worksheet.Columns.get__Default(1, Missing.Value)).set_Value(Missing.Value, 14);
+                ((Excel.Range)worksheet.Columns.get__Default(1, Missing.Value)).ColumnWidth = 14;
             }
 
             int firstFreeRow;

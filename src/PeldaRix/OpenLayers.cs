@@ -239,11 +239,12 @@ namespace PeldaRix
             if (MapSelectionChanged != null)
             {
                 List<LatitudeLongitude> points = new List<LatitudeLongitude>();
-                // An odd number of values leaves the last value without a partner.
+                // An odd number of values leaves the last value without a partner, and it is
+                // skipped. The page writes the numbers with dot decimals.
                 string[] values = coordinates.Split(new char[] { ',' });
-                for (int i = 0; i < values.Length; i += 2)
+                for (int i = 0; i + 1 < values.Length; i += 2)
                 {
-                    points.Add(new LatitudeLongitude(Convert.ToDouble(values[i + 1]), Convert.ToDouble(values[i])));
+                    points.Add(new LatitudeLongitude(Convert.ToDouble(values[i + 1], CultureInfo.InvariantCulture), Convert.ToDouble(values[i], CultureInfo.InvariantCulture)));
                 }
                 MapSelectionChanged(this, new EvrovoMapSelectionChangeEventArgs(points, radius));
             }
@@ -302,7 +303,8 @@ namespace PeldaRix
 
         public virtual DialogResult ShowConfigurationUI()
         {
-            return new OpenLayersConfiguration().ShowDialog();
+            using (OpenLayersConfiguration configuration = new OpenLayersConfiguration())
+                return configuration.ShowDialog();
         }
 
         public void Zoom()
@@ -933,10 +935,9 @@ namespace PeldaRix
             }
             else
             {
-                // Written without ConvertToJS, so these values depend on the current culture's
-                // number format.
-                footer.AppendLine("" + emptyMapLocation[1] + "" + emptyMapLocation[0] + "");
-                footer.AppendLine("" + emptyMapLocation[2] + "");
+                // Written with dot decimals, as the script reads them.
+                footer.AppendLine("" + emptyMapLocation[1].ToString(CultureInfo.InvariantCulture) + "" + emptyMapLocation[0].ToString(CultureInfo.InvariantCulture) + "");
+                footer.AppendLine("" + emptyMapLocation[2].ToString(CultureInfo.InvariantCulture) + "");
             }
             footer.Append("");
         }
@@ -1119,9 +1120,8 @@ namespace PeldaRix
                         }
                         if (item.Latitude != 0d || item.Longitude != 0d)
                         {
-                            // The weight is concatenated using the current culture's number
-                            // format.
-                            body.AppendLine("" + EvrovoUtility.ConvertToJS(item.Longitude.ToString()) + "" + EvrovoUtility.ConvertToJS(item.Latitude.ToString()) + "" + EscapeJSString(table.name) + "" + (item.ItemIndex + 1) + "" + weight + "");
+                            // The weight is written with dot decimals, as the script reads it.
+                            body.AppendLine("" + EvrovoUtility.ConvertToJS(item.Longitude.ToString()) + "" + EvrovoUtility.ConvertToJS(item.Latitude.ToString()) + "" + EscapeJSString(table.name) + "" + (item.ItemIndex + 1) + "" + weight.ToString(CultureInfo.InvariantCulture) + "");
                             body.AppendLine("");
                         }
                     }
@@ -1164,7 +1164,7 @@ namespace PeldaRix
                     // 80FF0000 gives opacity 128/255, about 0.50, with red 255, green 0 and blue
                     // 0. A shorter string makes Substring throw.
                     double opacity = int.Parse(mdt.FillColor.Substring(0, 2), NumberStyles.HexNumber) / 255d;
-                    string rgba = int.Parse(mdt.FillColor.Substring(2, 2), NumberStyles.HexNumber) + "" + int.Parse(mdt.FillColor.Substring(4, 2), NumberStyles.HexNumber) + "" + int.Parse(mdt.FillColor.Substring(6, 2), NumberStyles.HexNumber) + "" + opacity;
+                    string rgba = int.Parse(mdt.FillColor.Substring(2, 2), NumberStyles.HexNumber) + "" + int.Parse(mdt.FillColor.Substring(4, 2), NumberStyles.HexNumber) + "" + int.Parse(mdt.FillColor.Substring(6, 2), NumberStyles.HexNumber) + "" + opacity.ToString(CultureInfo.InvariantCulture);
                     body.AppendLine("" + rgba + "");
                 }
                 else
@@ -1198,7 +1198,7 @@ namespace PeldaRix
             body.AppendLine("");
         }
 
-        private static string EscapeJSString(string value)
+        internal static string EscapeJSString(string value)
         {
             if (value == null)
             {

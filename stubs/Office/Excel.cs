@@ -248,6 +248,7 @@ namespace Microsoft.Office.Interop.Excel
         internal readonly Workbook wb;
         internal readonly Dictionary<long, Cell> cells = new Dictionary<long, Cell>();
         internal readonly HashSet<int> hiddenRows = new HashSet<int>();
+        internal readonly Dictionary<int, double> columnWidths = new Dictionary<int, double>();
         private string name;
 
         internal Worksheet(Workbook wb, string name) { this.wb = wb; this.name = name; Visible = XlSheetVisibility.xlSheetVisible; }
@@ -592,6 +593,13 @@ namespace Microsoft.Office.Interop.Excel
         {
             get { for (int r = r1; r <= r2; r++) if (!ws.hiddenRows.Contains(r)) return false; return true; }
             set { for (int r = r1; r <= r2; r++) if ((bool)value) ws.hiddenRows.Add(r); else ws.hiddenRows.Remove(r); }
+        }
+
+        /// <summary>The width of the first column (8.43 until set); setting it sets every column of the range.</summary>
+        public dynamic ColumnWidth
+        {
+            get { double w; return ws.columnWidths.TryGetValue(c1, out w) ? w : 8.43; }
+            set { for (int c = c1; c <= c2; c++) ws.columnWidths[c] = Convert.ToDouble(value); }
         }
 
         public Interior Interior { get { return new Interior(this); } }
