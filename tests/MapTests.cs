@@ -190,7 +190,7 @@ namespace Tests
         }
 
         [Fact]
-        public void The_bing_page_escapes_labels_numbers_its_blocks_reads_fill_alpha_first_and_skips_a_hidden_polygon()
+        public void The_bing_page_escapes_labels_numbers_its_blocks_reads_fill_alpha_first_skips_a_hidden_polygon_and_shows_labels_of_a_labelled_type()
         {
             Excel.Workbook wb = TwoTables("BingScript");
             try
@@ -206,7 +206,8 @@ namespace Tests
                 EvrovoDataTable south = tables.Find("South");
                 south.LabelFieldId = 0;
                 south.Save();
-                string page = LoadPage(new BingMapBuilder());
+                string page = LoadPage(new BingMapBuilder { CurrentMapType = "AerialWithLabels" });
+                Assert.DoesNotContain("LabelOverlay.hidden", page);
                 Assert.Contains("Paris \\u0022l\\u0027été\\u0022", page);
                 Assert.Contains("Rome \\u0022Roma\\u0022", page);
                 Assert.DoesNotContain("\"Roma\"", page);
@@ -216,7 +217,8 @@ namespace Tests
                 // with every row of the polygon hidden by a filter, the other table is still drawn
                 sheet.Rows[2].Hidden = true;
                 sheet.Rows[3].Hidden = true;
-                page = LoadPage(new BingMapBuilder());
+                page = LoadPage(new BingMapBuilder { CurrentMapType = "Aerial" });
+                Assert.Contains("LabelOverlay.hidden", page);
                 Assert.DoesNotContain("North", page);
                 Assert.Contains("16.3738", page);
                 Assert.EndsWith("</html>" + Environment.NewLine, page);

@@ -264,9 +264,9 @@ namespace PeldaRix
         {
             get
             {
-                // Labels are on whenever the map type name contains "labels" anywhere, so the
-                // naming of map types carries this flag.
-                if (!this.CurrentMapType.Contains("labels"))
+                // Labels are on whenever the map type name contains "Labels" anywhere, as
+                // "AerialWithLabels" does, so the naming of map types carries this flag.
+                if (!this.CurrentMapType.Contains("Labels"))
                     return false;
                 else
                     return true;
