@@ -115,6 +115,28 @@ namespace Tests
         }
 
         [Fact]
+        public void Saving_the_map_image_where_it_cannot_be_written_fails_to_the_macro()
+        {
+            WithCapitals("ApiImage", (wb, set) =>
+            {
+                EvrovoRibbon ribbon = Globals.Ribbons.EvrovoRibbon;
+                bool shown = ribbon.cmdToggleMap.Checked, visible = Globals.ThisAddIn.TaskPane.Visible;
+                string file = Path.Combine(Path.GetTempPath(), "evrovo-tests", "no such folder", "map.jpg");
+                try
+                {
+                    ribbon.cmdToggleMap.Checked = Globals.ThisAddIn.TaskPane.Visible = true;
+                    Assert.ThrowsAny<Exception>(() => Api.Map.SaveImage(file, delay: 0));
+                    Assert.False(File.Exists(file));
+                }
+                finally
+                {
+                    ribbon.cmdToggleMap.Checked = shown;
+                    Globals.ThisAddIn.TaskPane.Visible = visible;
+                }
+            });
+        }
+
+        [Fact]
         public void The_zoom_level_is_1_until_one_is_set_and_stays_within_1_to_20()
         {
             WithCapitals("ApiZoom", (wb, set) =>

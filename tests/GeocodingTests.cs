@@ -24,6 +24,8 @@ namespace Tests
             IEvrovoGeocoder geocoder = Globals.ThisAddIn.evrovoGeocoder;
             bool shown = ribbon.cmdToggleMap.Checked;
             string text = ribbon.myAddress.Text;
+            bool suppress = EvrovoSettings.Default.SuppressWelcomeWindow;
+            PeldaRix.Evrovo pane = Globals.ThisAddIn.TaskPaneControl1;
             var zooms = new List<object[]>();
             KeepingSettings(() =>
             {
@@ -41,9 +43,23 @@ namespace Tests
                     ribbon.myAddress.Text = "Atlantis Avenue";
                     Assert.Equal(new[] { PeldaRix.Properties.Resources.MessageBoxAddressNotFound }, Dialogs(() => ribbon.cmdMapAddress.PerformClick(), Close));
                     Assert.Single(zooms);
+
+                    // With the map hidden, Map shows it and waits for its page, which never completes
+                    // under Mono, then zooms all the same. A wait that never ends is broken off after
+                    // half a minute (the pane is taken away), so it fails here instead of hanging.
+                    ribbon.cmdToggleMap.Checked = false;
+                    ribbon.myAddress.Text = "Eiffel Tower";
+                    var watchdog = new Timer { Interval = 30000 };
+                    watchdog.Tick += (s, e) => { watchdog.Stop(); Globals.ThisAddIn.TaskPaneControl1 = null; };
+                    watchdog.Start();
+                    try { Dialogs(() => ribbon.cmdMapAddress.PerformClick(), Close); }
+                    finally { watchdog.Dispose(); Globals.ThisAddIn.TaskPaneControl1 = pane; }
+                    Assert.Equal(2, zooms.Count);
                 }
                 finally
                 {
+                    // Closing the welcome window, which the licence check in loadmap shows, suppresses it.
+                    if (EvrovoSettings.Default.SuppressWelcomeWindow != suppress) { EvrovoSettings.Default.SuppressWelcomeWindow = suppress; EvrovoSettings.Save(); }
                     Globals.ThisAddIn.evrovoMap = map;
                     Globals.ThisAddIn.evrovoGeocoder = geocoder;
                     ribbon.cmdToggleMap.Checked = shown;

@@ -1,4 +1,7 @@
+using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Host;
 using Microsoft.Office.Core;
 using Microsoft.Office.Tools;
@@ -50,6 +53,44 @@ namespace Tests
             var app = Loaded.App;
             Assert.Equal(global::Evrovo.Utility.Utility.GetVersion(EvrovoSettings.Default.ProductKey), Globals.ThisAddIn.CurrentVersion);
             Assert.Equal(ThisAddIn.EvrovoVersion.Viewer, global::Evrovo.Utility.Utility.GetVersion("not a product key"));
+        }
+
+        [Fact]
+        public void A_settings_file_another_program_holds_at_start_is_kept_and_read_when_free()
+        {
+            var app = Loaded.App;
+            string file = global::Evrovo.Utility.Utility.GetExecutingAssemblyLocation() + "\\EvrovoSettings.xml";
+            EvrovoSettings.Save();
+            string saved = File.ReadAllText(file);
+            // the settings are read once, at the first use after start; this makes the next use read them
+            FieldInfo loaded = typeof(EvrovoSettings).GetField("loaded", BindingFlags.Static | BindingFlags.NonPublic);
+            string shown = null;
+            Timer closer = new Timer { Interval = 100 };
+            closer.Tick += (s, e) =>
+            {
+                Form error = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is global::Evrovo.Utility.UnexpectedError);
+                if (error != null) { shown = error.GetType().Name; error.Close(); }
+            };
+            closer.Start();
+            string after;
+            try
+            {
+                using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                {
+                    loaded.SetValue(null, false);
+                    Assert.NotNull(EvrovoSettings.Default);
+                }
+            }
+            finally
+            {
+                closer.Dispose();
+                after = File.ReadAllText(file);
+                File.WriteAllText(file, saved);
+            }
+            Assert.Equal("UnexpectedError", shown);
+            Assert.Equal(saved, after);
+            Assert.NotNull(EvrovoSettings.Default);
+            Assert.True((bool)loaded.GetValue(null));
         }
     }
 }

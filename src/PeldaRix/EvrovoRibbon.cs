@@ -74,7 +74,8 @@ namespace PeldaRix {
                     }
                 }
             }
-            catch {
+            catch (System.Exception ex) {
+                (new Utility.UnexpectedError(ex)).ShowDialog();
             }
         }
 
@@ -318,11 +319,13 @@ namespace PeldaRix {
         private void MapSelection(object sender, RibbonControlEventArgs e) {
             try {
                 // The map is shown and loaded only if it is hidden. If it is already visible, the
-                // method zooms straight away.
+                // method zooms straight away. The wait for the page ends after 10 seconds, so a page
+                // that never completes does not hang the ribbon.
                 if (!cmdToggleMap.Checked) {
                     cmdToggleMap.Checked = true;
                     loadmap();
-                    while (Globals.ThisAddIn.TaskPaneControl1.MapBrowser.ReadyState != WebBrowserReadyState.Complete) Application.DoEvents();
+                    DateTime start = DateTime.Now;
+                    while (Globals.ThisAddIn.TaskPaneControl1.MapBrowser.ReadyState != WebBrowserReadyState.Complete && DateTime.Now.AddSeconds(-10) < start) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
                 }
                 ZoomToAddress();
             }
@@ -536,6 +539,9 @@ namespace PeldaRix {
                     fsheet = myData.createSheet(Path.GetFileNameWithoutExtension(fileName));
                     fsheet.Cells.Clear();
                 }
+                // A file with no points writes nothing, as there is no sheet to write on.
+                else
+                    return;
                 fsheet.Range["A1", Type.Missing].Value2 = "Evrovo Type";
                 fsheet.Range["C1", Type.Missing].Value2 = "Latitude";
                 fsheet.Range["D1", Type.Missing].Value2 = "Longitude";

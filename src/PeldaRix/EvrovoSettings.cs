@@ -87,11 +87,10 @@ namespace PeldaRix
                 }
                 catch (Exception ex) 
                 {
-                    // After the error is shown, the current in-memory values are written over the
-                    // file, so an unreadable file is replaced by them.
+                    // After the error is shown, the file is left as it is, so the saved settings
+                    // are not lost and the next access reads it again.
                     new global::Evrovo.Utility.UnexpectedError("Error in Evrovo.Settings", ex).ShowDialog();
                     //Hope you can do something like delete the file...
-                    Save();
                 }
                 return EvrovoSettings._Default;
             }

@@ -404,9 +404,14 @@ namespace PeldaRix
                     return;
 
                 // This pumps messages until the browser reports Complete, so the capture waits for
-                // the map page to load.
-                while (Globals.ThisAddIn.TaskPaneControl1.MapBrowser.ReadyState != WebBrowserReadyState.Complete)
+                // the map page to load; it stops after 10 seconds, so a page that never completes
+                // does not hang the caller.
+                DateTime loading = DateTime.Now;
+                while (Globals.ThisAddIn.TaskPaneControl1.MapBrowser.ReadyState != WebBrowserReadyState.Complete && DateTime.Now.AddSeconds(-10) < loading)
+                {
                     System.Windows.Forms.Application.DoEvents();
+                    System.Threading.Thread.Sleep(10);
+                }
 
                 // A negative delay becomes 0. Quality is clamped to 1..100, which is the range of
                 // the JPEG quality setting.
@@ -432,11 +437,14 @@ namespace PeldaRix
                 // The encoder is always looked up for JPEG, whatever value is passed in format.
                 ImageCodecInfo info = GetImageEncodersInfo(ImageFormat.Jpeg);
 
-                img.Save(filename, info, encoderParams);
+                using (img)
+                using (encoderParams)
+                    img.Save(filename, info, encoderParams);
             }
             catch (Exception)
             {
-                
+                // The macro caller gets the error, so it knows no file was written.
+                throw;
             }
         }
 
