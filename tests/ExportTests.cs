@@ -44,8 +44,11 @@ namespace Tests
         {
             var app = Loaded.App;
             string[] before = Directory.GetFiles(ThisAddIn.WorkingDirectory(), "evrovo*.pdf");
-            OnDialog(f => { frmUserInput input = (frmUserInput)f; input.textBox1.Text = "Places (Europe)"; ((Button)input.AcceptButton).PerformClick(); });
+            // Where the clipboard gives no picture back, the export then says so; that message is closed.
+            Timer error = null;
+            OnDialog(f => { frmUserInput input = (frmUserInput)f; input.textBox1.Text = "Places (Europe)"; ((Button)input.AcceptButton).PerformClick(); error = OnDialog(m => m.Close()); });
             WithPaneShown(() => { Globals.Ribbons.EvrovoRibbon.cmdSavePdf.PerformClick(); return null; });
+            error.Dispose();
             string pdf = Directory.GetFiles(ThisAddIn.WorkingDirectory(), "evrovo*.pdf").Except(before).Single();
             try
             {
@@ -114,7 +117,7 @@ namespace Tests
         }
 
         /// <summary>Handles the next modal window that opens (the export's dialog) once.</summary>
-        private static void OnDialog(Action<Form> handle)
+        private static Timer OnDialog(Action<Form> handle)
         {
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
@@ -125,6 +128,7 @@ namespace Tests
                 handle(dialog);
             };
             timer.Start();
+            return timer;
         }
 
         /// <summary>The clipboard's picture; under Mono, which gives none back to this process, the

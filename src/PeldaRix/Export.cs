@@ -43,11 +43,13 @@ namespace PeldaRix
 
             Image logo = (Image)Properties.Resources.newLogoVar;
             g.DrawImage(logo, new Point(0, 0));
+            logo.Dispose();
 
             Image logotext = (Image)Properties.Resources.newHeadertext;
             // The header text is pinned 160 pixels from the right edge, so a map narrower than 160
             // pixels pushes it off the left side.
             g.DrawImage(logotext, new Point(image.Width - 160, 0));
+            logotext.Dispose();
 
             // The banner is drawn only when ASPFree is false.
             if (ThisAddIn.ASPFree == false)
@@ -55,18 +57,21 @@ namespace PeldaRix
                 Image banner = (Image)Properties.Resources.freeBanner2;
                 // The banner is scaled to the map width with its aspect ratio kept, then placed
                 // from the vertical midpoint downward.
-                banner = ResizeImage(banner, image.Width);
-                g.DrawImage(banner, new Point(0,image.Height/2));  //front middle
+                Image resized = ResizeImage(banner, image.Width);
+                banner.Dispose();
+                g.DrawImage(resized, new Point(0,image.Height/2));  //front middle
+                resized.Dispose();
             }
+            g.Dispose();
             
 
             // The clipboard is the hand-off point: exportToPdf reads the image back from it, so
-            // any failure above leaves whatever was there before.
+            // any failure above leaves whatever was there before, and the error is shown.
             Clipboard.SetImage(image);
             }
-            catch
+            catch (Exception ex)
             {
-
+                new global::Evrovo.Utility.UnexpectedError(ex).ShowDialog();
             }
         }
 
@@ -129,13 +134,12 @@ namespace PeldaRix
             userInput.Text = "User Input";
             userInput.label1.Text = "Enter a title for the pdf";
             userInput.textBox1.Text = "Evrovo";
-            // The dialog result is not checked, so closing the dialog still produces a PDF with
-            // whatever title text remains.
-            userInput.ShowDialog();
+            // Cancelling or closing the dialog writes no PDF.
+            if (userInput.ShowDialog() != DialogResult.OK) return;
             string message = userInput.textBox1.Text;
 
             // Null if the capture failed and the clipboard holds no image; GetInstance then throws
-            // and the catch blocks swallow it.
+            // and the catch blocks show the error.
             Bitmap bm = (Bitmap)Clipboard.GetImage();
 
             // Letter page with margins of 10 left, 10 right, 42 top and 35 bottom points.
@@ -160,17 +164,17 @@ namespace PeldaRix
                 document.Close();
                 System.Diagnostics.Process.Start(ThisAddIn.WorkingDirectory() + @"\" + filename);
             }
-            catch (DocumentException)
+            catch (DocumentException ex)
             {
-
+                new global::Evrovo.Utility.UnexpectedError(ex).ShowDialog();
             }
-            catch (IOException)
+            catch (IOException ex)
             {
-
+                new global::Evrovo.Utility.UnexpectedError(ex).ShowDialog();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                new global::Evrovo.Utility.UnexpectedError(ex).ShowDialog();
             }
             finally
             {
@@ -198,6 +202,7 @@ namespace PeldaRix
             System.Drawing.Rectangle rectangle = new System.Drawing.Rectangle(0, 0, Convert.ToInt32(width), Convert.ToInt32(newWidth));
 
             g.DrawImage(image, rectangle, 0, 0, orgW, orgH, GraphicsUnit.Pixel);
+            g.Dispose();
 
             return (Image)bm;
 

@@ -19,11 +19,11 @@ namespace PeldaRix
 
         private void btnPlot_Click(object sender, EventArgs e)
         {
+           // With no saved map selected there is nothing to plot.
+           if (cmbSavedMaps.SelectedItem == null) return;
            // Loading a blank page first clears whatever map the panel was showing before the saved
            // map loads.
            Globals.ThisAddIn.MyMapTaskPane.MapBrowser.Navigate("about:blank");
-            // A null selection concatenates as an empty string, so the browser is then pointed at
-            // the folder path itself.
             Globals.ThisAddIn.MyMapTaskPane.MapBrowser.Navigate(global::Evrovo.Folders.Utility.GetDownloadedMyMapFolder()+"\\DownloadedMyMaps\\" + cmbSavedMaps.SelectedItem);
             Globals.ThisAddIn.MyMapTaskPane.MapBrowser.Refresh();
             // The panel is shown last, after its browser has been given the new page.
