@@ -223,47 +223,24 @@ namespace Tests
         }
 
         [Fact]
-        public void The_locator_parsers_write_the_row_and_send_the_country_code_of_its_country_name()
+        public void The_locator_parsers_write_the_row_send_the_address_encoded_with_its_country_code_and_take_a_better_later_match()
         {
             var app = Loaded.App;
             Excel.Workbook book = app.Workbooks.Open(Loaded.WriteCsv("Locator.csv", "Street,City\n"));
             frmGeo geo = new frmGeo();
             try
             {
-                addressData gws = Row(book.ActiveSheet, 2, "10 Downing Street", "London", "SW1A 2AA", "United Kingdom");
+                addressData gws = Row(book.ActiveSheet, 2, "#10 Downing Street", "London", "SW1A 2AA", "United Kingdom");
                 geo.geocodeMethod2(gws, "gws-key");
                 Assert.Equal("51.5034", gws.latcell.Value2);
                 Assert.Equal("-0.12763", gws.lngcell.Value2);
                 Assert.Contains("%2CGB&culture=", (string)gws.CalculationMethodCell.Value2);
 
-                addressData hk = Row(book.ActiveSheet, 3, "1 Expo Drive", "Hong Kong", "", "Hong Kong");
+                addressData hk = Row(book.ActiveSheet, 3, "#1 Expo Drive", "Hong Kong", "", "Hong Kong");
                 geo.geocodeMethod1(hk, "locator-key");
                 Assert.Equal("22.283", hk.latcell.Value2);
                 Assert.Equal("114.1733", hk.lngcell.Value2);
                 Assert.Contains("&country=HK", (string)hk.CalculationMethodCell.Value2);
-            }
-            finally
-            {
-                geo.Dispose();
-                book.Close(false);
-            }
-        }
-
-        [Fact]
-        public void The_locator_parsers_send_an_address_part_with_a_hash_and_take_a_better_later_match()
-        {
-            var app = Loaded.App;
-            Excel.Workbook book = app.Workbooks.Open(Loaded.WriteCsv("LocatorParts.csv", "Street,City\n"));
-            frmGeo geo = new frmGeo();
-            try
-            {
-                addressData gws = Row(book.ActiveSheet, 2, "#10 Downing Street", "London", "SW1A 2AA", "United Kingdom");
-                geo.geocodeMethod2(gws, "gws-key");
-                Assert.Equal("51.5034", gws.latcell.Value2);
-
-                addressData hk = Row(book.ActiveSheet, 3, "#1 Expo Drive", "Hong Kong", "", "Hong Kong");
-                geo.geocodeMethod1(hk, "locator-key");
-                Assert.Equal("22.283", hk.latcell.Value2);
 
                 // The city alone gives a Medium match; the whole address then gives a High one.
                 addressData later = Row(book.ActiveSheet, 4, "10 Downing Street", "London", "", "United Kingdom");
