@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Windows.Forms;
 using Host;
 using Microsoft.Office.Core;
 using Microsoft.Office.Tools;
@@ -64,30 +63,22 @@ namespace Tests
             string saved = File.ReadAllText(file);
             // the settings are read once, at the first use after start; this makes the next use read them
             FieldInfo loaded = typeof(EvrovoSettings).GetField("loaded", BindingFlags.Static | BindingFlags.NonPublic);
-            string shown = null;
-            Timer closer = new Timer { Interval = 100 };
-            closer.Tick += (s, e) =>
-            {
-                Form error = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is global::Evrovo.Utility.UnexpectedError);
-                if (error != null) { shown = error.GetType().Name; error.Close(); }
-            };
-            closer.Start();
+            System.Collections.Generic.List<System.Type> shown;
             string after;
             try
             {
                 using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
                 {
                     loaded.SetValue(null, false);
-                    Assert.NotNull(EvrovoSettings.Default);
+                    shown = WorkbookStateTests.Opened(() => Assert.NotNull(EvrovoSettings.Default));
                 }
             }
             finally
             {
-                closer.Dispose();
                 after = File.ReadAllText(file);
                 File.WriteAllText(file, saved);
             }
-            Assert.Equal("UnexpectedError", shown);
+            Assert.Equal(new[] { typeof(global::Evrovo.Utility.UnexpectedError) }, shown);
             Assert.Equal(saved, after);
             Assert.NotNull(EvrovoSettings.Default);
             Assert.True((bool)loaded.GetValue(null));

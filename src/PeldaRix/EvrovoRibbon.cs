@@ -324,8 +324,7 @@ namespace PeldaRix {
                 if (!cmdToggleMap.Checked) {
                     cmdToggleMap.Checked = true;
                     loadmap();
-                    DateTime start = DateTime.Now;
-                    while (Globals.ThisAddIn.TaskPaneControl1.MapBrowser.ReadyState != WebBrowserReadyState.Complete && DateTime.Now.AddSeconds(-10) < start) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
+                    Map.WaitForMapPage();
                 }
                 ZoomToAddress();
             }

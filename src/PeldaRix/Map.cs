@@ -395,6 +395,20 @@ namespace PeldaRix
             Globals.Ribbons.EvrovoRibbon.SaveSettings();
         }
 
+        /// <summary>
+        /// Pumps messages until the map browser reports Complete; it stops after 10 seconds, so a
+        /// page that never completes does not hang the caller.
+        /// </summary>
+        internal static void WaitForMapPage()
+        {
+            DateTime loading = DateTime.Now;
+            while (Globals.ThisAddIn.TaskPaneControl1.MapBrowser.ReadyState != WebBrowserReadyState.Complete && DateTime.Now.AddSeconds(-10) < loading)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SaveImage(string filename, EvrovoImageFormat format = EvrovoImageFormat.Jpeg, int quality = 50, int delay = 1)
         {
@@ -403,15 +417,8 @@ namespace PeldaRix
                 if (this.Visible == false)
                     return;
 
-                // This pumps messages until the browser reports Complete, so the capture waits for
-                // the map page to load; it stops after 10 seconds, so a page that never completes
-                // does not hang the caller.
-                DateTime loading = DateTime.Now;
-                while (Globals.ThisAddIn.TaskPaneControl1.MapBrowser.ReadyState != WebBrowserReadyState.Complete && DateTime.Now.AddSeconds(-10) < loading)
-                {
-                    System.Windows.Forms.Application.DoEvents();
-                    System.Threading.Thread.Sleep(10);
-                }
+                // The capture waits for the map page to load.
+                WaitForMapPage();
 
                 // A negative delay becomes 0. Quality is clamped to 1..100, which is the range of
                 // the JPEG quality setting.
