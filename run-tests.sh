@@ -1,6 +1,7 @@
 #!/bin/sh
-# Builds the add-in, the stand-ins and the tests, then runs the tests under Mono (and Xvfb when
-# there is no display). Ends with a line "P passed, F failed"; exits non-zero when a test failed.
+# Builds the add-in, the stand-ins and the tests, then runs the tests under Mono (under Xvfb where
+# it is installed, whatever DISPLAY says). Ends with a line "P passed, F failed"; exits non-zero when
+# a test failed.
 set -e
 cd "$(dirname "$0")"
 dotnet build stubs/WebServices/WebServices.csproj -nologo -v q
@@ -9,7 +10,7 @@ export MONO_IOMAP=all
 # the add-in keeps its licence, maps and data-table files under the application data folder
 export XDG_CONFIG_HOME="$(mktemp -d)"
 RUNNER="$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
-run() { if [ -z "$DISPLAY" ]; then xvfb-run -a -s "-screen 0 1600x1000x24" "$@"; else "$@"; fi; }
+run() { if command -v xvfb-run >/dev/null 2>&1; then xvfb-run -a -s "-screen 0 1600x1000x24" "$@"; else "$@"; fi; }
 set +e
 LOG=$(mktemp)
 run mono "$RUNNER" tests/bin/Debug/net48/Tests.dll -noappdomain -parallel none > "$LOG" 2>&1
