@@ -66,11 +66,12 @@ namespace PeldaRix
             
 
             // The clipboard is the hand-off point: exportToPdf reads the image back from it, so
-            // any failure above leaves whatever was there before, and the error is shown.
+            // any failure above empties it, leaving no earlier image to export, and the error is shown.
             Clipboard.SetImage(image);
             }
             catch (Exception ex)
             {
+                Clipboard.Clear();
                 new global::Evrovo.Utility.UnexpectedError(ex).ShowDialog();
             }
         }
