@@ -97,7 +97,7 @@ namespace MapQuest
             this.Name = "MapQuestGeocodeConfiguration";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "MapQuest Geocode Configuration";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.MapQuestGeocodeConfiguration_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 

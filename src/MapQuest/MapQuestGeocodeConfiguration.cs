@@ -30,7 +30,7 @@ namespace MapQuest
         /// </summary>
         /// <param name="sender">The object raising the event.</param>
         /// <param name="e">Data pertaining to the event.</param>
-        private void Form1_Load(object sender, EventArgs e)
+        private void MapQuestGeocodeConfiguration_Load(object sender, EventArgs e)
         {
             configuration = Settings.Load();
             textBoxAPIKey.Text = configuration.APIKey;

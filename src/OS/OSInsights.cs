@@ -103,7 +103,7 @@ namespace OS
 
             // Handlers are attached only after the tabs exist, so a tab change during setup does
             // not look up a browser that is not yet in the list.
-            Shown += new EventHandler(PositionForm);
+            Shown += new EventHandler(OSInsights_Shown);
             FormClosed += new FormClosedEventHandler(SaveWindowSize);
             tabControl1.SelectedIndexChanged += new EventHandler(checkTab_Selected);
         }
@@ -139,7 +139,7 @@ namespace OS
         /// </summary>
         /// <param name="sender">The object raising the event.</param>
         /// <param name="e">Data pertaining to the event.</param>
-        private void PositionForm(object sender, EventArgs e)
+        private void OSInsights_Shown(object sender, EventArgs e)
         {
             // Lets the form paint before the blocking download for the first tab starts.
             Application.DoEvents();
