@@ -90,8 +90,8 @@ namespace OS
 
             // Added first so the list order matches tab order.
             browsers.Add(webBrowser1);
-            foreach(var rr in osInsightsConfiguration.InsightApiItems) {
-                tabControl1.TabPages.Add(rr.Description);
+            foreach(var insightApiItem in osInsightsConfiguration.InsightApiItems) {
+                tabControl1.TabPages.Add(insightApiItem.Description);
                 var tmpBrowser = new WebBrowser()
                 {
                     Dock = DockStyle.Fill
