@@ -61,7 +61,7 @@ namespace MapQuest
                 using (System.Net.WebClient webClient = new System.Net.WebClient())
                 {
                     // Only whether the request throws matters here; the response body is not read.
-                    string test = webClient.DownloadString("http://www.mapquestapi.com/geocoding/v1/address?key=" + textBoxAPIKey.Text);
+                    webClient.DownloadString("http://www.mapquestapi.com/geocoding/v1/address?key=" + textBoxAPIKey.Text);
                 }
             }
             catch (Exception ex)
