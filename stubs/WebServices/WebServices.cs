@@ -437,7 +437,7 @@ namespace WebServices
         }
 
         // ---------------------------------------------------------------- ArcGIS findAddressCandidates
-        // f=xml: the element names OpenStreetMapProvider.cs reads (DisplayY, DisplayX, Score from 0 to
+        // f=xml: the element names OSGeocoder.cs reads (DisplayY, DisplayX, Score from 0 to
         // 1, GeneralFlag, CntryName, County). f=json: the service's candidates JSON (score 0-100,
         // attributes named by outFields). No f: an HTML page, as the service's default.
 
