@@ -433,9 +433,7 @@ namespace Evrovo.Utility
                 if (value.GetType() == typeof(decimal) || value.GetType() == typeof(double))
                 {
                     string format1 = "";
-                    var format2 = format1;
-                    string format0 = format2;
-                    var str = format0;
+                    var str = format1;
                     var scolor = "#000000";
                     var color = scolor;
                     var color1 = scolor;
