@@ -432,12 +432,12 @@ namespace Evrovo.Utility
 
                 if (value.GetType() == typeof(decimal) || value.GetType() == typeof(double))
                 {
-                    string format1 = "";
-                    var str = format1;
-                    var scolor = "#000000";
-                    var color = scolor;
-                    var color1 = scolor;
-                    var color0 = scolor;
+                    string zeroFormat = "";
+                    var positiveFormat = zeroFormat;
+                    var otherColor = "#000000";
+                    var positiveColor = otherColor;
+                    var zeroColor = otherColor;
+                    var negativeColor = otherColor;
 
                     var array = format.Split(new[] { ';' });
                     format = "";
@@ -452,34 +452,34 @@ namespace Evrovo.Utility
                         pos = array[i].IndexOf("[");
                         if (pos > -1)
                         {
-                            var i1 = array[i].IndexOf("]", pos);
-                            var s1 = array[i].Substring(pos + 1, (i1) - (pos + 1));
+                            var closeBracket = array[i].IndexOf("]", pos);
+                            var colorName = array[i].Substring(pos + 1, (closeBracket) - (pos + 1));
 
-                            array[i] = array[i].Substring(0, pos) + array[i].Substring(i1 + 1);
+                            array[i] = array[i].Substring(0, pos) + array[i].Substring(closeBracket + 1);
                             if (i == 0)
                             {
-                                color = "<font color='" + s1 + "'>#000000</font>";
+                                positiveColor = "<font color='" + colorName + "'>#000000</font>";
                             }
                             else if (i == 1)
                             {
-                                color0 = "<font color='" + s1 + "'>#000000</font>";
+                                negativeColor = "<font color='" + colorName + "'>#000000</font>";
                             }
                             else if (i == 2)
                             {
-                                color1 = "<font color='" + s1 + "'>#000000</font>";
+                                zeroColor = "<font color='" + colorName + "'>#000000</font>";
                             }
                             else
                             {
-                                scolor = "<font color='" + s1 + "'>#000000</font>";
+                                otherColor = "<font color='" + colorName + "'>#000000</font>";
                             }
                         }
 
                         if (i == 0)
                         {
-                            str = array[i];
+                            positiveFormat = array[i];
                             if (array.GetUpperBound(0) == 1)
                             {
-                                format1 = str;
+                                zeroFormat = positiveFormat;
                             }
                         }
                         else if (i == 1)
@@ -488,25 +488,25 @@ namespace Evrovo.Utility
                         }
                         else if (i == 2)
                         {
-                            format1 = array[i];
+                            zeroFormat = array[i];
                         }
                     }
 
                     if (Convert.ToDecimal(value) > 0 || (Convert.ToDecimal(value) == 0 && array.GetUpperBound(0) < 2))
                     {
-                        return color.Replace("#000000", Convert.ToDecimal(value).ToString(str));
+                        return positiveColor.Replace("#000000", Convert.ToDecimal(value).ToString(positiveFormat));
                     }
                     else if (array.GetUpperBound(0) > 0 && Convert.ToDecimal(value) < 0)
                     {
-                        return color0.Replace("#000000", (Convert.ToDecimal(value) * -1).ToString(format));
+                        return negativeColor.Replace("#000000", (Convert.ToDecimal(value) * -1).ToString(format));
                     }
                     else if (Convert.ToDecimal(value) == 0)
                     { 
-                        return color1.Replace("#000000", Convert.ToDecimal(value).ToString(format1));
+                        return zeroColor.Replace("#000000", Convert.ToDecimal(value).ToString(zeroFormat));
                     }
                     else
                     {
-                        return scolor.Replace("#000000", value.ToString());
+                        return otherColor.Replace("#000000", value.ToString());
                     }
                 }
 
