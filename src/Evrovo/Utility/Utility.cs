@@ -142,7 +142,6 @@ namespace Evrovo.Utility
         {
             var executingAssembly = Assembly.GetExecutingAssembly();
             var uri = new Uri(executingAssembly.CodeBase);
-            Path.GetDirectoryName(uri.LocalPath.ToString());
             return Path.GetDirectoryName(uri.LocalPath.ToString()) + "\\";
         }
 
