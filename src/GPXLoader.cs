@@ -12,17 +12,14 @@ public class GPXLoader
     public List<gpxRec> recs;
     private XDocument loadGPXDoc(string sFile)
     {
-        XDocument xdoc = XDocument.Load(sFile);
-
-        return xdoc;
+        return XDocument.Load(sFile);
     }
 
     private XNamespace GetXNamespace()
     {
         // Only elements in the GPX 1.1 namespace match, so files in another GPX namespace yield no
         // records.
-        XNamespace gpx = XNamespace.Get(@"http://www.topografix.com/GPX/1/1");
-        return gpx;
+        return XNamespace.Get(@"http://www.topografix.com/GPX/1/1");
     }
 
     public void LoadGPXWaypoints(string sFile)

@@ -280,10 +280,8 @@ public class isocode
     /// </summary>
     public string getcode(string countryName)
     {
-        string countrycode = "";
         // The non-generic Hashtable returns object, so the cast to string is needed. Only strings
         // are ever added as values, so the cast succeeds whenever a value is found.
-        countrycode = (string)htCountries[countryName];
-        return countrycode; 
+        return (string)htCountries[countryName];
     }
 }
