@@ -42,24 +42,24 @@ public class GPXLoader
                                          wpt.Element(gpx + "time").Value : null
                         };
 
-        foreach (var trkpt in waypoints)
+        foreach (var waypoint in waypoints)
         {
-            gpxRec em = new gpxRec();
-            em.type = "waypoint";
+            gpxRec rec = new gpxRec();
+            rec.type = "waypoint";
 
-            em.lat = trkpt.Latitude;
-            em.lng = trkpt.Longitude;
+            rec.lat = waypoint.Latitude;
+            rec.lng = waypoint.Longitude;
 
             //elevation is null if it did not exist in the input XML
-            em.ele = trkpt.Elevation;
+            rec.ele = waypoint.Elevation;
 
             //name is null if it did not exist in the input XML
-            em.name = trkpt.Name;     
+            rec.name = waypoint.Name;     
 
             //time is null if it did not exist in the input XML
-            em.time = trkpt.Time;
+            rec.time = waypoint.Time;
 
-            recs.Add(em);
+            recs.Add(rec);
 
         }
 
@@ -90,19 +90,19 @@ public class GPXLoader
         {
             foreach (var trkpt in trk.Segs)
             {
-                gpxRec em = new gpxRec();
-                em.type = "trackpoint";
+                gpxRec rec = new gpxRec();
+                rec.type = "trackpoint";
 
-                em.lat = trkpt.Latitude;
-                em.lng = trkpt.Longitude;
+                rec.lat = trkpt.Latitude;
+                rec.lng = trkpt.Longitude;
 
                 //elevation is null if it did not exist in the input XML
-                em.ele = trkpt.Elevation;
+                rec.ele = trkpt.Elevation;
 
                 //trkpt.Time can be null if time data doesnt exist in spec
-                em.time = trkpt.Time;
+                rec.time = trkpt.Time;
 
-                recs.Add(em);
+                recs.Add(rec);
             }
         }
 
@@ -134,21 +134,21 @@ public class GPXLoader
         {
             foreach (var rtept in rt.Segs)
             {
-                gpxRec em = new gpxRec();
+                gpxRec rec = new gpxRec();
                 // Route points are tagged "trackpoint", so they cannot be told apart from track
                 // points after loading.
-                em.type = "trackpoint";
+                rec.type = "trackpoint";
 
-                em.lat = rtept.Latitude;
-                em.lng = rtept.Longitude;
+                rec.lat = rtept.Latitude;
+                rec.lng = rtept.Longitude;
 
                 //elevation is null if it did not exist in the input XML
-                em.ele = rtept.Elevation;
+                rec.ele = rtept.Elevation;
 
                 //rtept.Time can be null if time data doesnt exist in spec
-                em.time = rtept.Time;
+                rec.time = rtept.Time;
 
-                recs.Add(em);
+                recs.Add(rec);
             }
         }
     }
