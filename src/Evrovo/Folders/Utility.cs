@@ -80,7 +80,7 @@ namespace Evrovo.Folders
             // CodeBase is a file URI; its LocalPath gives a plain Windows path to the assembly's
             // location.
             Uri uri = new Uri(exAssembly.CodeBase);
-            string localAssemblyFolderPath = System.IO.Path.GetDirectoryName(uri.LocalPath.ToString());
+            string localAssemblyFolderPath = System.IO.Path.GetDirectoryName(uri.LocalPath);
             // Combining with an empty string returns the folder path unchanged.
             return System.IO.Path.Combine(localAssemblyFolderPath, @"");
         }

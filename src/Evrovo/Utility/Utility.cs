@@ -142,7 +142,7 @@ namespace Evrovo.Utility
         {
             var executingAssembly = Assembly.GetExecutingAssembly();
             var uri = new Uri(executingAssembly.CodeBase);
-            return Path.GetDirectoryName(uri.LocalPath.ToString()) + "\\";
+            return Path.GetDirectoryName(uri.LocalPath) + "\\";
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
