@@ -328,7 +328,7 @@ namespace WebServices
             return new Reply(200, "application/xml; charset=utf-8", Xml(response), "Bing Locations " + asked + ": " + Names(found));
         }
 
-        // ---------------------------------------------------------------- GWS (frmGeo.2.cs Parsexml)
+        // ---------------------------------------------------------------- GWS (frmGeo.GeocodeMethods.cs Parsexml)
 
         static readonly XNamespace GwsNs = "http://schemas.datacontract.org/2004/07/EvroVo.Services.Contracts.ExternalRequestResponseContracts";
 
