@@ -74,9 +74,9 @@ namespace PeldaRix
             this.label3 = new System.Windows.Forms.Label();
             this.cmbStreetAdd2 = new System.Windows.Forms.ComboBox();
             this.cmbStreetAdd3 = new System.Windows.Forms.ComboBox();
-            this.chkJigsaw = new System.Windows.Forms.CheckBox();
+            this.chkUse3LineAddresses = new System.Windows.Forms.CheckBox();
             this.btnCancel = new System.Windows.Forms.Button();
-            this.lblSameAdmin = new System.Windows.Forms.Label();
+            this.lblProgress = new System.Windows.Forms.Label();
             this.btnConfig = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).BeginInit();
             this.SuspendLayout();
@@ -247,15 +247,15 @@ namespace PeldaRix
             // 
             // chkUse3LineAddresses
             // 
-            this.chkJigsaw.AutoSize = true;
-            this.chkJigsaw.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.chkJigsaw.Location = new System.Drawing.Point(687, 12);
-            this.chkJigsaw.Name = "chkUse3LineAddresses";
-            this.chkJigsaw.Size = new System.Drawing.Size(172, 17);
-            this.chkJigsaw.TabIndex = 0;
-            this.chkJigsaw.Text = "Use 3-line address structure";
-            this.chkJigsaw.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            this.chkJigsaw.UseVisualStyleBackColor = true;
+            this.chkUse3LineAddresses.AutoSize = true;
+            this.chkUse3LineAddresses.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.chkUse3LineAddresses.Location = new System.Drawing.Point(687, 12);
+            this.chkUse3LineAddresses.Name = "chkUse3LineAddresses";
+            this.chkUse3LineAddresses.Size = new System.Drawing.Size(172, 17);
+            this.chkUse3LineAddresses.TabIndex = 0;
+            this.chkUse3LineAddresses.Text = "Use 3-line address structure";
+            this.chkUse3LineAddresses.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.chkUse3LineAddresses.UseVisualStyleBackColor = true;
             // 
             // btnCancel
             // 
@@ -270,13 +270,13 @@ namespace PeldaRix
             // 
             // lblTotal
             // 
-            this.lblSameAdmin.AutoSize = true;
-            this.lblSameAdmin.Location = new System.Drawing.Point(11, 337);
-            this.lblSameAdmin.Name = "lblTotal";
-            this.lblSameAdmin.Size = new System.Drawing.Size(51, 13);
-            this.lblSameAdmin.TabIndex = 31;
-            this.lblSameAdmin.Text = "Progress";
-            this.lblSameAdmin.Visible = false;
+            this.lblProgress.AutoSize = true;
+            this.lblProgress.Location = new System.Drawing.Point(11, 337);
+            this.lblProgress.Name = "lblTotal";
+            this.lblProgress.Size = new System.Drawing.Size(51, 13);
+            this.lblProgress.TabIndex = 31;
+            this.lblProgress.Text = "Progress";
+            this.lblProgress.Visible = false;
             // 
             // btnConnect
             // 
@@ -297,9 +297,9 @@ namespace PeldaRix
             this.CancelButton = this.btnCancel;
             this.ClientSize = new System.Drawing.Size(869, 364);
             this.Controls.Add(this.btnConfig);
-            this.Controls.Add(this.lblSameAdmin);
+            this.Controls.Add(this.lblProgress);
             this.Controls.Add(this.btnCancel);
-            this.Controls.Add(this.chkJigsaw);
+            this.Controls.Add(this.chkUse3LineAddresses);
             this.Controls.Add(this.cmbStreetAdd3);
             this.Controls.Add(this.cmbStreetAdd2);
             this.Controls.Add(this.label3);

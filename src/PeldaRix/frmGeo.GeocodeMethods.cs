@@ -37,7 +37,7 @@ namespace PeldaRix
                 if (add.Country.Trim() != "")
                 {
                     // A two-letter country is taken as a code and upper-cased. Longer names go
-                    // through codo.getcode.
+                    // through countryCodes.getcode.
                     if (add.Country.Length == 2)
                     {
                         reqAddress = reqAddress + "," + add.Country.ToUpper();
@@ -49,8 +49,8 @@ namespace PeldaRix
                         // ahead with the other parts.
                         try
                         {
-                            reqAddress = reqAddress + "," + codo.getcode(add.Country).ToUpper();
-                            countrycode = codo.getcode(add.Country).ToUpper();
+                            reqAddress = reqAddress + "," + countryCodes.getcode(add.Country).ToUpper();
+                            countrycode = countryCodes.getcode(add.Country).ToUpper();
                         }
                         catch { }
                     }

@@ -18,7 +18,7 @@ namespace PeldaRix
         public string Geosheet = "";
         public string Geoworkbook = "";
 
-        private isocode codo = new isocode();
+        private isocode countryCodes = new isocode();
         private bool cancel = false;
         private bool IsRetry = false;
         private string myKey = null;
@@ -47,9 +47,9 @@ namespace PeldaRix
         private Label label3;
         public ComboBox cmbStreetAdd2;
         public ComboBox cmbStreetAdd3;
-        private CheckBox chkJigsaw;
+        private CheckBox chkUse3LineAddresses;
         private Button btnHelp;
-        private Label lblSameAdmin;
+        private Label lblProgress;
         private Button btnConfig;
 
         public frmGeo()
@@ -132,9 +132,9 @@ namespace PeldaRix
 
                 this.ActiveControl = cmbStreetAdd1;
 
-                // The jigsaw option only affects the HERE branch of Geocode, so it is hidden for
-                // every other provider.
-                chkJigsaw.Visible = Globals.ThisAddIn.geocodeProvider.Name == "HERE locator";
+                // The 3-line address option only affects the HERE branch of Geocode, so it is
+                // hidden for every other provider.
+                chkUse3LineAddresses.Visible = Globals.ThisAddIn.geocodeProvider.Name == "HERE locator";
 
                 // configuration button
                 btnConfig.Top = btnCancel.Top;
@@ -311,7 +311,7 @@ namespace PeldaRix
             _CurrentCount = 0;
             progressBar1.Maximum = NoOfAddress;
             label3.Text = "0/" + NoOfAddress.ToString();
-            progressBar1.Visible = label3.Visible = lblSameAdmin.Visible = true;
+            progressBar1.Visible = label3.Visible = lblProgress.Visible = true;
             // OK stays off while the rows run, so a second click cannot start them again.
             btnOk.Enabled = false;
 
@@ -349,9 +349,9 @@ namespace PeldaRix
                 string key = myKey;
                 addressData add = (addressData)objGeocodeData;
 
-                // With jigsaw checked, only method 3 runs and its result is kept. Otherwise the
-                // strategies are tried in turn.
-                if (chkJigsaw.Checked)
+                // With the 3-line address option checked, only method 3 runs and its result is
+                // kept. Otherwise the strategies are tried in turn.
+                if (chkUse3LineAddresses.Checked)
                 {
                     add = geocodeMethod3(add, key);
                 }
@@ -418,7 +418,7 @@ namespace PeldaRix
                         {
                             try
                             {
-                                urlAddress = urlAddress + "&country=" + codo.getcode(add.Country).ToUpper();
+                                urlAddress = urlAddress + "&country=" + countryCodes.getcode(add.Country).ToUpper();
                             }
                             catch { }
                         };
@@ -440,7 +440,7 @@ namespace PeldaRix
                         {
                             try
                             {
-                                urlAddress = urlAddress + "&country=" + codo.getcode(add.Country).ToUpper();
+                                urlAddress = urlAddress + "&country=" + countryCodes.getcode(add.Country).ToUpper();
                             }
                             catch { }
                         };
@@ -449,9 +449,9 @@ namespace PeldaRix
 
                 // The string returned here is inserted between the address parameters and the
                 // fixed query options.
-                string xx = getCulture();
+                string culture = getCulture();
 
-                string request = "http://jsonlocator.geocode.data.gov.hk/locator/v1/search?geographicarea=HKG" + urlAddress + xx + "&maxlocations=1&outputSRS=4326&matchcity=false&fuzzymatch=false&matchstreet=false&token=" + bkey;
+                string request = "http://jsonlocator.geocode.data.gov.hk/locator/v1/search?geographicarea=HKG" + urlAddress + culture + "&maxlocations=1&outputSRS=4326&matchcity=false&fuzzymatch=false&matchstreet=false&token=" + bkey;
 
                 add = parseLocJ2(request, 1, add);
             }
@@ -479,7 +479,7 @@ namespace PeldaRix
                     {
                         try
                         {
-                            urlAddress = urlAddress + "+," + codo.getcode(add.Country).ToUpper();
+                            urlAddress = urlAddress + "+," + countryCodes.getcode(add.Country).ToUpper();
                         }
                         catch { }
                     };
@@ -529,7 +529,7 @@ namespace PeldaRix
                         {
                             try
                             {
-                                urlAddress = urlAddress + "&country=" + codo.getcode(add.Country).ToUpper();
+                                urlAddress = urlAddress + "&country=" + countryCodes.getcode(add.Country).ToUpper();
                             }
                             catch { }
                         };
@@ -551,16 +551,16 @@ namespace PeldaRix
                         {
                             try
                             {
-                                urlAddress = urlAddress + "&country=" + codo.getcode(add.Country).ToUpper();
+                                urlAddress = urlAddress + "&country=" + countryCodes.getcode(add.Country).ToUpper();
                             }
                             catch { }
                         };
                     }
                 }
 
-                string xx = getCulture();
+                string culture = getCulture();
 
-                string request = "http://jsonlocator.geocode.data.gov.hk/locator/v1/search?geographicarea=HKG" + urlAddress + xx + "&maxlocations=1&outputSRS=4326&matchcity=false&fuzzymatch=false&matchstreet=false&token=" + bkey;
+                string request = "http://jsonlocator.geocode.data.gov.hk/locator/v1/search?geographicarea=HKG" + urlAddress + culture + "&maxlocations=1&outputSRS=4326&matchcity=false&fuzzymatch=false&matchstreet=false&token=" + bkey;
 
                 // The 1 asks for a single location, in line with maxlocations=1. Any exception is
                 // swallowed, so the caller gets add back unchanged and the rating test in Geocode
