@@ -126,10 +126,10 @@ namespace PeldaRix
                 // The address looks like "$B$2:$D$40", so Split('$')[1] is the first cell's column
                 // letters. For "B" this gives 2, and the line below produces "2/,3/,4/,", the
                 // selection's first three columns by number as "column/link column" pairs.
-                int lastcolumn = Utility.GetExcelColumnNumber(da.Split('$')[1]);
+                int column = Utility.GetExcelColumnNumber(da.Split('$')[1]);
                 // Post-increment makes each term use the current value before stepping it, so the
-                // three numbers are consecutive and start at lastcolumn itself.
-                mdt.InfoboxColumns = (lastcolumn++).ToString() + "/," + (lastcolumn++).ToString() + "/," + (lastcolumn++).ToString() + "/,";
+                // three numbers are consecutive and start at column itself.
+                mdt.InfoboxColumns = (column++).ToString() + "/," + (column++).ToString() + "/," + (column++).ToString() + "/,";
                 editDataSet1.Mdt = mdt;
 
                 ToolTip t = new ToolTip();
