@@ -49,7 +49,7 @@ namespace PeldaRix
                             dynamic cell = myDataTable.SheetRef.Cells[identifier.RowNumber, myDataTable.latFieldId + 1];
                             if (cell.Value2 != null)
                             {
-                                latitude = (double)Convert.ToDouble(cell.Value2);
+                                latitude = Convert.ToDouble(cell.Value2);
                             }
                         }
                     }
@@ -81,7 +81,7 @@ namespace PeldaRix
                             dynamic cell = myDataTable.SheetRef.Cells[identifier.RowNumber, myDataTable.lngFieldId + 1];
                             if (cell.Value2 != null)
                             {
-                                longitude = (double)Convert.ToDouble(cell.Value2);
+                                longitude = Convert.ToDouble(cell.Value2);
                             }
                         }
                     }
@@ -122,7 +122,7 @@ namespace PeldaRix
                 {
                     try
                     {
-                        pinLabel = (string) global::Evrovo.Utility.Utility.FormatCellString(Convert.ToString(myDataTable.SheetRef.Cells[identifier.RowNumber, myDataTable.LabelFieldId + 1].Value2)); //labels need to be strings
+                        pinLabel = global::Evrovo.Utility.Utility.FormatCellString(Convert.ToString(myDataTable.SheetRef.Cells[identifier.RowNumber, myDataTable.LabelFieldId + 1].Value2)); //labels need to be strings
                     } 
                     catch
                     {
@@ -150,7 +150,7 @@ namespace PeldaRix
                         dynamic cell = myDataTable.SheetRef.Cells[identifier.RowNumber, myDataTable.NumericFieldId + 1];
                         if (cell.Value2 != null)
                         {
-                            heatmapValue = (double)Convert.ToDouble(cell.Value2); //label could be saved as string, so convert to number
+                            heatmapValue = Convert.ToDouble(cell.Value2); //label could be saved as string, so convert to number
                         }
                     }
                     catch
@@ -175,7 +175,7 @@ namespace PeldaRix
                 {
                     try
                     {
-                        id = (string) global::Evrovo.Utility.Utility.FormatCellString(Convert.ToString(myDataTable.SheetRef.Cells[identifier.RowNumber, myDataTable.IDFieldId + 1].Value2));
+                        id = global::Evrovo.Utility.Utility.FormatCellString(Convert.ToString(myDataTable.SheetRef.Cells[identifier.RowNumber, myDataTable.IDFieldId + 1].Value2));
                     }
                     catch
                     {
@@ -255,9 +255,9 @@ namespace PeldaRix
             // cell gives "". All other formats go through FormatDateCellString, together with the
             // local number format.
             if ((type == "dd/mm/yyyy") || (type == "dd/mm/yy;@") || (type == "d/m/yyyy;@") || (type == "d/m/yy;@"))
-                return (string) (cell.Value2 == null ? "" : cell.Value2.ToString());
+                return cell.Value2 == null ? "" : cell.Value2.ToString();
             else
-                return (string) global::Evrovo.Utility.Utility.FormatDateCellString(cell.Value2, type);
+                return global::Evrovo.Utility.Utility.FormatDateCellString(cell.Value2, type);
         }
 
         public string GetHyperlink(int elementNo)

@@ -54,13 +54,13 @@ namespace PeldaRix
 			results = new Dictionary<string, string>();
 			string _result = bingFindLocation(searchAddress, APIKey);
 			if (_result == "")
-			{ return (double)0; }
+			{ return 0; }
 
 			// Written as the service gives them; bingFindLocation puts lat first, then lng.
 			string[] latlng = _result.Split(',');
 			results.Add("Latitude", latlng[0]);
 			results.Add("Longitude", latlng[1]);
-			return (double)1;
+			return 1;
 		}
 
 		public Boolean IsValidAPIKey()
@@ -179,10 +179,10 @@ namespace PeldaRix
 
 				boundingBox.Add(new LatitudeLongitude(Convert.ToDouble(Utility.ConvertFromJS(latlng[2])), Convert.ToDouble(Utility.ConvertFromJS(latlng[5]))));
 				boundingBox.Add(new LatitudeLongitude(Convert.ToDouble(Utility.ConvertFromJS(latlng[4])), Convert.ToDouble(Utility.ConvertFromJS(latlng[3]))));
-				return (double)1;
+				return 1;
 			}
 			else
-			{ return (double)0; }
+			{ return 0; }
 
 			}
 

@@ -165,7 +165,7 @@ namespace PeldaRix
                 // The distance is in kilometres ('K') between the Latitude/Longitude pair and the
                 // Geocodelatitude/Geocodelontitude pair. A smaller value is treated as the better
                 // match.
-                double dist = DistanceCalculator.distance(Convert.ToDouble(lat), Convert.ToDouble(lng), Convert.ToDouble(lata), Convert.ToDouble(lnga), 'K');
+                double dist = DistanceCalculator.distance(lat, lng, lata, lnga, 'K');
 
                 // When IsRetry is set, the response is fetched and parsed but nothing is written
                 // back, and the row keeps its earlier result.

@@ -7,9 +7,7 @@ namespace PeldaRix
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static int countPinsInPoly(System.Collections.Generic.List<global::Evrovo.LatitudeLongitude> poly)
         {
-            int count = 0;
-            count = countPinsInTables();
-            return count;
+            return countPinsInTables();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -80,8 +78,8 @@ namespace PeldaRix
                         double dlat = System.Convert.ToDouble(lat);
                         double dlon = System.Convert.ToDouble(lon);
                         global::Evrovo.LatitudeLongitude latlon = new global::Evrovo.LatitudeLongitude();
-                        latlon.Latitude = (double)dlat;
-                        latlon.Longitude = (double)dlon;
+                        latlon.Latitude = dlat;
+                        latlon.Longitude = dlon;
 
                         // The test uses the polygon held by the add-in.
                         if (InspectPoly.PointInPolygon(latlon, Globals.ThisAddIn.Polygon))
