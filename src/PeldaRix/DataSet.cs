@@ -64,7 +64,7 @@ namespace PeldaRix
             if (EvrovoMDT.name == null || EvrovoMDT.name == "") return;
             // An empty pin icon gets a default chosen by data type: type 0 gets one icon and every
             // other type gets the other.
-            if (EvrovoMDT.PinIcon == null || EvrovoMDT.PinIcon == "") EvrovoMDT.PinIcon = EvrovoMDT.datatype == 0 ? "map_pin_25.svg" : "star01.svg";
+            if (EvrovoMDT.PinIcon == null || EvrovoMDT.PinIcon == "") EvrovoMDT.PinIcon = EvrovoMDT.datatype == (int)EvrovoDataType.Pin ? "map_pin_25.svg" : "star01.svg";
 
             // Any negative column id is normalised to -1 before storing.
             EvrovoMDT.latFieldId = EvrovoMDT.latFieldId < 0 ? -1 : EvrovoMDT.latFieldId;

@@ -92,7 +92,7 @@ namespace PeldaRix
                 // replaces it.
                 if (mdt_ != null) WillSave();
                 
-                if(mdt_==null && value.datatype!=0)
+                if(mdt_==null && value.datatype!=(int)EvrovoDataType.Pin)
                 {
                     // A table whose first load is not type 0 gets the same label nudge the type
                     // handler applies.
@@ -197,7 +197,7 @@ namespace PeldaRix
             
                 // Type 0 takes its pins from lvSymbols and every other type from lvIcons, so the
                 // list must match the current datatype.
-                ListView lv = (mdt_.datatype == 0) ? lvSymbols : lvIcons;
+                ListView lv = (mdt_.datatype == (int)EvrovoDataType.Pin) ? lvSymbols : lvIcons;
                 for (int i = 0; i < lv.Items.Count; i++)
                 {
                     // SubItems[1] holds the file name that PinIcon stores.
@@ -412,7 +412,7 @@ namespace PeldaRix
             }
 
             // Polygon Layer color
-            if (mdt_.datatype != 0)
+            if (mdt_.datatype != (int)EvrovoDataType.Pin)
             {
                 mdt_.LineColor = "00" + cmbPolColor.Items[cmbPolColor.SelectedIndex];
                 mdt_.LineWidth = cmbPolWidth.SelectedIndex + 1;
@@ -538,7 +538,7 @@ namespace PeldaRix
         private void cbType_SelectedIndexChanged(object sender, EventArgs e)
         {
             mdt_.datatype = cbType.SelectedIndex;
-            if (mdt_.datatype == 0)
+            if (mdt_.datatype == (int)EvrovoDataType.Pin)
             {
                 // ItemHeight records which list is loaded (26 for symbols, 18 for icons). The
                 // layout shift and refill run only when the mode actually changes, so repeated
@@ -576,7 +576,7 @@ namespace PeldaRix
                 }
             }
             // Fill colour and opacity are enabled only for type 2, the Polygon entry.
-            cmbFillColor.Enabled = tbTransparency.Enabled = (mdt_.datatype == 2) ? true : false;
+            cmbFillColor.Enabled = tbTransparency.Enabled = (mdt_.datatype == (int)EvrovoDataType.Polygon) ? true : false;
         }
 
         private void cmbNumericField_SelectedIndexChanged(object sender, EventArgs e)
@@ -600,7 +600,7 @@ namespace PeldaRix
             {
                 // The combo index matches the list view index, because the combo was filled from
                 // that list in the same order.
-                mdt_.PinIcon = (mdt_.datatype == 0) ? lvSymbols.Items[cmbPinIcon.SelectedIndex].SubItems[1].Text : lvIcons.Items[cmbPinIcon.SelectedIndex].SubItems[1].Text;
+                mdt_.PinIcon = (mdt_.datatype == (int)EvrovoDataType.Pin) ? lvSymbols.Items[cmbPinIcon.SelectedIndex].SubItems[1].Text : lvIcons.Items[cmbPinIcon.SelectedIndex].SubItems[1].Text;
 
                 // to show or hide Polygon option
                 setPolygonOption();
@@ -614,8 +614,8 @@ namespace PeldaRix
         {
             // The pin options are hidden only when a non-pin type uses the blank icon. The polygon
             // options show for every type except 0.
-            grpSymbols.Visible = (mdt_.datatype == 0 || mdt_.PinIcon != Constant.BLANK_ICON) ? true : false;
-            groupPolygon.Visible = (mdt_.datatype == 0) ? false : true;
+            grpSymbols.Visible = (mdt_.datatype == (int)EvrovoDataType.Pin || mdt_.PinIcon != Constant.BLANK_ICON) ? true : false;
+            groupPolygon.Visible = (mdt_.datatype == (int)EvrovoDataType.Pin) ? false : true;
             // The polygon panel moves up into the pin panel's place when the pin panel is hidden.
             groupPolygon.Top = (grpSymbols.Visible) ? grpSymbols.Bottom : grpSymbols.Top;
             // The group box grows to fit whichever panels are visible, plus 6 pixels of margin.
@@ -689,7 +689,7 @@ namespace PeldaRix
                 // Item drawing depends on the current datatype, because the combo holds symbols
                 // for type 0 and icons otherwise. Offsets differ to suit the 26 and 18 pixel item
                 // heights.
-                if (mdt_.datatype == 0)
+                if (mdt_.datatype == (int)EvrovoDataType.Pin)
                 {
                     e.Graphics.DrawImage(lvSymbols.SmallImageList.Images[lvSymbols.Items[e.Index].ImageIndex], new PointF(e.Bounds.X, e.Bounds.Y));
                     e.Graphics.DrawString(lvSymbols.Items[e.Index].Text, cmbPinIcon.Font, SystemBrushes.WindowText, new PointF(e.Bounds.X + 25, e.Bounds.Y + 6));
