@@ -546,8 +546,8 @@ namespace WebServices
         }
 
         // ---------------------------------------------------------------- Hong Kong locator
-        // The add-in's parser for it (parseLocJ2) is missing from src; the same parser reads the ArcGIS
-        // f=json reply (frmGeo.cs geocodeMethod1xx), so this answers the same candidates JSON.
+        // The add-in reads it with parseLocJ2 (frmGeo.GeocodeMethods.cs), the parser of the ArcGIS
+        // f=json reply too (frmGeo.cs geocodeMethod1xx), so this answers the same candidates JSON.
 
         static Reply HongKong(Request r)
         {
