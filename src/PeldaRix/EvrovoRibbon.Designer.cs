@@ -184,7 +184,7 @@ namespace PeldaRix {
             myAddress.ShowLabel = false;
             myAddress.SizeString = "XXXXXXXXXXXXXXXXXXXX";
             myAddress.Text = null;
-            myAddress.TextChanged += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(cmdZoomAddress_Click);
+            myAddress.TextChanged += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(myAddress_TextChanged);
             // 
             // grpMap
             // 
@@ -340,7 +340,7 @@ namespace PeldaRix {
             cmdMapAddress.ScreenTip = "Find the address on the map";
             cmdMapAddress.ShowImage = true;
             cmdMapAddress.SuperTip = "Shows the map if it is hidden and zooms to the address that was entered.";
-            cmdMapAddress.Click += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(MapSelection);
+            cmdMapAddress.Click += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(cmdMapAddress_Click);
             // 
             // cmdToggleMap
             // 
@@ -460,7 +460,7 @@ namespace PeldaRix {
             cmdLoadGpx.OfficeImageId = "FileOpen";
             cmdLoadGpx.ScreenTip = "Load a GPX file into a new sheet";
             cmdLoadGpx.ShowImage = true;
-            cmdLoadGpx.Click += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(loadGPXFileToolStripMenuItem_Click);
+            cmdLoadGpx.Click += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(cmdLoadGpx_Click);
             // 
             // cmdMyData
             // 

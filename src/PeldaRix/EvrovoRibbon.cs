@@ -316,7 +316,7 @@ namespace PeldaRix {
         /// </summary>
         /// <param name="sender">unused</param>
         /// <param name="e">unused</param>
-        private void MapSelection(object sender, RibbonControlEventArgs e) {
+        private void cmdMapAddress_Click(object sender, RibbonControlEventArgs e) {
             try {
                 // The map is shown and loaded only if it is hidden. If it is already visible, the
                 // method zooms straight away. The wait for the page ends after 10 seconds, so a page
@@ -365,7 +365,7 @@ namespace PeldaRix {
         /// </summary>
         /// <param name="sender">unused</param>
         /// <param name="e">unused</param>
-        private void cmdZoomAddress_Click(object sender, RibbonControlEventArgs e) {
+        private void myAddress_TextChanged(object sender, RibbonControlEventArgs e) {
             try {
                 ZoomToAddress();
             }
@@ -507,7 +507,7 @@ namespace PeldaRix {
         /// </summary>
         /// <param name="sender">unused</param>
         /// <param name="e">unused</param>
-        private void loadGPXFileToolStripMenuItem_Click(object sender, RibbonControlEventArgs e) {
+        private void cmdLoadGpx_Click(object sender, RibbonControlEventArgs e) {
             if (!CheckLicense()) return;
             OpenFileDialog dlg = new OpenFileDialog();
             // Existence and name checks are turned off, so any typed path is accepted. An empty

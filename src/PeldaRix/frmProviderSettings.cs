@@ -299,7 +299,7 @@ namespace PeldaRix
                 lstPins.Items.Add(new ListViewItem(new[] { pinName, pinValue + ProtectedStrings.Get(402) }, color));
             }
 
-            cboInfoboxPin.DrawItem += cboPin1_DrawItem;
+            cboInfoboxPin.DrawItem += cboInfoboxPin_DrawItem;
 
             foreach (ListViewItem item in lstPins.Items)
             {
@@ -334,12 +334,12 @@ namespace PeldaRix
         }
 
         /// <summary>
-        /// Handles the DrawItem event of the cboPin1 control.
+        /// Handles the DrawItem event of the cboInfoboxPin control.
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="System.Windows.Forms.DrawItemEventArgs"/> instance containing the event data.</param>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void cboPin1_DrawItem(object sender, System.Windows.Forms.DrawItemEventArgs e)
+        private void cboInfoboxPin_DrawItem(object sender, System.Windows.Forms.DrawItemEventArgs e)
         {
             e.Graphics.FillRectangle(SystemBrushes.Window, e.Bounds);
             e.DrawFocusRectangle();
