@@ -752,10 +752,10 @@ namespace PeldaRix
             this.Application = base.GetHostItem<Microsoft.Office.Interop.Excel.Application>(typeof(Microsoft.Office.Interop.Excel.Application), "dnox0lq457");
             Globals.ThisAddIn = this;
             System.Windows.Forms.Application.EnableVisualStyles();
-            this.BindingSampling();
-            this.Window7Initialize();
+            this.InitializeCachedData();
+            this.InitializeControls();
             this.InitializeComponents();
-            this.ExtensionStateSampling();
+            this.InitializeData();
         }
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
@@ -780,7 +780,7 @@ namespace PeldaRix
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Tools.Office.ProgrammingModel.dll", "11.0.0.0")]
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
-        private void Window7Initialize()
+        private void InitializeControls()
         {
             this.CustomTaskPanes = Globals.Factory.CreateCustomTaskPaneCollection(null, null, "N81xmrExpH", "N81xmrExpH", this);
             this.VstoSmartTags = Globals.Factory.CreateSmartTagCollection(null, null, "gIixMIx1Ph", "gIixMIx1Ph", this);
@@ -833,7 +833,7 @@ namespace PeldaRix
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Tools.Office.ProgrammingModel.dll", "11.0.0.0")]
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
-        private void BindingSampling()
+        private void InitializeCachedData()
         {
             if ((this.DataHost == null))
             {
@@ -848,34 +848,34 @@ namespace PeldaRix
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Tools.Office.ProgrammingModel.dll", "11.0.0.0")]
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
-        private void ExtensionStateSampling()
+        private void InitializeData()
         {
         }
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        private void vsto_FillSampleCachedData(string cacheKey)
+        private void StartCaching(string cacheKey)
         {
             this.DataHost.StartCaching(this, cacheKey);
         }
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        private void vsto_ClearSampleCachedData(string cacheKey)
+        private void StopCaching(string cacheKey)
         {
             this.DataHost.StopCaching(this, cacheKey);
         }
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        private bool vsto_IsSampleCachedData(string cacheKey)
+        private bool IsCached(string cacheKey)
         {
             return this.DataHost.IsCached(this, cacheKey);
         }
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        private bool vsto_NeedSampleFill(string cacheKey)
+        private bool NeedsFill(string cacheKey)
         {
             return this.DataHost.NeedsFill(this, cacheKey);
         }
