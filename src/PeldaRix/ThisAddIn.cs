@@ -749,7 +749,7 @@ namespace PeldaRix
         {
             base.Initialize();
 
-            this.Application = base.GetHostItem<Microsoft.Office.Interop.Excel.Application>(typeof(Microsoft.Office.Interop.Excel.Application), "dnox0lq457");
+            this.Application = base.GetHostItem<Microsoft.Office.Interop.Excel.Application>(typeof(Microsoft.Office.Interop.Excel.Application), "Application");
             Globals.ThisAddIn = this;
             System.Windows.Forms.Application.EnableVisualStyles();
             this.InitializeCachedData();
@@ -782,8 +782,8 @@ namespace PeldaRix
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
         private void InitializeControls()
         {
-            this.CustomTaskPanes = Globals.Factory.CreateCustomTaskPaneCollection(null, null, "N81xmrExpH", "N81xmrExpH", this);
-            this.VstoSmartTags = Globals.Factory.CreateSmartTagCollection(null, null, "gIixMIx1Ph", "gIixMIx1Ph", this);
+            this.CustomTaskPanes = Globals.Factory.CreateCustomTaskPaneCollection(null, null, "CustomTaskPanes", "CustomTaskPanes", this);
+            this.VstoSmartTags = Globals.Factory.CreateSmartTagCollection(null, null, "VstoSmartTags", "VstoSmartTags", this);
         }
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
