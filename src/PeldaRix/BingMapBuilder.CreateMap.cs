@@ -250,7 +250,7 @@ namespace PeldaRix
                     // The radius is the size level times ten, so ribbon index 2 gives level 3 and
                     // a radius of 30. The intensity string is inserted into the script verbatim.
                     sb.AppendLine("    heatMapLayer = new Microsoft.Maps.HeatMapLayer(randomPoints, { radius: "
-                        + Convert.ToString(heatmapsize * 10) + ", intensity: " + heatmapopacity.ToString() + ", backColor: 'transparent' });");
+                        + Convert.ToString(heatmapsize * 10) + ", intensity: " + heatmapopacity + ", backColor: 'transparent' });");
                     sb.AppendLine("    map.layers.insert(heatMapLayer);");
                     sb.AppendLine("    map.entities.push(infobox);");
                 }

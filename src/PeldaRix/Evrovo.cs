@@ -174,11 +174,9 @@ namespace PeldaRix
             wordDoc = wordDocs.Add(Missing.Value, Missing.Value, Missing.Value, Missing.Value);
 
             Microsoft.Office.Interop.Word.Range Rng;
-            object wdDocRef;
             object missType = Type.Missing;
 
-            wdDocRef = wordDoc;
-            Rng = ((Microsoft.Office.Interop.Word._Document)wdDocRef).Range(missType, missType);
+            Rng = wordDoc.Range(missType, missType);
             object documentPasteSpecialRef11 = Missing.Value;
             object pasteSpecialRef12 = Missing.Value;
             object DocumentPasteSpecialRef13 = Missing.Value;
@@ -237,8 +235,8 @@ namespace PeldaRix
                ToolStripMenuItem menuItem = new ToolStripMenuItem(WorksheetRangeUtility.GetString(162));
                for (int i = 0; i < MapTypes.Count; i++)
                {
-                    ToolStripMenuItem menuChild = new ToolStripMenuItem((string)MapTypes[i]);
-                    menuChild.Checked = (Globals.ThisAddIn.evrovoMap.CurrentMapType == MapTypes[i] ? true : false);
+                    ToolStripMenuItem menuChild = new ToolStripMenuItem(MapTypes[i]);
+                    menuChild.Checked = Globals.ThisAddIn.evrovoMap.CurrentMapType == MapTypes[i];
                     menuChild.Tag = i;
                     menuChild.Click += new System.EventHandler(mapTypeMenuItem_Click);
                     menuItem.DropDownItems.Add(menuChild);

@@ -33,19 +33,19 @@ namespace PeldaRix
 
             Bitmap bitmap = new Bitmap(Globals.ThisAddIn.TaskPaneControl1.MapBrowser.Width, Globals.ThisAddIn.TaskPaneControl1.MapBrowser.Height);
 
-            Graphics g = Graphics.FromImage((System.Drawing.Image)bitmap);
+            Graphics g = Graphics.FromImage(bitmap);
 
             // Whatever window lies on top of the map at this moment is captured too, because
             // pixels come from the screen.
             g.CopyFromScreen(p.X, p.Y, 0, 0, Globals.ThisAddIn.TaskPaneControl1.MapBrowser.Size);
 
-            Image image = (Image)bitmap; 
+            Image image = bitmap;
 
-            Image logo = (Image)Properties.Resources.newLogoVar;
+            Image logo = Properties.Resources.newLogoVar;
             g.DrawImage(logo, new Point(0, 0));
             logo.Dispose();
 
-            Image logotext = (Image)Properties.Resources.newHeadertext;
+            Image logotext = Properties.Resources.newHeadertext;
             // The header text is pinned 160 pixels from the right edge, so a map narrower than 160
             // pixels pushes it off the left side.
             g.DrawImage(logotext, new Point(image.Width - 160, 0));
@@ -54,7 +54,7 @@ namespace PeldaRix
             // The banner is drawn only when ASPFree is false.
             if (ThisAddIn.ASPFree == false)
             {
-                Image banner = (Image)Properties.Resources.freeBanner2;
+                Image banner = Properties.Resources.freeBanner2;
                 // The banner is scaled to the map width with its aspect ratio kept, then placed
                 // from the vertical midpoint downward.
                 Image resized = ResizeImage(banner, image.Width);
@@ -92,7 +92,7 @@ namespace PeldaRix
             };
 
             PrintDialog printdialog = new PrintDialog();
-            printdialog.Document = (PrintDocument)pd;
+            printdialog.Document = pd;
             if (printdialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 pd.Print();
@@ -196,7 +196,7 @@ namespace PeldaRix
 
             Bitmap bm = new Bitmap(Convert.ToInt32(width), Convert.ToInt32(newWidth));
             
-            Graphics g = Graphics.FromImage((Image)bm);
+            Graphics g = Graphics.FromImage(bm);
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
             g.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighQuality;
             g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.High;
@@ -205,7 +205,7 @@ namespace PeldaRix
             g.DrawImage(image, rectangle, 0, 0, orgW, orgH, GraphicsUnit.Pixel);
             g.Dispose();
 
-            return (Image)bm;
+            return bm;
 
         }
 

@@ -124,7 +124,7 @@ namespace PeldaRix
                 if (value < 1 || value > 7)
                     return;
 
-                Globals.Ribbons.EvrovoRibbon.Heatmapsize.SelectedItemIndex = Convert.ToInt32(value) - 1;
+                Globals.Ribbons.EvrovoRibbon.Heatmapsize.SelectedItemIndex = value - 1;
             }
         }
 
@@ -143,7 +143,7 @@ namespace PeldaRix
                 if (value < 1 || value > 7)
                     return;
 
-                Globals.Ribbons.EvrovoRibbon.HeatmapIntensity.SelectedItemIndex = Convert.ToInt32(value) - 1;
+                Globals.Ribbons.EvrovoRibbon.HeatmapIntensity.SelectedItemIndex = value - 1;
             }
         }
 
