@@ -177,16 +177,16 @@ namespace PeldaRix
             object missType = Type.Missing;
 
             Rng = wordDoc.Range(missType, missType);
-            object documentPasteSpecialRef11 = Missing.Value;
-            object pasteSpecialRef12 = Missing.Value;
-            object DocumentPasteSpecialRef13 = Missing.Value;
-            object DocumentPasteSpecialRef14 = Missing.Value;
-            object DocumentPasteSpecialRef15 = Missing.Value;
-            object DocumentPasteSpecialRef16 = Missing.Value;
-            object DocumentPasteSpecialRef17 = Missing.Value;
+            object iconIndex = Missing.Value;
+            object link = Missing.Value;
+            object placement = Missing.Value;
+            object displayAsIcon = Missing.Value;
+            object dataType = Missing.Value;
+            object iconFileName = Missing.Value;
+            object iconLabel = Missing.Value;
             // Every paste option is left at its default, which pastes the clipboard contents
             // captured above into the whole document range.
-            Rng.PasteSpecial(ref documentPasteSpecialRef11, ref pasteSpecialRef12, ref DocumentPasteSpecialRef13, ref DocumentPasteSpecialRef14, ref DocumentPasteSpecialRef15, ref DocumentPasteSpecialRef16, ref DocumentPasteSpecialRef17);
+            Rng.PasteSpecial(ref iconIndex, ref link, ref placement, ref displayAsIcon, ref dataType, ref iconFileName, ref iconLabel);
 
             // Word is shown only after the paste, so the user sees the finished document.
             wordApp.Visible = true;
