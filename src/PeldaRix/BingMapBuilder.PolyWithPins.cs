@@ -123,7 +123,7 @@ namespace PeldaRix
 
                 }
             }
-            if (mdt.datatype == 2)
+            if (mdt.datatype == (int)EvrovoDataType.Polygon)
             {
                 rstr.AppendLine("if (typeof layer" + name + " == 'undefined') {\nvar layer" + name + " = new Object();\n };");
             }
@@ -131,8 +131,8 @@ namespace PeldaRix
                 {
                     // Datatype 1 registers the name in dataArrayHeader; every other datatype
                     // registers it in dataArrayPoly.
-                    rstr.Append("if (typeof dataArray" + name + " == 'undefined') {\ndataArray" + (mdt.datatype == 1 ? "Header" : "Poly") + ".push('" + name + "');\n};");
-                    if (mdt.datatype == 2)
+                    rstr.Append("if (typeof dataArray" + name + " == 'undefined') {\ndataArray" + (mdt.datatype == (int)EvrovoDataType.Route ? "Header" : "Poly") + ".push('" + name + "');\n};");
+                    if (mdt.datatype == (int)EvrovoDataType.Polygon)
                     {
                         if (mdt.FillColor != null)
                         {

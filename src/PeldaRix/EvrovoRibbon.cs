@@ -466,8 +466,8 @@ namespace PeldaRix {
                     if (Globals.ThisAddIn.CurrentVersion == ThisAddIn.EvrovoVersion.Lite && range.Rows.Count > 300 || Globals.ThisAddIn.CurrentVersion == ThisAddIn.EvrovoVersion.Viewer && range.Rows.Count > 100) {
                         MessageBox.Show(Properties.Resources.MessageBoxForYourSelectedCountIs + Convert.ToString(range.Rows.Count) + Properties.Resources.MessageBoxOnlyCanBeMapped + Globals.ThisAddIn.prodVersionName() + Properties.Resources.MessageBoxInYourMapEdition + (Globals.ThisAddIn.CurrentVersion == ThisAddIn.EvrovoVersion.Lite ? 300 : 100).ToString() + Properties.Resources.MessageBoxItemsWillBeMapped, Properties.Resources.MessageBoxEvrovoCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
-                    else if (range.Rows.Count > 3000) {
-                        MessageBox.Show(Properties.Resources.MessageBoxForYourSelectedCountIs + Convert.ToString(range.Rows.Count) + Properties.Resources.MessageBoxIsTooLarge + 3000.ToString() + Properties.Resources.MessageBoxItemsWillBeMapped, Properties.Resources.MessageBoxEvrovoCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    else if (range.Rows.Count > ThisAddIn.GeocodeLimit) {
+                        MessageBox.Show(Properties.Resources.MessageBoxForYourSelectedCountIs + Convert.ToString(range.Rows.Count) + Properties.Resources.MessageBoxIsTooLarge + ThisAddIn.GeocodeLimit.ToString() + Properties.Resources.MessageBoxItemsWillBeMapped, Properties.Resources.MessageBoxEvrovoCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                     else {
                         // For this geocoder type the map provider is switched to Bing Maps when

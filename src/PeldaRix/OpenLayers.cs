@@ -952,7 +952,7 @@ namespace PeldaRix
                     body.AppendLine("");
                     // A datatype other than 0 means the table's points are also joined into a line
                     // or a polygon.
-                    if (table.datatype != 0)
+                    if (table.datatype != (int)EvrovoDataType.Pin)
                     {
                         body.AppendLine("");
                     }
@@ -985,7 +985,7 @@ namespace PeldaRix
                             }
                             // Shape points are collected even when the table has no pin icon, so a
                             // line or polygon can be drawn without pins.
-                            if (table.datatype != 0)
+                            if (table.datatype != (int)EvrovoDataType.Pin)
                             {
                                 if (item.Latitude != 0d || item.Longitude != 0d)
                                 {
@@ -1000,7 +1000,7 @@ namespace PeldaRix
                     body.AppendLine("");
                     body.AppendLine("");
                     body.AppendLine("");
-                    if (table.datatype != 0)
+                    if (table.datatype != (int)EvrovoDataType.Pin)
                     {
                         AddPolyWithPin(body, table);
                     }
@@ -1027,7 +1027,7 @@ namespace PeldaRix
             {
                 if (table.enabled)
                 {
-                    if (table.datatype != 0)
+                    if (table.datatype != (int)EvrovoDataType.Pin)
                     {
                         body.AppendLine("");
                     }
@@ -1057,7 +1057,7 @@ namespace PeldaRix
                                 featureIndex++;
                             }
                         }
-                        if (table.datatype != 0)
+                        if (table.datatype != (int)EvrovoDataType.Pin)
                         {
                             if (item.Latitude != 0d || item.Longitude != 0d)
                             {
@@ -1076,7 +1076,7 @@ namespace PeldaRix
                     body.AppendLine("");
                     body.AppendLine("");
                     body.AppendLine("");
-                    if (table.datatype != 0)
+                    if (table.datatype != (int)EvrovoDataType.Pin)
                     {
                         AddPolyWithPin(body, table);
                     }
@@ -1146,7 +1146,7 @@ namespace PeldaRix
         private void AddPolyWithPin(StringBuilder body, EvrovoDataTable mdt)
         {
             // Any datatype other than 1 is drawn as a polygon.
-            if (mdt.datatype == 1)
+            if (mdt.datatype == (int)EvrovoDataType.Route)
             {
                 body.AppendLine("");
             }
@@ -1156,7 +1156,7 @@ namespace PeldaRix
             }
             body.AppendLine("");
             body.AppendLine("");
-            if (mdt.datatype == 2)
+            if (mdt.datatype == (int)EvrovoDataType.Polygon)
             {
                 if (mdt.FillColor != null)
                 {
@@ -1260,7 +1260,7 @@ namespace PeldaRix
                 pinStyle = "";
             }
             // The radius is 25 for pin-only tables and 6 when the points also form a shape.
-            styling = styling + "" + pinStyle + "" + (mdt.datatype == 0 ? 25 : 6) + "";
+            styling = styling + "" + pinStyle + "" + (mdt.datatype == (int)EvrovoDataType.Pin ? 25 : 6) + "";
             if (!mdt.PinIcon.StartsWith(""))
             {
                 styling += "";
