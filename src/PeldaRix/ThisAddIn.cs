@@ -243,7 +243,7 @@ namespace PeldaRix
         /// The Viewer edition writes nothing back into the workbook. Other editions save every data
         /// table, then the checksum, then the add-in version as document properties.
         /// </summary>
-        private void ThisAddIn_Application_WorkbookBeforeClose(Excel.Workbook Wb, bool c, ref bool Cancel)
+        private void ThisAddIn_Application_WorkbookBeforeSave(Excel.Workbook Wb, bool SaveAsUI, ref bool Cancel)
         {
             if (AppVersion != EvrovoVersion.Viewer)
             {
@@ -545,7 +545,7 @@ namespace PeldaRix
             this.Application.WorkbookActivate += wb => Application_WorkbookActivate(wb, null);
             this.Application.WindowDeactivate += ThisAddIn_Application_WindowDeactivate;
             this.Application.WorkbookOpen += WorkbookOpen;
-            this.Application.WorkbookBeforeSave += ThisAddIn_Application_WorkbookBeforeClose;
+            this.Application.WorkbookBeforeSave += ThisAddIn_Application_WorkbookBeforeSave;
             this.Application.SheetCalculate += sh => SheetCalculate(((Excel.Worksheet)sh).UsedRange);
         }
 
