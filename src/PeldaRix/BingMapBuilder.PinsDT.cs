@@ -51,7 +51,7 @@ namespace PeldaRix
                 //ignore this url non-found exception            
             }
 
-            int lat_row = 0;
+            int rowInBlock = 0;
             // numblock is a member, so block names keep counting across calls instead of
             // restarting at DT1.
             numblock++;
@@ -120,9 +120,9 @@ namespace PeldaRix
                                     }
                                     // The pin reference has the form sheet!latAddress!lngAddress,
                                     // so the source cells can be found again from the map.
-                                    String db = mdt.sheet + "!" + temp_lat.Address[System.Reflection.Missing.Value, System.Reflection.Missing.Value, XlReferenceStyle.xlA1, System.Reflection.Missing.Value, System.Reflection.Missing.Value] + "!" + temp_long.Address[System.Reflection.Missing.Value, System.Reflection.Missing.Value, XlReferenceStyle.xlA1, System.Reflection.Missing.Value, System.Reflection.Missing.Value];
+                                    String pinRef = mdt.sheet + "!" + temp_lat.Address[System.Reflection.Missing.Value, System.Reflection.Missing.Value, XlReferenceStyle.xlA1, System.Reflection.Missing.Value, System.Reflection.Missing.Value] + "!" + temp_long.Address[System.Reflection.Missing.Value, System.Reflection.Missing.Value, XlReferenceStyle.xlA1, System.Reflection.Missing.Value, System.Reflection.Missing.Value];
 
-                                    json_dts.Append(addPin(latStringValue, lngStringValue, numPins + "", mdt.PinIcon, label, db, false,mdt));
+                                    json_dts.Append(addPin(latStringValue, lngStringValue, numPins + "", mdt.PinIcon, label, pinRef, false,mdt));
                                 }
                             }
                         }
@@ -137,13 +137,13 @@ namespace PeldaRix
                     // numPins also counts skipped and invalid rows, so pin ids follow the row
                     // position rather than the number of pins emitted.
                     numPins++;
-                    lat_row++;
+                    rowInBlock++;
                     
                     // After 10000 rows the current block is closed and the next one opened,
                     // splitting large data sets.
-                    if (lat_row > 9999) //new data block
+                    if (rowInBlock > 9999) //new data block
                     {
-                        lat_row = 0;
+                        rowInBlock = 0;
                         numblock++;
                         json_dts.AppendLine("}");
                         json_dts.AppendLine("var DT" + numblock + "={};");
