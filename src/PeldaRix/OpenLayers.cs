@@ -146,7 +146,7 @@ namespace PeldaRix
                 if (pendingItemMoveTimer == null)
                 {
                     pendingItemMoveTimer = new Timer();
-                    pendingItemMoveTimer.Tick += new EventHandler(itemMoveEventTimer_Tick);
+                    pendingItemMoveTimer.Tick += new EventHandler(pendingItemMoveTimer_Tick);
                     pendingItemMoveTimer.Interval = 300;
                 }
                 else
@@ -178,7 +178,7 @@ namespace PeldaRix
             }
         }
 
-        private void itemMoveEventTimer_Tick(object sender, EventArgs e)
+        private void pendingItemMoveTimer_Tick(object sender, EventArgs e)
         {
             // Disabled first so a batch is raised once, even if a handler takes longer than the
             // interval.
