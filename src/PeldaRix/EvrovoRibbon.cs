@@ -20,7 +20,7 @@ using Range = Microsoft.Office.Interop.Excel.Range;
 
 namespace PeldaRix {
     public partial class EvrovoRibbon {
-        private Progress progressBar;
+        private Progress progressWindow;
 
         /// <summary>
         /// Sets the default heatmap size and intensity
@@ -116,7 +116,7 @@ namespace PeldaRix {
         /// Shows the progress window as a dialog
         /// </summary>
         private void ShowProgress() {
-            progressBar.ShowDialog();
+            progressWindow.ShowDialog();
         }
 
         /// <summary>
@@ -173,9 +173,9 @@ namespace PeldaRix {
                 // The progress window only appears above 5000 map items. It is shown modelessly,
                 // so LoadMap can run while it is on screen. CheckReturnedResult closes it.
                 if (rowct > 5000) {
-                    progressBar = new Progress();
-                    progressBar.label2.Text = Properties.Resources.MessageBoxLoadingItemsInfo1 + rowct.ToString() + Properties.Resources.MessageBoxLoadingItemsInfo2;
-                    progressBar.Show();
+                    progressWindow = new Progress();
+                    progressWindow.label2.Text = Properties.Resources.MessageBoxLoadingItemsInfo1 + rowct.ToString() + Properties.Resources.MessageBoxLoadingItemsInfo2;
+                    progressWindow.Show();
                 }
 
                     // The delegate is set before LoadMap so the map's result callback can reach
@@ -222,10 +222,10 @@ namespace PeldaRix {
         /// </summary>
         public void CheckReturnedResult(string html) {
             try {
-                // progressBar is only created when more than 5000 items are loaded, so it may be
+                // progressWindow is only created when more than 5000 items are loaded, so it may be
                 // null here. A progress window that is already closed is tolerated, because any
                 // exception is swallowed.
-                if (progressBar != null) progressBar.Close();
+                if (progressWindow != null) progressWindow.Close();
             }
             catch {
             }
