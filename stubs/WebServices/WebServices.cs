@@ -237,7 +237,7 @@ namespace WebServices
         static string Confidence(Place p) { return p.Kind == "address" ? "High" : p.Kind == "city" ? "Medium" : "Low"; }
 
         // ---------------------------------------------------------------- Bing Maps REST v1 (XML)
-        // Read by IBingGeocoding.cs (Locations/{query}, Locations?addressLine=..) and bingstuff.cs
+        // Read by Geocoding.cs (Locations/{query}, Locations?addressLine=..) and bingstuff.cs
         // (Locations/{point}?o=xml); answered in XML whatever o= says, as those parsers read XML.
 
         static readonly XNamespace BingNs = "http://schemas.microsoft.com/search/local/ws/rest/v1";
@@ -306,7 +306,7 @@ namespace WebServices
                     new XElement(BingNs + "Name", p.Display),
                     new XElement(BingNs + "Point", new XElement(BingNs + "Latitude", N(p.Lat)), new XElement(BingNs + "Longitude", N(p.Lng))),
                     // The service calls this BoundingBox; the add-in's parser reads BoundaryBox
-                    // (IBingGeocoding.cs:190), and the parser is what this stand-in serves.
+                    // (Geocoding.cs:190), and the parser is what this stand-in serves.
                     new XElement(BingNs + "BoundaryBox",
                         new XElement(BingNs + "SouthLatitude", N(p.Lat - p.Span)), new XElement(BingNs + "WestLongitude", N(p.Lng - p.Span)),
                         new XElement(BingNs + "NorthLatitude", N(p.Lat + p.Span)), new XElement(BingNs + "EastLongitude", N(p.Lng + p.Span))),
